@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.Common;
 using MELNELIN.eService.Common;
 using eInfra.Logging;
+using MELNELIN.eService.eScheduler;
 
 
 namespace eService.eScheduler

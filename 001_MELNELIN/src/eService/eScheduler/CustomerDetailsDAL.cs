@@ -6,6 +6,7 @@ using System.Web;
 using MELNELIN.eService.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using eInfra.Logging;
+using MELNELIN.eService.eScheduler;
 
 namespace eService.eScheduler
 {

@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Web;
 using MELNELIN.IDMManager;
-using eInfra.Admin.Common;
-using eInfra.Admin.IAL;
 using eInfra.Logging;
 
 namespace eService.eScheduler

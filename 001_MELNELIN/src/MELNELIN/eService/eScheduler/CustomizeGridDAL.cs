@@ -37,7 +37,7 @@ namespace MELNELIN.eService.eScheduler
                 // The user name comes from the session and is used only for logging. If there is
                 // no current HttpContext or session, this line throws inside the try block, so the
                 // call fails and is logged before any database work is done.
-                strUserName = Convert.ToString(HttpContext.Current.Session[eInfra.DiagnosticsSetup.SessionParameters.CURRENT_USER]);
+                strUserName = Convert.ToString(HttpContext.Current.Session[global::eInfra.DiagnosticsSetup.SessionParameters.CURRENT_USER]);
                 // Trace logging happens only when logging is enabled globally and this user is
                 // selected for tracing. Exception logging is decided separately in the catch
                 // block.
@@ -113,7 +113,7 @@ namespace MELNELIN.eService.eScheduler
             string strUserName = string.Empty;
             try
             {
-                strUserName = Convert.ToString(HttpContext.Current.Session[eInfra.DiagnosticsSetup.SessionParameters.CURRENT_USER]);
+                strUserName = Convert.ToString(HttpContext.Current.Session[global::eInfra.DiagnosticsSetup.SessionParameters.CURRENT_USER]);
                 bool enableTraceLog = LogUtility.EnableLog && LogUtility.GetUserForTraceLog(strUserName, LoggingConstants.CALL_FROM_TR);
                 if (enableTraceLog)
                 {
@@ -178,7 +178,7 @@ namespace MELNELIN.eService.eScheduler
 
             try
             {
-                strUserName = Convert.ToString(HttpContext.Current.Session[eInfra.DiagnosticsSetup.SessionParameters.CURRENT_USER]);
+                strUserName = Convert.ToString(HttpContext.Current.Session[global::eInfra.DiagnosticsSetup.SessionParameters.CURRENT_USER]);
                 bool enableTraceLog = LogUtility.EnableLog && LogUtility.GetUserForTraceLog(strUserName, LoggingConstants.CALL_FROM_TR);
                 if (enableTraceLog)
                 {
@@ -235,7 +235,7 @@ namespace MELNELIN.eService.eScheduler
             string strUserName = string.Empty;
             try
             {
-                strUserName = Convert.ToString(HttpContext.Current.Session[eInfra.DiagnosticsSetup.SessionParameters.CURRENT_USER]);
+                strUserName = Convert.ToString(HttpContext.Current.Session[global::eInfra.DiagnosticsSetup.SessionParameters.CURRENT_USER]);
                 bool enableTraceLog = LogUtility.EnableLog && LogUtility.GetUserForTraceLog(strUserName, LoggingConstants.CALL_FROM_TR);
                 if (enableTraceLog)
                 {

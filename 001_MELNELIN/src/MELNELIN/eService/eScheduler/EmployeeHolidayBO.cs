@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data;
 using System.Web;
-using MELNELIN.eService.DataAccessLayer;
 using eInfra.Logging;
 
 namespace MELNELIN.eService.eScheduler

@@ -9,6 +9,7 @@ using System.Data;
 using System.Data.Common;
 using System.Web;
 using eInfra.Logging;
+using eInfra.DiagnosticsSetup;
 
 
 namespace MELNELIN.eService.eScheduler
@@ -40,7 +41,7 @@ namespace MELNELIN.eService.eScheduler
             DataSet ds = null;
             try
             {
-                strUserName = Convert.ToString(HttpContext.Current.Session[eInfra.DiagnosticsSetup.SessionParameters.CURRENT_USER]);
+                strUserName = Convert.ToString(HttpContext.Current.Session[global::eInfra.DiagnosticsSetup.SessionParameters.CURRENT_USER]);
                 bool enableTraceLog = LogUtility.EnableLog && LogUtility.GetUserForTraceLog(strUserName, LoggingConstants.CALL_FROM_TR);
                 if (enableTraceLog)
                 {
@@ -112,7 +113,7 @@ namespace MELNELIN.eService.eScheduler
             FetchAllServiceOrderLinesResponseType orderLinesList = null;
             try
             {
-                strUserName = Convert.ToString(HttpContext.Current.Session[eInfra.DiagnosticsSetup.SessionParameters.CURRENT_USER]);
+                strUserName = Convert.ToString(HttpContext.Current.Session[global::eInfra.DiagnosticsSetup.SessionParameters.CURRENT_USER]);
                 bool enableTraceLog = LogUtility.EnableLog && LogUtility.GetUserForTraceLog(strUserName, LoggingConstants.CALL_FROM_TR);
                 if (enableTraceLog)
                 {
@@ -211,7 +212,7 @@ namespace MELNELIN.eService.eScheduler
             GetAllOpenServiceOrdersResponseType soHistoryList = null;
             try
             {
-                strUserName = Convert.ToString(HttpContext.Current.Session[eInfra.DiagnosticsSetup.SessionParameters.CURRENT_USER]);
+                strUserName = Convert.ToString(HttpContext.Current.Session[global::eInfra.DiagnosticsSetup.SessionParameters.CURRENT_USER]);
                 bool enableTraceLog = LogUtility.EnableLog && LogUtility.GetUserForTraceLog(strUserName, LoggingConstants.CALL_FROM_TR);
                 if (enableTraceLog)
                 {

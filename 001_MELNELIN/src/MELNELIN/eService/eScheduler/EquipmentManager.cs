@@ -1,6 +1,6 @@
 namespace MELNELIN.eService.eScheduler
 {
-    using eInfra.Logging;
+    using global::eInfra.Logging;
     using System;
     using System.Collections.Generic;
     using System.Data;

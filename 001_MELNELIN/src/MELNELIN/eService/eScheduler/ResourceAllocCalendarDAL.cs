@@ -14,7 +14,6 @@ using MELNELIN.eService.Common;
 using System.Runtime.Serialization.Json;
 using System.Web;
 using Newtonsoft.Json;
-using eInfra.Admin;
 using MELNELIN.IDMManager;
 
 namespace MELNELIN.eService.eScheduler

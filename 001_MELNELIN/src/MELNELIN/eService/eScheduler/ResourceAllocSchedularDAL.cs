@@ -10,8 +10,6 @@ using System.Net.Sockets;
 using eInfra.Logging;
 using MELNELIN.eService.Common;
 using eService.eScheduler.LaborEntry;
-using MELNELIN.eService.BO;
-using MELNELIN.eScheduler;
 
 namespace MELNELIN.eService.eScheduler
 {

@@ -1,11 +1,7 @@
 using System;
 using System.Data;
-using eInfra.Utilities;
 using eInfra.Logging;
-using eInfra.EmailHandler;
 using System.Web;
-using eInfra.EmailDetails;
-using MELNELIN.eService.MsgTemplate.Adapter;
 using System.Collections;
 using System.Data.SqlClient;
 using MELNELIN.eService.eScheduler;
@@ -13,14 +9,9 @@ using eService.eScheduler;
 using System.Globalization;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
-using MELNELIN.eService.PushNotification;
 using eInfra.PushNotification;
-using MELNELIN.eService.ServicePortal.Connectivity.Connector;
 using Newtonsoft.Json;
 using System.Web.Script.Serialization;
-using MELNELIN.eService.eAssetInterface.BOD.Handlers;
-using MELNELIN.eService.MobileAssignmentService;
-using eService.WDSService.Client;
 
 namespace MELNELIN.eService.eScheduler
 {

@@ -8,7 +8,6 @@ using MELNELIN.IDMManager;
 using System.Web;
 using System.Web.Configuration;
 using System.Web.Caching;
-using eInfra.Admin;
 using eInfra.MailDetailsAdapter;
 using eInfra.Logging;
 using eInfra.PushNotification;

@@ -15,7 +15,6 @@ using System.Linq;
 
 using System.Web;
 
-using DataAccess;
 
 using eInfra.Logging;
 
@@ -30,9 +29,7 @@ using eService.eScheduler.SegmentText;
 
 using MELNELIN.eInfra.DiagnosticsSetup;
 
-using MELNELIN.IDM.Business.Interfaces;
 
-using MELNELIN.IDM.Business;
 
 
 

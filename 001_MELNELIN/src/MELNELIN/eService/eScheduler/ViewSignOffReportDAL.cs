@@ -8,6 +8,7 @@ using System.Web;
 using eInfra.Logging;
 using eInfra.DiagnosticsSetup;
 using System.Collections.Generic;
+using eService.eScheduler;
 
 using MELNELIN.IDMManager.IdmManager;
 using MELNELIN.IDMManager.DataContracts;

@@ -1,0 +1,94 @@
+using System;
+using System.Data;
+using System.Data.Common;
+using System.Net.Mail;
+using MELNELIN.eService.Common;
+using MELNELIN.eService.eScheduler;
+using Microsoft.Practices.EnterpriseLibrary.Data;
+
+namespace eInfra.MailDetailsAdapter
+{
+    /// <summary>
+    /// Mails to technicians about their assignments: the template (subject, body, SendMail flag) comes from
+    /// the eInfra database, the order and the technician's address from the ERP, and the mail goes out
+    /// through System.Net.Mail as the configuration's mailSettings say. Body and subject may hold the
+    /// placeholders {Technician} {ServiceOrder} {Segment} {Line} {Customer} {Address} {Description}
+    /// {Start} {End}.
+    /// </summary>
+    public class MailDetails
+    {
+        private readonly string notifyBy;
+
+        public MailDetails() : this("email")
+        {
+        }
+
+        /// <param name="notifyBy">email, sms or both (the NotifyBy setting); only email and both send a mail.</param>
+        public MailDetails(string notifyBy)
+        {
+            this.notifyBy = Convert.ToString(notifyBy).ToLower();
+        }
+
+        /// <summary>
+        /// The template's row: TemplateName, Subject, Body, SendMail.
+        /// </summary>
+        public DataSet GetTemplateDetailsByName(string templateName, string language)
+        {
+            Database database = DatabaseFactory.CreateDatabase(eServiceConstants.CONNECTION_STRING);
+            DbCommand command = database.GetStoredProcCommand(DBProperties.SP_GET_TEMPLATE_DETAILS_BY_NAME);
+            database.AddInParameter(command, DBProperties.PARAM_TEMPLATE_NAME, DbType.String, templateName);
+            return database.ExecuteDataSet(command);
+        }
+
+        /// <summary>
+        /// Mails the technician the assignment of a segment ("order-segment") from start to end, times in the
+        /// technician's time zone. Returns true when a mail was sent.
+        /// </summary>
+        public bool SendAssignmentMail(string company, string resourceId, string serviceOrder, string lineNumber, TimeZoneInfo timeZone,
+            DateTime start, DateTime end, string user, string erpDataLang)
+        {
+            string[] order = serviceOrder.Split('-');
+            return Send("AllocationMailTemplate", company, resourceId, order[0], order[1], lineNumber,
+                start.ToString("g") + " (" + timeZone.Id + ")", end.ToString("g") + " (" + timeZone.Id + ")", user, erpDataLang);
+        }
+
+        private bool Send(string templateName, string company, string resourceId, string serviceOrder, string segment, string lineNumber,
+            string start, string end, string user, string erpDataLang)
+        {
+            if (notifyBy != "email" && notifyBy != "both")
+                return false;
+            DataTable template = GetTemplateDetailsByName(templateName, "").Tables[0];
+            if (template.Rows.Count == 0 || !string.Equals(Convert.ToString(template.Rows[0]["SendMail"]), "true", StringComparison.OrdinalIgnoreCase))
+                return false;
+
+            Database erp = DatabaseFactory.CreateDatabase(eServiceConstants.BAAN_CONNECTION_STRING);
+            DbCommand command = erp.GetStoredProcCommand(DBProperties.SP_GET_TechContactDetails);
+            erp.AddInParameter(command, DBProperties.PARAM_COMPANYNAME, DbType.String, company);
+            erp.AddInParameter(command, DBProperties.PARAM_EMPNO, DbType.String, resourceId);
+            DataTable technician = erp.ExecuteDataSet(command).Tables[0];
+            if (technician.Rows.Count == 0 || Convert.ToString(technician.Rows[0]["EmailId"]) == string.Empty)
+                return false;
+
+            DataTable details = new ServiceOrderSegmentDAL().GetServiceOrderSegmentDetails(company, serviceOrder, Convert.ToInt32(segment), lineNumber,
+                user, string.IsNullOrEmpty(erpDataLang) ? eServiceConstants.DEFAULT_DATA_LANGUAGE : erpDataLang).Tables[0];
+            DataRow row = details.Rows.Count > 0 ? details.Rows[0] : null;
+            Func<string, string> fill = text => text
+                .Replace("{Technician}", Convert.ToString(technician.Rows[0]["EmployeeName"]))
+                .Replace("{ServiceOrder}", serviceOrder).Replace("{Segment}", segment).Replace("{Line}", lineNumber)
+                .Replace("{Customer}", row == null ? "" : Convert.ToString(row["CustomerName"]))
+                .Replace("{Address}", row == null ? "" : string.Join(", ", Convert.ToString(row["WorkAddr1"]), Convert.ToString(row["WorkCity"])))
+                .Replace("{Description}", row == null ? "" : Convert.ToString(row["SegmentDesc"]))
+                .Replace("{Start}", start).Replace("{End}", end);
+
+            using (MailMessage mail = new MailMessage())
+            using (SmtpClient client = new SmtpClient())
+            {
+                mail.To.Add(Convert.ToString(technician.Rows[0]["EmailId"]));
+                mail.Subject = fill(Convert.ToString(template.Rows[0]["Subject"]));
+                mail.Body = fill(Convert.ToString(template.Rows[0]["Body"]));
+                client.Send(mail);
+            }
+            return true;
+        }
+    }
+}
