@@ -11,11 +11,9 @@ using MELNELIN.eInfra.Admin;
 using MELNELIN.eInfra.User;
 using MELNELIN.eInfra.Admin.DAL;
 using MELNELIN.eInfra.DiagnosticsSetup;
-using MELNELIN.eInfra.MailDetailsAdapter;
 using eInfra.Logging;
 using System.Web;
 using Newtonsoft.Json;
-using MELNELIN.eService.eScheduler.DAL;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Converters;
 public partial class _Default : BasePage, System.Web.SessionState.IRequiresSessionState

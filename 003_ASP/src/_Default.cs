@@ -12,7 +12,6 @@ using System.Web.UI.HtmlControls;
 using MELNELIN.eInfra.DiagnosticsSetup;
 
 using MELNELIN.eService.eScheduler;
-using MELNELIN.eInfra.MailDetailsAdapter;
 using MELNELIN.eInfra.Admin;
 using eInfra.Logging;
 using System.Linq;

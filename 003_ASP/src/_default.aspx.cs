@@ -19,19 +19,6 @@ using Newtonsoft.Json;
 
 public partial class _Default : BasePage
 {
-    /// <summary>
-    /// dsDetail is filled elsewhere in the page, and both RowDataBound handlers index into its
-    /// first table.
-    /// </summary>
-    private DataSet dsDetail;
-    private string Format;
-    ////////Log file//////
-    private string className;
-    private string source;
-    /// <summary>
-    /// htAppSetting is static, so it is shared by every request and user of this page.
-    /// </summary>
-    private static Hashtable htAppSetting;
     protected void gvDetail1_RowDataBound(object sender, GridViewRowEventArgs e)
     {
         try

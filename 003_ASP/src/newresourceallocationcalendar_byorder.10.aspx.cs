@@ -13,7 +13,7 @@ public partial class _Default : BasePage
     /// Record of one notification to a foreman; every field, including the creation date, is kept
     /// as a plain string.
     /// </summary>
-    public class Notification
+    public partial class Notification
     {
         public string ServiceCenter { get; set; }
         public string SONo { get; set; }

@@ -3,7 +3,6 @@ using System.Data;
 using System.Web;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using eInfra.Admin;
 using eInfra.Logging;
 using System.Configuration;
 using System.Web.SessionState;

@@ -13,10 +13,8 @@ using System.Globalization;
 using eService.eScheduler;
 using eInfra.Logging;
 using eInfra.PushNotification;
-using eService.Components.DataAccess;
 using MELNELIN.eService.eScheduler;
 using System.Data.SqlClient;
-using MELNELIN.eInfra.Utility.DAL.Utility;
 using Image = System.Web.UI.WebControls.Image;
 
 public partial class _Default : BasePage, System.Web.SessionState.IRequiresSessionState

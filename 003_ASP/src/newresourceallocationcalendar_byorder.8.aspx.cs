@@ -35,9 +35,7 @@ using eInfra.Logging;
 
 using System.Diagnostics;
 
-using MELNELIN.eInfra.BOUtility;
 
-using MELNELIN.eService.eScheduler.QueryComponents.EmployeeLeave;
 #endregion
 
 #endregion

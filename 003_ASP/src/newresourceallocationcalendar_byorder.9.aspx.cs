@@ -1,8 +1,6 @@
 #region NameSpaces
 
 using eInfra.Logging;
-using eService.Admin;
-using eService.scheduler;
 using System;
 using System.Web;
 using System.Web.Security;

@@ -14,18 +14,11 @@ using System.Web.UI;
 using System.Security.Cryptography;
 using System.Text;
 using System.Drawing.Printing;
-using eServiceCommon;
-using eWorld.UI;
 using Newtonsoft.Json;
 using System.Web.Services;
 using System.CodeDom;
 
-using eInfra.Admin;
-using eInfra.MailDetails;
 using eInfra.Logging;
-using eInfra.User;
-using eService.Portal.BaseServices;
-using eInfra.Contract;
 
 public partial class _Default : BasePage, System.Web.SessionState.IRequiresSessionState
 {

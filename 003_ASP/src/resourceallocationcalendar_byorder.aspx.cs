@@ -12,7 +12,6 @@ using eInfra.Logging;
 using System.Globalization;
 using System.Text;
 using System.Web.Services;
-using eInfra.User;
 using eInfra.PushNotification;
 using System.Xml.Serialization;
 using System.Web.Configuration;

@@ -1,7 +1,5 @@
 #pragma warning disable 1591
 
-namespace ASP
-{
     using MELNELIN.eInfra.DiagnosticsSetup;
     using System;
     using System.Data;
@@ -580,4 +578,3 @@ namespace ASP
         }
 
     }
-}

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Net.Mail;
+using System.Web;
 using MELNELIN.eService.Common;
 using MELNELIN.eService.eScheduler;
 using Microsoft.Practices.EnterpriseLibrary.Data;
@@ -12,7 +13,7 @@ namespace eInfra.MailDetailsAdapter
     /// Mails to technicians about their assignments: the template (subject, body, SendMail flag) comes from
     /// the eInfra database, the order and the technician's address from the ERP, and the mail goes out
     /// through System.Net.Mail as the configuration's mailSettings say. Body and subject may hold the
-    /// placeholders {Technician} {ServiceOrder} {Segment} {Line} {Customer} {Address} {Description}
+    /// placeholders {Technician} {Sender} {ServiceOrder} {Segment} {Line} {Customer} {Address} {Description}
     /// {Start} {End}.
     /// </summary>
     public class MailDetails
@@ -47,12 +48,42 @@ namespace eInfra.MailDetailsAdapter
         public bool SendAssignmentMail(string company, string resourceId, string serviceOrder, string lineNumber, TimeZoneInfo timeZone,
             DateTime start, DateTime end, string user, string erpDataLang)
         {
-            string[] order = serviceOrder.Split('-');
-            return Send("AllocationMailTemplate", company, resourceId, order[0], order[1], lineNumber,
+            return Send("AllocationMailTemplate", company, resourceId, user, serviceOrder, lineNumber,
                 start.ToString("g") + " (" + timeZone.Id + ")", end.ToString("g") + " (" + timeZone.Id + ")", user, erpDataLang);
         }
 
-        private bool Send(string templateName, string company, string resourceId, string serviceOrder, string segment, string lineNumber,
+        /// <summary>
+        /// Tells the technician of an allocation ("Allocate", "allocation", "Reallocation") or a deallocation ("deallocate",
+        /// "deallocation", "Redeallocation") of a segment ("order-segment"), sent by the employee given.
+        /// </summary>
+        public bool NotifyUser(string action, string company, string resourceId, string employeeId, string serviceOrder)
+        {
+            return NotifyUser(action, company, resourceId, employeeId, serviceOrder, "", "", "");
+        }
+
+        /// <summary>As above, for one line of the assignment; its times come from the ERP.</summary>
+        public bool NotifyUser(string action, string company, string resourceId, string employeeId, string serviceOrder, string lineNumber)
+        {
+            return NotifyUser(action, company, resourceId, employeeId, serviceOrder, lineNumber, "", "");
+        }
+
+        /// <summary>As above, for the times given.</summary>
+        public bool NotifyUser(string action, string company, string resourceId, string employeeId, string serviceOrder, string startDate, string endDate)
+        {
+            return NotifyUser(action, company, resourceId, employeeId, serviceOrder, "", startDate, endDate);
+        }
+
+        private bool NotifyUser(string action, string company, string resourceId, string employeeId, string serviceOrder, string lineNumber,
+            string startDate, string endDate)
+        {
+            string template = action.ToLower().Contains("dealloc") ? "DeallocationMailTemplate" : "AllocationMailTemplate";
+            HttpContext context = HttpContext.Current;
+            string user = context != null ? Convert.ToString(context.Session["CURRENT_USER"]) : employeeId;
+            string erpDataLang = context != null ? Convert.ToString(context.Session["CURR_USER_ERPDATALANG"]) : "";
+            return Send(template, company, resourceId, employeeId, serviceOrder, lineNumber, startDate, endDate, user, erpDataLang);
+        }
+
+        private bool Send(string templateName, string company, string resourceId, string sender, string serviceOrder, string lineNumber,
             string start, string end, string user, string erpDataLang)
         {
             if (notifyBy != "email" && notifyBy != "both")
@@ -69,12 +100,23 @@ namespace eInfra.MailDetailsAdapter
             if (technician.Rows.Count == 0 || Convert.ToString(technician.Rows[0]["EmailId"]) == string.Empty)
                 return false;
 
-            DataTable details = new ServiceOrderSegmentDAL().GetServiceOrderSegmentDetails(company, serviceOrder, Convert.ToInt32(segment), lineNumber,
-                user, string.IsNullOrEmpty(erpDataLang) ? eServiceConstants.DEFAULT_DATA_LANGUAGE : erpDataLang).Tables[0];
-            DataRow row = details.Rows.Count > 0 ? details.Rows[0] : null;
+            string[] order = serviceOrder.Split('-');
+            string segment = order.Length > 1 ? order[1] : "";
+            DataRow row = null;
+            if (segment != "")
+            {
+                DataTable details = new ServiceOrderSegmentDAL().GetServiceOrderSegmentDetails(company, order[0], Convert.ToInt32(segment),
+                    lineNumber == "" ? "0" : lineNumber, user, erpDataLang == "" ? eServiceConstants.DEFAULT_DATA_LANGUAGE : erpDataLang).Tables[0];
+                row = details.Rows.Count > 0 ? details.Rows[0] : null;
+            }
+            if (start == "" && row != null && row["StartDate"] != DBNull.Value)
+            {
+                start = Convert.ToDateTime(row["StartDate"]).ToString("g") + " UTC";
+                end = Convert.ToDateTime(row["EndDate"]).ToString("g") + " UTC";
+            }
             Func<string, string> fill = text => text
-                .Replace("{Technician}", Convert.ToString(technician.Rows[0]["EmployeeName"]))
-                .Replace("{ServiceOrder}", serviceOrder).Replace("{Segment}", segment).Replace("{Line}", lineNumber)
+                .Replace("{Technician}", Convert.ToString(technician.Rows[0]["EmployeeName"])).Replace("{Sender}", sender)
+                .Replace("{ServiceOrder}", order[0]).Replace("{Segment}", segment).Replace("{Line}", lineNumber)
                 .Replace("{Customer}", row == null ? "" : Convert.ToString(row["CustomerName"]))
                 .Replace("{Address}", row == null ? "" : string.Join(", ", Convert.ToString(row["WorkAddr1"]), Convert.ToString(row["WorkCity"])))
                 .Replace("{Description}", row == null ? "" : Convert.ToString(row["SegmentDesc"]))

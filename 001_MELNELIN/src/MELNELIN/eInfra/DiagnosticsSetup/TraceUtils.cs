@@ -16,5 +16,10 @@ namespace MELNELIN.eInfra.DiagnosticsSetup
         {
             Trace.WriteLine("Exit " + methodName);
         }
+
+        public static void TraceClassExit(string className)
+        {
+            Trace.WriteLine("Exit class " + className);
+        }
     }
 }

@@ -11,8 +11,6 @@ namespace MELNELIN.eInfra.Admin.DAL
     /// </summary>
     public class ApplicationSettings
     {
-        private const string CONNECTION_STRING = "eInfraDBConnectionString";
-
         private static string Procedure(string name)
         {
             return "[" + ConfigurationManager.AppSettings["DBObjectOwner"] + "].[" + name + "]";
@@ -23,12 +21,44 @@ namespace MELNELIN.eInfra.Admin.DAL
         /// </summary>
         public Hashtable GetApplicationSettings()
         {
-            Database database = DatabaseFactory.CreateDatabase(CONNECTION_STRING);
-            DbCommand command = database.GetStoredProcCommand(Procedure("eInfra_GetApplicationSettings"));
             Hashtable settings = new Hashtable();
-            foreach (DataRow row in database.ExecuteDataSet(command).Tables[0].Rows)
+            foreach (DataRow row in Execute("eInfra_GetApplicationSettings").Tables[0].Rows)
                 settings[row["SettingKey"].ToString()] = row["SettingValue"].ToString();
             return settings;
+        }
+
+        /// <summary>
+        /// The user's service centres in the company ("Service Center", comma separated) and the default one
+        /// ("Default Service Center").
+        /// </summary>
+        public DataSet GetServiceCenterByUserandCompany(string userName, string company)
+        {
+            return Execute("eInfra_GetServiceCenterByUserandCompany", "@UserName", userName, "@AppName", null, "@Company", company);
+        }
+
+        /// <summary>
+        /// The company's service centres among a list ('A','B'): ServiceCenter, ServiceCenterDesc.
+        /// </summary>
+        public DataSet GetAllServiceCentersbyCompany(string company, string serviceCenterList)
+        {
+            return Execute("eInfra_GetAllServiceCentersbyCompany", "@Company", company, "@ServiceCenterList", serviceCenterList);
+        }
+
+        /// <summary>
+        /// Runs an eInfra procedure on the named connection with string parameters (name, value, name, value...).
+        /// </summary>
+        internal static DataSet Execute(string procedure, params string[] namesAndValues)
+        {
+            return Execute(eInfraConstants.CONNECTION_STRING, procedure, namesAndValues);
+        }
+
+        internal static DataSet Execute(string connectionStringName, string procedure, params string[] namesAndValues)
+        {
+            Database database = DatabaseFactory.CreateDatabase(connectionStringName);
+            DbCommand command = database.GetStoredProcCommand(Procedure(procedure));
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+                database.AddInParameter(command, namesAndValues[i], DbType.String, namesAndValues[i + 1]);
+            return database.ExecuteDataSet(command);
         }
     }
 }

@@ -1,0 +1,2 @@
+// The page pieces derive from BasePage of the eInfra infrastructure.
+global using MELNELIN.eInfra;

@@ -1,0 +1,144 @@
+-- Stand-in sample data of the ERP and eInfra, loaded with the database by scripts/db.sh
+-- Company 100 with two service centres, four technicians with shifts, six service orders with their segments, one
+-- assignment, one organisation holiday and one leave in the current week (dates relative to CURDATE(), times UTC),
+-- the board's customised grid columns and notification icons, two notifications, and the sign-in user "demo".
+-- Text that the board joins with commas (names, contacts, telephones, jobs, units, models) holds no comma.
+
+INSERT INTO ERP_Company (Company, CompanyDesc, LaborRateTimeUnit) VALUES ('100', 'Demo Equipment Services', 'hrs');
+
+INSERT INTO ERP_ServiceCenter (Company, ServiceCenterID, ServiceCenterDesc, DeptAddr1, DeptAddr2, DeptAptNum, DeptPost, DeptCity,
+  DeptState, DeptZip, DeptCntry, WorkCounty, WorkArea) VALUES
+ ('100', 'SC1', 'North Service Centre', '12 Harbour Road', 'Building A', '1', 'PO Box 11', 'Springfield', 'IL', '62701', 'USA', 'Sangamon', 'North'),
+ ('100', 'SC2', 'South Service Centre', '480 Industrial Way', '', '', '', 'Decatur', 'IL', '62521', 'USA', 'Macon', 'South');
+
+INSERT INTO ERP_Employee (Company, EmpNo, EmployeeName1, EmployeeName2, FirstName, LastName, ServiceCenter, Foreman, EmailId,
+  Telephone, Skill1, Skill2, Skill3, Latitude, Longitude, LocationModifiedOn) VALUES
+ ('100', 'T100', 'Adams John', 'John Adams', 'John', 'Adams', 'SC1', 'F01', 'john.adams@example.invalid', '217 555 0101',
+  'ELEC', 'HYD', NULL, 39.7990, -89.6440, UTC_TIMESTAMP()),
+ ('100', 'T200', 'Baker Mary', 'Mary Baker', 'Mary', 'Baker', 'SC1', 'F01', 'mary.baker@example.invalid', '217 555 0102',
+  'ENG', 'ELEC', NULL, 39.7817, -89.6501, UTC_TIMESTAMP()),
+ ('100', 'T300', 'Clark Peter', 'Peter Clark', 'Peter', 'Clark', 'SC2', 'F02', 'peter.clark@example.invalid', '217 555 0103',
+  'HYD', NULL, NULL, 39.8403, -88.9548, UTC_TIMESTAMP()),
+ ('100', 'T400', 'Davis Anna', 'Anna Davis', 'Anna', 'Davis', 'SC2', 'F02', 'anna.davis@example.invalid', '217 555 0104',
+  'ENG', 'HYD', 'ELEC', 39.8500, -88.9300, UTC_TIMESTAMP());
+
+INSERT INTO ERP_EmployeeShift (Company, EmpNo, ShiftName, ShiftStart, ShiftEnd, WeekOff) VALUES
+ ('100', 'T100', 'Day', '08:00', '17:00', ''),
+ ('100', 'T200', 'Day', '08:00', '17:00', ''),
+ ('100', 'T300', 'Early', '06:00', '14:00', ''),
+ ('100', 'T400', 'Day', '09:00', '18:00', 'Saturday~Sunday~');
+
+INSERT INTO ERP_ServiceOrder (Company, ServiceOrder, ServiceCenter, ServiceOrderDesc, CustomerCode, CustomerName, InvCustomerName,
+  CustomerContact, ContactName, ContactTelephone, Foreman, ForemanName, BlockedForCredit, BlockedForEstimate, PromiseDate, EffectiveDate,
+  UnitNumber, UnitNumberDesc, ModelNumber, ModelNumberDesc, SerialNumber, Manufacturer, ManufacturerDesc, CustMachine,
+  WorkSiteAddressCode, WorkAddr1, WorkAddr2, WorkAptNum, WorkPost, WorkCity, WorkState, WorkZip, WorkCntry, WorkCounty, WorkArea,
+  Latitude, Longitude, EquipLastLocUpdatedOn, WarrantyEndDate) VALUES
+ ('100', '1001', 'SC1', 'Hydraulic leak on excavator', 'C100', 'Northwind Traders', 'Northwind Traders', 'CC1', 'Laura Callahan', '217 555 0201',
+  'F01', 'Frank Foreman', 'No', 'No', CURDATE() + INTERVAL 7 DAY, CURDATE() - INTERVAL 3 DAY,
+  'U1001', 'Excavator 320', 'EX320', 'Hydraulic excavator 20 t', 'SN320001', 'CAT', 'Caterpillar', 'CM01',
+  'A100', '100 Main Street', '', '', '', 'Springfield', 'IL', '62702', 'USA', 'Sangamon', 'North', 39.8010, -89.6430, UTC_TIMESTAMP(), NULL),
+ ('100', '1002', 'SC1', 'Engine service 500 h', 'C200', 'Contoso Builders', 'Contoso Finance', 'CC2', 'Nancy Davolio', '217 555 0202',
+  'F01', 'Frank Foreman', 'No', 'No', CURDATE() + INTERVAL 5 DAY, CURDATE() - INTERVAL 5 DAY,
+  'U1002', 'Wheel loader 950', 'WL950', 'Wheel loader 950 GC', 'SN950002', 'CAT', 'Caterpillar', 'CM02',
+  'A200', '25 Quarry Lane', 'Gate 2', '', '', 'Springfield', 'IL', '62703', 'USA', 'Sangamon', 'North', 39.7700, -89.6600, UTC_TIMESTAMP(), NULL),
+ ('100', '1003', 'SC1', 'Crane inspection and repair', 'C300', 'Fabrikam Logistics', 'Fabrikam Logistics', 'CC3', 'Robert King', '217 555 0203',
+  'F01', 'Frank Foreman', 'No', 'No', CURDATE() + INTERVAL 10 DAY, CURDATE() - INTERVAL 2 DAY,
+  'U1003', 'Mobile crane 60', 'MC60', 'Mobile crane 60 t', 'SN600003', 'LIE', 'Liebherr', 'CM03',
+  'A300', '7 Dock Street', '', '', '', 'Springfield', 'IL', '62704', 'USA', 'Sangamon', 'North', 39.7900, -89.6200, UTC_TIMESTAMP(), NULL),
+ ('100', '1004', 'SC1', 'Generator overhaul', 'C400', 'Adventure Works', 'Adventure Works', 'CC4', 'Janet Leverling', '217 555 0204',
+  'F01', 'Frank Foreman', 'Yes', 'No', CURDATE() + INTERVAL 14 DAY, CURDATE() - INTERVAL 1 DAY,
+  'U1004', 'Generator 500 kVA', 'GN500', 'Diesel generator 500 kVA', 'SN500004', 'CUM', 'Cummins', 'CM04',
+  'A400', '3 Power Plaza', '', '', '', 'Springfield', 'IL', '62705', 'USA', 'Sangamon', 'North', 39.8100, -89.6000, UTC_TIMESTAMP(), NULL),
+ ('100', '1005', 'SC2', 'Forklift brake repair', 'C500', 'Litware Foods', 'Litware Holdings', 'CC5', 'Steven Buchanan', '217 555 0205',
+  'F02', 'Grace Foreman', 'No', 'No', CURDATE() + INTERVAL 6 DAY, CURDATE() - INTERVAL 4 DAY,
+  'U1005', 'Forklift 3 t', 'FL30', 'Electric forklift 3 t', 'SN300005', 'TOY', 'Toyota', 'CM05',
+  'A500', '88 Warehouse Road', '', '', '', 'Decatur', 'IL', '62522', 'USA', 'Macon', 'South', 39.8400, -88.9500, UTC_TIMESTAMP(),
+  CURDATE() + INTERVAL 10 DAY),
+ ('100', '1006', 'SC2', 'Compressor breakdown', 'C600', 'Tailspin Energy', 'Tailspin Energy', 'CC6', 'Michael Suyama', '217 555 0206',
+  'F02', 'Grace Foreman', 'No', 'Yes', CURDATE() - INTERVAL 2 DAY, CURDATE() - INTERVAL 8 DAY,
+  'U1006', 'Air compressor 750', 'AC750', 'Portable air compressor 750 cfm', 'SN750006', 'ATC', 'Atlas Copco', 'CM06',
+  'A600', '15 Pipeline Drive', '', '', '', 'Decatur', 'IL', '62523', 'USA', 'Macon', 'South', 39.8300, -88.9700, UTC_TIMESTAMP(), NULL);
+
+-- Statuses: 5 open, 15 released, 40 started.
+INSERT INTO ERP_ServiceSegment (Company, ServiceOrder, Segment, SegmentStatus, BlockedForEstimate, SegmentDesc, JobCode, JobCodeDescription,
+  ServiceType, ServiceTypeDesc, ComponentClass, ComponentClassDesc, EstimatedHrs, TotalPartsShort, Priority,
+  Skill1, Skill2, Skill3, JCSkill1, JCSkill2, JCSkill3, Complaint, Cause, Correction, Coverage, ActualHrs, ServicePlanningDate) VALUES
+ ('100', '1001', 1, 15, 'No', 'Find and fix hydraulic leak', 'HYD01', 'Hydraulic repair', 'REP', 'Repair', 'HYDR', 'Hydraulics', 4.00, 0, 1,
+  'HYD', NULL, NULL, 'HYD', NULL, NULL, 'Oil under the boom', NULL, NULL, 'Customer', 0, NULL),
+ ('100', '1001', 2, 5, 'No', 'Replace hoses', 'HYD02', 'Hose replacement', 'REP', 'Repair', 'HYDR', 'Hydraulics', 2.50, 0, 2,
+  'HYD', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 'Customer', 0, NULL),
+ ('100', '1002', 1, 40, 'No', '500 hour engine service', 'ENG01', 'Engine service', 'PM', 'Planned maintenance', 'ENGN', 'Engine', 6.00, 0, 2,
+  'ENG', NULL, NULL, 'ENG', NULL, NULL, 'Service due', NULL, NULL, 'Contract', 2.00, NULL),
+ ('100', '1003', 1, 15, 'No', 'Annual crane inspection', 'INS01', 'Inspection', 'INS', 'Inspection', 'STRC', 'Structure', 3.00, 0, 3,
+  'ENG', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 'Contract', 0, CURDATE() + INTERVAL 20 DAY),
+ ('100', '1003', 2, 15, 'No', 'Replace slewing gear seal', 'MEC01', 'Mechanical repair', 'REP', 'Repair', 'SLEW', 'Slewing gear', 5.00, 2, 2,
+  'ENG', 'HYD', NULL, NULL, NULL, NULL, 'Grease leak', NULL, NULL, 'Customer', 0, NULL),
+ ('100', '1003', 3, 5, 'No', 'Load test', 'INS02', 'Load test', 'INS', 'Inspection', 'STRC', 'Structure', 2.00, 0, 3,
+  'ENG', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 'Contract', 0, NULL),
+ ('100', '1004', 1, 15, 'No', 'Generator overhaul', 'ELE01', 'Electrical overhaul', 'REP', 'Repair', 'ALTR', 'Alternator', 8.00, 0, 2,
+  'ELEC', NULL, NULL, 'ELEC', NULL, NULL, NULL, NULL, NULL, 'Customer', 0, NULL),
+ ('100', '1005', 1, 15, 'No', 'Brake pads and discs', 'BRK01', 'Brake repair', 'REP', 'Repair', 'BRAK', 'Brakes', 3.50, 0, 1,
+  'HYD', NULL, NULL, NULL, NULL, NULL, 'Brakes noisy', NULL, NULL, 'Warranty', 0, NULL),
+ ('100', '1005', 2, 5, 'No', 'Test drive', 'TST01', 'Function test', 'INS', 'Inspection', 'BRAK', 'Brakes', 1.00, 0, 3,
+  NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 'Warranty', 0, NULL),
+ ('100', '1006', 1, 15, 'No', 'Compressor diagnosis', 'ELE02', 'Electrical diagnosis', 'REP', 'Repair', 'COMP', 'Compressor', 2.00, 0, 1,
+  'ELEC', NULL, NULL, NULL, NULL, NULL, 'Does not start', NULL, NULL, 'Customer', 0, NULL),
+ ('100', '1006', 2, 5, 'Yes', 'Replace compressor element', 'MEC02', 'Element replacement', 'REP', 'Repair', 'COMP', 'Compressor', 7.00, 1, 2,
+  'ENG', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 'Customer', 0, NULL);
+
+-- The assignment of this week: T100 works on 1002-1 today from 09:00 to 12:00 (UTC).
+INSERT INTO ERP_ServiceAssignment (Company, ServiceOrder, Segment, LineNumber, ServiceCenter, ServiceEngineer, PlannedStart, PlannedFinish,
+  AssignmentDuration, UpdateTechnicianInERP, AcceptRejectStatus) VALUES
+ ('100', '1002', 1, 1, 'SC1', 'T100', CURDATE() + INTERVAL 9 HOUR, CURDATE() + INTERVAL 12 HOUR, 3, 'false', '40');
+
+-- Today is a holiday of the south centre; Baker Mary is on leave from yesterday to tomorrow.
+INSERT INTO eInfra_OrganisationHoliday (Organisation_ID, HolidayName, HolidayDate, ServiceCenter) VALUES
+ ('100', 'Founders Day', CURDATE(), 'SC2');
+INSERT INTO eInfra_EmployeeHoliday (Organisation_ID, Employee_ID, Holiday_FromDate, Holiday_ToDate) VALUES
+ ('100', 'T200', CURDATE() - INTERVAL 1 DAY, CURDATE() + INTERVAL 1 DAY);
+
+-- The board's grid columns (ColumnName = HeaderText of the grid column in the markup; "Order", "Segment" and
+-- "Notification" stay in place and are not listed) and notification icons (index 0..5 = imgOrderNotifi0..5/imgSegNotifi0..5).
+INSERT INTO eInfra_GridColumn (ColumnId, Type, SubType, ColumnName, DefaultOrder, DefaultVisible) VALUES
+ (1, 'Order', 'Header', 'Customer', 1, TRUE), (2, 'Order', 'Header', 'Invoice Customer', 2, TRUE),
+ (3, 'Order', 'Header', 'Model', 3, TRUE), (4, 'Order', 'Header', 'Serial No', 4, TRUE),
+ (5, 'Order', 'Header', 'Service Center', 5, TRUE), (6, 'Order', 'Header', 'Work Site Address', 6, TRUE),
+ (7, 'Order', 'Header', 'Order Status', 7, TRUE),
+ (11, 'Order', 'Segment', 'Job', 1, TRUE), (12, 'Order', 'Segment', 'Priority', 2, TRUE),
+ (13, 'Order', 'Segment', 'Segment Description', 3, TRUE), (14, 'Order', 'Segment', 'Component Class', 4, TRUE),
+ (15, 'Order', 'Segment', 'Promise Date', 5, TRUE), (16, 'Order', 'Segment', 'Estimated Hours', 6, TRUE),
+ (17, 'Order', 'Segment', 'Work Progress', 7, TRUE), (18, 'Order', 'Segment', 'Work Site Address', 8, TRUE),
+ (19, 'Order', 'Segment', 'Technician', 9, TRUE), (20, 'Order', 'Segment', 'Segment Status', 10, TRUE),
+ (31, 'More', 'Header', 'Equipment', 1, TRUE), (32, 'More', 'Header', 'Foreman', 2, TRUE),
+ (33, 'More', 'Header', 'Unit', 3, TRUE), (34, 'More', 'Header', 'Customer Unit', 4, TRUE),
+ (41, 'More', 'Segment', 'Start Date', 1, TRUE), (42, 'More', 'Segment', 'End Date', 2, TRUE),
+ (43, 'More', 'Segment', 'Scheduled Hours', 3, TRUE), (44, 'More', 'Segment', 'Actual Hours', 4, TRUE),
+ (45, 'More', 'Segment', 'Estimated Hours', 5, TRUE);
+
+INSERT INTO eInfra_NotificationType (NotifnId, NotifnName, NotifnValue, notifnImgPath, DefaultOrder, DefaultVisible) VALUES
+ (1, 'Back Ordered Parts', '_BackOrder_', '../Images/ThumbDown.svg', 1, TRUE),
+ (2, 'Warranty', '_WarrantyExpDays_', '../Images/warranty.svg', 2, TRUE),
+ (3, 'Blocked for credit', '_BlockForCredit_', '../Images/BlockedForCredit.svg', 3, TRUE),
+ (4, 'Blocked for estimate', '_BlockForEstimate_', '../Images/BlockedForEstimate.svg', 4, TRUE),
+ (5, 'Service Planning', '_ServicePlannedDate_', '../Images/ServicePlanningBlack.svg|../Images/ServicePlanningGreen.svg', 5, TRUE),
+ (6, 'Promise Date Expired', '_PromiseDateExp_', '../Images/Icons/alert.svg', 6, TRUE);
+
+-- Two unread notifications of the north centre (the bell).
+INSERT INTO eInfra_Notification (Company, ServiceCenter, SONo, SOSNo, OtherLineNo, TechnicianCode, ForemanUser, EstimatedStartTime,
+  EstimatedEndTime, MessageCode, NotificationMessage, IsRead, CreationDate) VALUES
+ ('100', 'SC1', '1002', '1', '1', 'T100', 'demo', CURDATE() + INTERVAL 9 HOUR, CURDATE() + INTERVAL 12 HOUR, 'DELAY',
+  'Work on 1002-1 started late', FALSE, UTC_TIMESTAMP()),
+ ('100', 'SC1', '1001', '1', '0', '', 'demo', NULL, NULL, 'PROMISE', 'Promise date of 1001 is near', FALSE, UTC_TIMESTAMP());
+
+-- The sign-in user "demo" of the application eScheduler in company 100: service centres and access rights.
+INSERT INTO eInfra_UserServiceCenter (UserName, AppName, Company, ServiceCenters, DefaultCompany, DefaultServiceCenter) VALUES
+ ('demo', 'eScheduler', '100', 'SC1,SC2', '100', 'SC1');
+INSERT INTO eInfra_AccessRights (UserName, AppName, Menu, CanView, CanEdit, CanNew, CanDelete) VALUES
+ ('demo', 'eScheduler', 'changecompany', TRUE, TRUE, TRUE, TRUE),
+ ('demo', 'eScheduler', 'changeservicecenter', TRUE, TRUE, TRUE, TRUE),
+ ('demo', 'eScheduler', 'notifications', TRUE, TRUE, TRUE, TRUE),
+ ('demo', 'eScheduler', 'scheduleallocations', TRUE, TRUE, TRUE, TRUE),
+ ('demo', 'eScheduler', 'suitablemechanic', TRUE, TRUE, TRUE, TRUE),
+ ('demo', 'eScheduler', 'viewexceptionreport', TRUE, TRUE, TRUE, TRUE),
+ ('demo', 'eScheduler', 'viewreport', TRUE, TRUE, TRUE, TRUE),
+ ('demo', 'eScheduler', 'viewserviceorderagingreport', TRUE, TRUE, TRUE, TRUE);
