@@ -138,7 +138,7 @@ public partial class _Default : BasePage
                     else
                     {
                         DataView dv = new DataView();
-                        dv = DsSCWithDesc.Tables[0].AsDataView();
+                        dv = new DataView(DsSCWithDesc.Tables[0]);
                         dv.RowFilter = "ServiceCenter='" + split[1].Trim().Replace("'", "''") + "'";
                         if (dv.ToTable().Rows.Count > 0)
                         {

@@ -486,7 +486,7 @@ public partial class _Default : BasePage
     /// <param name="ServiceOrder"></param>
     /// <param name="resourceID"></param>
     /// <param name="LineNumber"></param>
-    [WebMethod]
+    [WebMethod(MessageName = "SendDeallocationMailToTechByLine")]
     public static void SendDeallocationMailToTech(string ServiceOrder, string resourceID, string LineNumber)
     {
         string methodName = "_ByOrder.SendDeallocationMailToTech";

@@ -32,7 +32,7 @@ public partial class _Default : BasePage, System.Web.SessionState.IRequiresSessi
     /// held per page.
     /// </summary>
     protected static StringBuilder strTargetElements;
-    private DataSet DsSCWithDesc = new DataSet();
+    private DataSet DsSCWithDesc;
     private DataSet objDS = new DataSet();
     private DataSet dsLeaves;
     private DataSet dsEmpLeaves;

@@ -1,7 +1,7 @@
 -- Stand-in sample data of the ERP and eInfra, loaded with the database by scripts/db.sh
 -- Company 100 with two service centres, four technicians with shifts, six service orders with their segments, one
 -- assignment, one organisation holiday and one leave in the current week (dates relative to CURDATE(), times UTC),
--- the board's customised grid columns and notification icons, two notifications, and the sign-in user "demo".
+-- two notifications, and the sign-in user "demo".
 -- Text that the board joins with commas (names, contacts, telephones, jobs, units, models) holds no comma.
 
 INSERT INTO ERP_Company (Company, CompanyDesc, LaborRateTimeUnit) VALUES ('100', 'Demo Equipment Services', 'hrs');
@@ -96,32 +96,6 @@ INSERT INTO eInfra_OrganisationHoliday (Organisation_ID, HolidayName, HolidayDat
  ('100', 'Founders Day', CURDATE(), 'SC2');
 INSERT INTO eInfra_EmployeeHoliday (Organisation_ID, Employee_ID, Holiday_FromDate, Holiday_ToDate) VALUES
  ('100', 'T200', CURDATE() - INTERVAL 1 DAY, CURDATE() + INTERVAL 1 DAY);
-
--- The board's grid columns (ColumnName = HeaderText of the grid column in the markup; "Order", "Segment" and
--- "Notification" stay in place and are not listed) and notification icons (index 0..5 = imgOrderNotifi0..5/imgSegNotifi0..5).
-INSERT INTO eInfra_GridColumn (ColumnId, Type, SubType, ColumnName, DefaultOrder, DefaultVisible) VALUES
- (1, 'Order', 'Header', 'Customer', 1, TRUE), (2, 'Order', 'Header', 'Invoice Customer', 2, TRUE),
- (3, 'Order', 'Header', 'Model', 3, TRUE), (4, 'Order', 'Header', 'Serial No', 4, TRUE),
- (5, 'Order', 'Header', 'Service Center', 5, TRUE), (6, 'Order', 'Header', 'Work Site Address', 6, TRUE),
- (7, 'Order', 'Header', 'Order Status', 7, TRUE),
- (11, 'Order', 'Segment', 'Job', 1, TRUE), (12, 'Order', 'Segment', 'Priority', 2, TRUE),
- (13, 'Order', 'Segment', 'Segment Description', 3, TRUE), (14, 'Order', 'Segment', 'Component Class', 4, TRUE),
- (15, 'Order', 'Segment', 'Promise Date', 5, TRUE), (16, 'Order', 'Segment', 'Estimated Hours', 6, TRUE),
- (17, 'Order', 'Segment', 'Work Progress', 7, TRUE), (18, 'Order', 'Segment', 'Work Site Address', 8, TRUE),
- (19, 'Order', 'Segment', 'Technician', 9, TRUE), (20, 'Order', 'Segment', 'Segment Status', 10, TRUE),
- (31, 'More', 'Header', 'Equipment', 1, TRUE), (32, 'More', 'Header', 'Foreman', 2, TRUE),
- (33, 'More', 'Header', 'Unit', 3, TRUE), (34, 'More', 'Header', 'Customer Unit', 4, TRUE),
- (41, 'More', 'Segment', 'Start Date', 1, TRUE), (42, 'More', 'Segment', 'End Date', 2, TRUE),
- (43, 'More', 'Segment', 'Scheduled Hours', 3, TRUE), (44, 'More', 'Segment', 'Actual Hours', 4, TRUE),
- (45, 'More', 'Segment', 'Estimated Hours', 5, TRUE);
-
-INSERT INTO eInfra_NotificationType (NotifnId, NotifnName, NotifnValue, notifnImgPath, DefaultOrder, DefaultVisible) VALUES
- (1, 'Back Ordered Parts', '_BackOrder_', '../Images/ThumbDown.svg', 1, TRUE),
- (2, 'Warranty', '_WarrantyExpDays_', '../Images/warranty.svg', 2, TRUE),
- (3, 'Blocked for credit', '_BlockForCredit_', '../Images/BlockedForCredit.svg', 3, TRUE),
- (4, 'Blocked for estimate', '_BlockForEstimate_', '../Images/BlockedForEstimate.svg', 4, TRUE),
- (5, 'Service Planning', '_ServicePlannedDate_', '../Images/ServicePlanningBlack.svg|../Images/ServicePlanningGreen.svg', 5, TRUE),
- (6, 'Promise Date Expired', '_PromiseDateExp_', '../Images/Icons/alert.svg', 6, TRUE);
 
 -- Two unread notifications of the north centre (the bell).
 INSERT INTO eInfra_Notification (Company, ServiceCenter, SONo, SOSNo, OtherLineNo, TechnicianCode, ForemanUser, EstimatedStartTime,

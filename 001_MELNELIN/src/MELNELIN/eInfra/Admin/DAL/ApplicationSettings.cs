@@ -49,10 +49,10 @@ namespace MELNELIN.eInfra.Admin.DAL
         /// </summary>
         internal static DataSet Execute(string procedure, params string[] namesAndValues)
         {
-            return Execute(eInfraConstants.CONNECTION_STRING, procedure, namesAndValues);
+            return ExecuteOn(eInfraConstants.CONNECTION_STRING, procedure, namesAndValues);
         }
 
-        internal static DataSet Execute(string connectionStringName, string procedure, params string[] namesAndValues)
+        internal static DataSet ExecuteOn(string connectionStringName, string procedure, params string[] namesAndValues)
         {
             Database database = DatabaseFactory.CreateDatabase(connectionStringName);
             DbCommand command = database.GetStoredProcCommand(Procedure(procedure));

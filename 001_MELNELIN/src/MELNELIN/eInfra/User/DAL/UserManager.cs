@@ -23,7 +23,7 @@ namespace MELNELIN.eInfra.User.DAL
         /// </summary>
         public DataSet GetServiceCenterByUserandCompany(string userName, string company)
         {
-            return ApplicationSettings.Execute(connectionStringName, "eInfra_GetServiceCenterByUserandCompany",
+            return ApplicationSettings.ExecuteOn(connectionStringName, "eInfra_GetServiceCenterByUserandCompany",
                 "@UserName", userName, "@AppName", applicationName, "@Company", company);
         }
     }

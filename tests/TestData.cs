@@ -1,0 +1,30 @@
+namespace eScheduler.Tests
+{
+    /// <summary>
+    /// Rows of a test's own: a service centre, a user who works with it (all rights), a technician of it with a
+    /// day shift, and a released order with one segment, all under codes no other test uses.
+    /// </summary>
+    internal class TestData
+    {
+        public readonly string ServiceCenter = TestContext.Unique("C");
+        public readonly string User = TestContext.Unique("u");
+        public readonly string Technician = TestContext.Unique("T");
+        public readonly string Order = TestContext.Unique("O");
+        public const string Company = "100";
+
+        public TestData()
+        {
+            TestContext.Execute("INSERT INTO ERP_ServiceCenter (Company, ServiceCenterID, ServiceCenterDesc, DeptAddr1, DeptCity) VALUES ('100', @p0, @p1, '1 Test Street', 'Testville')",
+                ServiceCenter, "Centre " + ServiceCenter);
+            TestContext.Execute("INSERT INTO eInfra_UserServiceCenter VALUES (@p0, 'eScheduler', '100', @p1, '100', @p1)", User, ServiceCenter);
+            foreach (string menu in new[] { "changecompany", "changeservicecenter", "notifications", "scheduleallocations", "suitablemechanic", "viewexceptionreport", "viewreport", "viewserviceorderagingreport" })
+                TestContext.Execute("INSERT INTO eInfra_AccessRights (UserName, AppName, Menu) VALUES (@p0, 'eScheduler', @p1)", User, menu);
+            TestContext.Execute("INSERT INTO ERP_Employee (Company, EmpNo, EmployeeName1, FirstName, LastName, ServiceCenter, EmailId) VALUES ('100', @p0, @p1, 'Test', @p0, @p2, @p3)",
+                Technician, "Tech " + Technician, ServiceCenter, Technician.ToLowerInvariant() + "@example.com");
+            TestContext.Execute("INSERT INTO ERP_EmployeeShift VALUES ('100', @p0, 'Day', '08:00', '17:00', 'Saturday~Sunday~')", Technician);
+            TestContext.Execute("INSERT INTO ERP_ServiceOrder (Company, ServiceOrder, ServiceCenter, ServiceOrderDesc, CustomerCode, CustomerName, EffectiveDate, PromiseDate) VALUES ('100', @p0, @p1, 'Test order', 'CU1', @p2, UTC_TIMESTAMP(), UTC_TIMESTAMP() + INTERVAL 30 DAY)",
+                Order, ServiceCenter, "Customer " + Order);
+            TestContext.Execute("INSERT INTO ERP_ServiceSegment (Company, ServiceOrder, Segment, SegmentStatus, SegmentDesc, JobCode, EstimatedHrs) VALUES ('100', @p0, 10, 15, 'Repair', 'JC1', 2)", Order);
+        }
+    }
+}
