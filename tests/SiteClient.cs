@@ -50,6 +50,22 @@ namespace eScheduler.Tests
             return Read(client.PostAsync(path, new FormUrlEncodedContent(form)).Result);
         }
 
+        /// <summary>Presses a submit button of the current page (its name and value go with the form).</summary>
+        public string Click(string path, string buttonId, IDictionary<string, string> fields = null)
+        {
+            Dictionary<string, string> all = new Dictionary<string, string>(fields ?? new Dictionary<string, string>());
+            Match button = Regex.Match(Html, "<input[^>]*name=\"([^\"]*\\$" + Regex.Escape(buttonId) + ")\"[^>]*>");
+            all[button.Groups[1].Value] = WebUtility.HtmlDecode(Attribute(button.Value, "value") ?? "");
+            return PostBack(path, "", "", all);
+        }
+
+        /// <summary>The value of an input of the current page, by the end of its ID.</summary>
+        public string ValueOf(string id)
+        {
+            Match input = Regex.Match(Html, "<input[^>]*id=\"[^\"]*" + Regex.Escape(id) + "\"[^>]*>");
+            return input.Success ? WebUtility.HtmlDecode(Attribute(input.Value, "value") ?? "") : null;
+        }
+
         /// <summary>Calls a page method as ScriptManager's PageMethods does; gives the JSON answer.</summary>
         public string PageMethod(string path, string method, string json = "{}")
         {

@@ -45,6 +45,19 @@ namespace eScheduler.Tests
             return prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
         }
 
+        /// <summary>The first column of the first row of a query (values as @p0, @p1, ...), or null.</summary>
+        public static object Scalar(string sql, params object[] values)
+        {
+            using (MySqlConnection connection = new MySqlConnection(ConnectionString))
+            using (MySqlCommand command = new MySqlCommand(sql, connection))
+            {
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                connection.Open();
+                return command.ExecuteScalar();
+            }
+        }
+
         /// <summary>Runs one statement; the values go in as @p0, @p1, ...</summary>
         public static void Execute(string sql, params object[] values)
         {

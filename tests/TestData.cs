@@ -1,3 +1,5 @@
+using System;
+
 namespace eScheduler.Tests
 {
     /// <summary>
@@ -19,12 +21,35 @@ namespace eScheduler.Tests
             TestContext.Execute("INSERT INTO eInfra_UserServiceCenter VALUES (@p0, 'eScheduler', '100', @p1, '100', @p1)", User, ServiceCenter);
             foreach (string menu in new[] { "changecompany", "changeservicecenter", "notifications", "scheduleallocations", "suitablemechanic", "viewexceptionreport", "viewreport", "viewserviceorderagingreport" })
                 TestContext.Execute("INSERT INTO eInfra_AccessRights (UserName, AppName, Menu) VALUES (@p0, 'eScheduler', @p1)", User, menu);
-            TestContext.Execute("INSERT INTO ERP_Employee (Company, EmpNo, EmployeeName1, FirstName, LastName, ServiceCenter, EmailId) VALUES ('100', @p0, @p1, 'Test', @p0, @p2, @p3)",
-                Technician, "Tech " + Technician, ServiceCenter, Technician.ToLowerInvariant() + "@example.com");
-            TestContext.Execute("INSERT INTO ERP_EmployeeShift VALUES ('100', @p0, 'Day', '08:00', '17:00', 'Saturday~Sunday~')", Technician);
+            AddTechnician(Technician, null);
+            AddOrder(Order);
+        }
+
+        /// <summary>A technician of the service centre, working 08:00-17:00 every day, with a skill (or none) and a location.</summary>
+        public string AddTechnician(string technician, string skill)
+        {
+            TestContext.Execute("INSERT INTO ERP_Employee (Company, EmpNo, EmployeeName1, FirstName, LastName, ServiceCenter, EmailId, Skill1, Latitude, Longitude, LocationModifiedOn) VALUES ('100', @p0, @p1, 'Test', @p0, @p2, @p3, @p4, 39.78, -89.65, UTC_TIMESTAMP())",
+                technician, "Tech " + technician, ServiceCenter, technician.ToLowerInvariant() + "@example.com", skill);
+            TestContext.Execute("INSERT INTO ERP_EmployeeShift VALUES ('100', @p0, 'Day', '08:00', '17:00', '')", technician);
+            return technician;
+        }
+
+        /// <summary>Assigns segment 10 of the order to the technician, as line 10, tomorrow 10:00-12:00 UTC; gives start and end.</summary>
+        public DateTime[] Assign(string order, string technician)
+        {
+            DateTime start = DateTime.UtcNow.Date.AddDays(1).AddHours(10);
+            TestContext.Execute("INSERT INTO ERP_ServiceAssignment (Company, ServiceOrder, Segment, LineNumber, ServiceCenter, ServiceEngineer, PlannedStart, PlannedFinish, AssignmentDuration) VALUES ('100', @p0, 10, 10, @p1, @p2, @p3, @p4, 2)",
+                order, ServiceCenter, technician, start, start.AddHours(2));
+            return new[] { start, start.AddHours(2) };
+        }
+
+        /// <summary>A released order of the service centre with segment 10 (2 hours).</summary>
+        public string AddOrder(string order)
+        {
             TestContext.Execute("INSERT INTO ERP_ServiceOrder (Company, ServiceOrder, ServiceCenter, ServiceOrderDesc, CustomerCode, CustomerName, EffectiveDate, PromiseDate) VALUES ('100', @p0, @p1, 'Test order', 'CU1', @p2, UTC_TIMESTAMP(), UTC_TIMESTAMP() + INTERVAL 30 DAY)",
-                Order, ServiceCenter, "Customer " + Order);
-            TestContext.Execute("INSERT INTO ERP_ServiceSegment (Company, ServiceOrder, Segment, SegmentStatus, SegmentDesc, JobCode, EstimatedHrs) VALUES ('100', @p0, 10, 15, 'Repair', 'JC1', 2)", Order);
+                order, ServiceCenter, "Customer " + order);
+            TestContext.Execute("INSERT INTO ERP_ServiceSegment (Company, ServiceOrder, Segment, SegmentStatus, SegmentDesc, JobCode, EstimatedHrs) VALUES ('100', @p0, 10, 15, 'Repair', 'JC1', 2)", order);
+            return order;
         }
     }
 }

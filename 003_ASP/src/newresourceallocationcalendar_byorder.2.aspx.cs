@@ -385,7 +385,7 @@ public partial class _Default : BasePage, System.Web.SessionState.IRequiresSessi
 
                 }
               }
-              if (strEventTarget.Contains("ctl00$AppPgPlcHldr$gvSOS1") || strEventTarget.Contains("ctl00$AppPgPlcHldr$gvAllocMtx$ctl01$") || strEventTarget.Contains("ctl00$AppPgPlcHldr$gvSOS2 "))
+              if (strEventTarget.Contains("ctl00$AppPgPlcHldr$gvSOS1") || strEventTarget.Contains("ctl00$AppPgPlcHldr$gvAllocMtx$ctl01$") || strEventTarget.Contains("ctl00$AppPgPlcHldr$gvSOS2"))
               {
                 if (hndIsGlobalSrch.Value != "1")
                 {

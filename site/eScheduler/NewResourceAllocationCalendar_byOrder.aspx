@@ -1,6 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MasterPage_Simple.master" Inherits="_Default" %>
 <%@ Register Src="~/UserControls/GridPagingControl.ascx" TagPrefix="uc" TagName="GridPagingControl" %>
 <asp:Content ID="ContentBoard" ContentPlaceHolderID="AppPgPlcHldr" runat="server">
+  <script type="text/javascript" src="../Scripts/eScheduler.js"></script>
   <asp:UpdatePanel ID="UPanelResourcePlanningBoard" runat="server" UpdateMode="Conditional">
     <ContentTemplate>
       <asp:HiddenField ID="hdnfld" runat="server" />

@@ -116,3 +116,25 @@ INSERT INTO eInfra_AccessRights (UserName, AppName, Menu, CanView, CanEdit, CanN
  ('demo', 'eScheduler', 'viewexceptionreport', TRUE, TRUE, TRUE, TRUE),
  ('demo', 'eScheduler', 'viewreport', TRUE, TRUE, TRUE, TRUE),
  ('demo', 'eScheduler', 'viewserviceorderagingreport', TRUE, TRUE, TRUE, TRUE);
+
+-- The board's later jobs (deallocate, map, notifications, actual executions). Technicians and orders above already carry
+-- their last known locations (ERP_Employee, ERP_ServiceOrder Latitude/Longitude). Adams John has an iPhone registered
+-- in the mobile application and has started his task on 1002-1 (so the board refuses to deallocate it); yesterday he
+-- worked two hours on the same segment, approved and booked in the ERP (its ActualHrs).
+INSERT INTO eServiceTech_Device (Company, EmpNo, DeviceToken, DeviceType, RegisteredOn) VALUES
+ ('100', 'T100', 'sample-ios-device-token-T100', 'ios', UTC_TIMESTAMP() - INTERVAL 30 DAY);
+INSERT INTO eServiceTech_TaskTimeLog (Company, ServiceCenter, ServiceOrder, Segment, LineNumber, Technician, TaskEstimatedStartTime,
+  TaskEstimatedEndTime, TaskStartTime, TaskEndTime, Approved) VALUES
+ ('100', 'SC1', '1002', 1, 1, 'T100', CURDATE() + INTERVAL 9 HOUR, CURDATE() + INTERVAL 12 HOUR,
+  LEAST(CURDATE() + INTERVAL 545 MINUTE, UTC_TIMESTAMP()), NULL, FALSE),
+ ('100', 'SC1', '1002', 1, 0, 'T100', CURDATE() - INTERVAL 1 DAY + INTERVAL 8 HOUR, CURDATE() - INTERVAL 1 DAY + INTERVAL 10 HOUR,
+  CURDATE() - INTERVAL 1 DAY + INTERVAL 8 HOUR, CURDATE() - INTERVAL 1 DAY + INTERVAL 10 HOUR, TRUE);
+
+-- Two more notifications: one of the south centre, and one of the north centre that "demo" has already read.
+INSERT INTO eInfra_Notification (Company, ServiceCenter, SONo, SOSNo, OtherLineNo, TechnicianCode, ForemanUser, EstimatedStartTime,
+  EstimatedEndTime, MessageCode, NotificationMessage, IsRead, CreationDate) VALUES
+ ('100', 'SC2', '1005', '1', '0', 'T300', 'demo', NULL, NULL, 'OVERRUN', 'Work on 1005-1 may exceed its estimate', FALSE,
+  UTC_TIMESTAMP() - INTERVAL 1 HOUR),
+ ('100', 'SC1', '1003', '2', '0', '', 'demo', NULL, NULL, 'PARTS', 'Parts short for 1003-2', FALSE, UTC_TIMESTAMP() - INTERVAL 1 DAY);
+INSERT INTO eInfra_NotificationRead (NotificationID, UserName)
+ SELECT n.NotificationID, 'demo' FROM eInfra_Notification n WHERE n.Company = '100' AND n.SONo = '1003' AND n.SOSNo = '2';

@@ -1,6 +1,8 @@
 using System;
+using System.Configuration;
 using System.Data;
 using System.Data.Common;
+using System.Net.Configuration;
 using System.Net.Mail;
 using System.Web;
 using MELNELIN.eService.Common;
@@ -101,7 +103,8 @@ namespace eInfra.MailDetailsAdapter
                 return false;
 
             string[] order = serviceOrder.Split('-');
-            string segment = order.Length > 1 ? order[1] : "";
+            order[0] = order[0].Trim();
+            string segment = order.Length > 1 ? order[1].Trim() : "";
             DataRow row = null;
             if (segment != "")
             {
@@ -125,6 +128,13 @@ namespace eInfra.MailDetailsAdapter
             using (MailMessage mail = new MailMessage())
             using (SmtpClient client = new SmtpClient())
             {
+                // Mono's SmtpClient reads only the network part of the mail settings; the pickup folder is applied here.
+                SmtpSection settings = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+                if (settings != null && settings.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
+                {
+                    client.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
+                    client.PickupDirectoryLocation = settings.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                }
                 mail.To.Add(Convert.ToString(technician.Rows[0]["EmailId"]));
                 mail.Subject = fill(Convert.ToString(template.Rows[0]["Subject"]));
                 mail.Body = fill(Convert.ToString(template.Rows[0]["Body"]));

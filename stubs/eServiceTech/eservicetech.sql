@@ -1,0 +1,77 @@
+-- Stand-in of the eServiceTech database (the technicians' mobile application's data): tables and eServiceTech_* procedures
+-- The mobile application itself can't be had: its devices and time logs are rows here (the sample rows are in
+-- stubs/sample/erp_sample.sql). eServiceTech_CheckTaskStarted and eServiceTech_GetServiceApprovedActualExecution are
+-- also called on the ERP connection; all connections point at the same database, so one procedure serves both.
+-- Parameter names are the code's SQL names without "@"; inside a procedure table columns are written with their alias.
+
+-- The device a technician registered in the mobile application (DeviceType "ios" or "android"); the latest counts.
+CREATE TABLE eServiceTech_Device (
+  Company VARCHAR(10) NOT NULL, EmpNo VARCHAR(20) NOT NULL, DeviceToken VARCHAR(300) NOT NULL, DeviceType VARCHAR(20) NOT NULL,
+  RegisteredOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  PRIMARY KEY (Company, EmpNo, DeviceToken));
+
+-- The time log of a technician's task (one assignment line of a segment) as the mobile application records it (UTC):
+-- TaskStartTime when the technician started it (NULL before), TaskEndTime when stopped; TaskEstimated* the planned
+-- times of the line; Approved once the foreman approved the hours (then they are booked in the ERP).
+CREATE TABLE eServiceTech_TaskTimeLog (
+  TimeLogId INT NOT NULL AUTO_INCREMENT, Company VARCHAR(10) NOT NULL, ServiceCenter VARCHAR(20) NOT NULL DEFAULT '',
+  ServiceOrder VARCHAR(20) NOT NULL, Segment INT NOT NULL, LineNumber INT NOT NULL DEFAULT 0, Technician VARCHAR(20) NOT NULL,
+  TaskEstimatedStartTime DATETIME, TaskEstimatedEndTime DATETIME, TaskStartTime DATETIME, TaskEndTime DATETIME,
+  Approved BOOLEAN NOT NULL DEFAULT FALSE,
+  PRIMARY KEY (TimeLogId), KEY (Company, ServiceOrder, Segment, LineNumber));
+
+DELIMITER //
+-- Whether the technician (OldServiceEngineer; any when empty) has started the task of the assignment line: the number of
+-- its time logs with a start, 0 = not started. The planned times and duration are taken but not needed.
+CREATE PROCEDURE eServiceTech_CheckTaskStarted_v1(IN CompanyName VARCHAR(10), IN ServiceOrder VARCHAR(20), IN ServiceSegment INT,
+  IN LineNumber INT, IN OldServiceEngineer VARCHAR(20), IN NewServiceEngineer VARCHAR(20), IN PlannedStartTime VARCHAR(30),
+  IN PlannedFinishTime VARCHAR(30), IN AssignmentDuration DOUBLE)
+BEGIN
+  SELECT COUNT(*) AS TaskStarted
+  FROM eServiceTech_TaskTimeLog t
+  WHERE t.Company = CompanyName AND t.ServiceOrder = ServiceOrder AND t.Segment = ServiceSegment AND t.LineNumber = LineNumber
+    AND (TRIM(IFNULL(OldServiceEngineer, '')) = '' OR t.Technician = TRIM(OldServiceEngineer))
+    AND t.TaskStartTime IS NOT NULL;
+END //
+
+-- The device the technician ResourceId registered last: DeviceToken, DeviceType (no row when none).
+CREATE PROCEDURE eServiceTech_GetDeviceId_v1(IN ResourceId VARCHAR(20), IN Company VARCHAR(10))
+BEGIN
+  SELECT d.DeviceToken, d.DeviceType
+  FROM eServiceTech_Device d
+  WHERE d.Company = Company AND d.EmpNo = TRIM(ResourceId)
+  ORDER BY d.RegisteredOn DESC
+  LIMIT 1;
+END //
+
+-- The technicians' task executions not yet approved, of the seven days from FromDate (by planned start, else actual
+-- start) and of the service centre(s) ServiceCenter ("SC1" or 'SC1','SC2'); times UTC.
+CREATE PROCEDURE eServiceTech_GetServiceActualExecution_v1(IN CompanyName VARCHAR(10), IN FromDate VARCHAR(30), IN ServiceCenter TEXT)
+BEGIN
+  DECLARE v_From DATE DEFAULT DATE(fn_ParseDate(FromDate));
+  SELECT t.ServiceOrder, t.Segment AS SOSegment, t.Technician, t.TaskStartTime, t.TaskEndTime,
+         COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) AS TaskEstimatedStartTime,
+         COALESCE(t.TaskEstimatedEndTime, t.TaskEndTime) AS TaskEstimatedEndTime
+  FROM eServiceTech_TaskTimeLog t
+  WHERE t.Company = CompanyName AND NOT t.Approved AND COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) IS NOT NULL
+    AND (v_From IS NULL OR (COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) >= v_From
+                            AND COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) < v_From + INTERVAL 7 DAY))
+    AND (TRIM(IFNULL(ServiceCenter, '')) = '' OR fn_InList(t.ServiceCenter, ServiceCenter))
+  ORDER BY t.TaskEndTime, t.TimeLogId;
+END //
+
+-- As above for the executions the foreman approved (booked in the ERP; called on the ERP connection).
+CREATE PROCEDURE eServiceTech_GetServiceApprovedActualExecution_v1(IN CompanyName VARCHAR(10), IN FromDate VARCHAR(30), IN ServiceCenter TEXT)
+BEGIN
+  DECLARE v_From DATE DEFAULT DATE(fn_ParseDate(FromDate));
+  SELECT t.ServiceOrder, t.Segment AS SOSegment, t.Technician, t.TaskStartTime, t.TaskEndTime,
+         COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) AS TaskEstimatedStartTime,
+         COALESCE(t.TaskEstimatedEndTime, t.TaskEndTime) AS TaskEstimatedEndTime
+  FROM eServiceTech_TaskTimeLog t
+  WHERE t.Company = CompanyName AND t.Approved AND COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) IS NOT NULL
+    AND (v_From IS NULL OR (COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) >= v_From
+                            AND COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) < v_From + INTERVAL 7 DAY))
+    AND (TRIM(IFNULL(ServiceCenter, '')) = '' OR fn_InList(t.ServiceCenter, ServiceCenter))
+  ORDER BY t.TaskEndTime, t.TimeLogId;
+END //
+DELIMITER ;
