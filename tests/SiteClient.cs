@@ -54,7 +54,7 @@ namespace eScheduler.Tests
         public string Click(string path, string buttonId, IDictionary<string, string> fields = null)
         {
             Dictionary<string, string> all = new Dictionary<string, string>(fields ?? new Dictionary<string, string>());
-            Match button = Regex.Match(Html, "<input[^>]*name=\"([^\"]*\\$" + Regex.Escape(buttonId) + ")\"[^>]*>");
+            Match button = Regex.Match(Html, "<input[^>]*name=\"((?:[^\"]*\\$)?" + Regex.Escape(buttonId) + ")\"[^>]*>");
             all[button.Groups[1].Value] = WebUtility.HtmlDecode(Attribute(button.Value, "value") ?? "");
             return PostBack(path, "", "", all);
         }
@@ -75,7 +75,7 @@ namespace eScheduler.Tests
         /// <summary>The name the page gives a control of the given ID (its UniqueID), from the current HTML.</summary>
         public string NameOf(string id)
         {
-            Match match = Regex.Match(Html, "name=\"([^\"]*\\$" + Regex.Escape(id) + ")\"");
+            Match match = Regex.Match(Html, "name=\"((?:[^\"]*\\$)?" + Regex.Escape(id) + ")\"");
             return match.Success ? match.Groups[1].Value : null;
         }
 

@@ -13,15 +13,11 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Resources;
 
-using DayPilot.Web.Ui.Json;
-using DayPilot.Web.Ui.Json.Serialization;
 
-using DayPilot.Web.Ui.Events.Scheduler;
 using System.Diagnostics;
 using eInfra.MailDetailsAdapter;
 using eInfra.PushNotification;
 using eInfra.Logging;
-using eInfra.Admin;
 
 
 public partial class eScheduler_Allocation1 : BasePage
@@ -757,6 +753,9 @@ public partial class eScheduler_Allocation1 : BasePage
                         }
                     }
                 }
+
+                // The deallocations are done: a later Save must not send them again.
+                ((DataTable)Session["Deallocated"]).Clear();
 
                 // The client script runs only when no message was built. Any message blocks it,
                 // even though the rows already saved stay saved.

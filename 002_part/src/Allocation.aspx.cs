@@ -12,8 +12,6 @@ using System.Web.SessionState;
 using DayPilot.Web.Ui;
 using DayPilot.Web.Ui.Events;
 using DayPilot.Web.Ui.Enums;
-using eDashboard;
-using eScheduler;
 using eInfra.Logging;
 
 public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState

@@ -10,14 +10,11 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.Script.Serialization;
 using System.Web.Configuration;
-using MELNELIN.eInfra.AdminAdapter;
 using MELNELIN.eService.eScheduler;
 using System.Collections.Generic;
 using System.Diagnostics;
 using MELNELIN.eInfra.DiagnosticsSetup;
 using System.Globalization;
-using MELNELIN.eService.PushNotification;
-using MELNELIN.eService.PushNotification.BO;
 using System.Runtime.Serialization.Json;
 
 using eInfra.Logging;
@@ -170,7 +167,7 @@ public partial class eScheduler_Allocation1 : BasePage
                                     }
 
                                     // if atleast there are hours separate the two allocations - then we can try and accomodate the required hours
-                                    if (diffstartend > 0)
+                                    if (diffstartend > 0 && span > TimeSpan.Zero)
                                     {
                                         // if calculated time between two allocations is greater than the estimated hours pending for allocation
                                         // then we can allocate the rem_estimated_hours without overlapping the existing allocations
@@ -206,8 +203,7 @@ public partial class eScheduler_Allocation1 : BasePage
                                             // would overwrite the slot that was just stored.
                                             objSplitEachAllocation = new MELNELIN.eService.eScheduler.SplitAllocationsDetails();
 
-                                            span = TimeSpan.FromHours(span.Hours - diffstartend);
-                                            span = TimeSpan.FromMinutes(span.Minutes - diffstartendmins);
+                                            span -= objlistSplitAllocationsDetails[objlistSplitAllocationsDetails.Count - 1].EndTime - objlistSplitAllocationsDetails[objlistSplitAllocationsDetails.Count - 1].StartTime;
                                         }
                                         else // hours that need to be allocated are less than the available slot hours 
                                         {
@@ -219,7 +215,7 @@ public partial class eScheduler_Allocation1 : BasePage
 
                                             }
 
-                                            objSplitEachAllocation.EndTime = Convert.ToDateTime(dr[dr.Length - 1]["start_datetime"]);
+                                            objSplitEachAllocation.EndTime = objSplitEachAllocation.StartTime.Add(span);
                                             if (objSplitEachAllocation.EndTime.TimeOfDay.ToString() == "00:00:00")
                                             {
                                                 objSplitEachAllocation.EndTime = objSplitEachAllocation.EndTime.AddSeconds(-1);
@@ -228,6 +224,7 @@ public partial class eScheduler_Allocation1 : BasePage
                                             objSplitEachAllocation.AllocationDurationMins = span.Minutes;
                                             objlistSplitAllocationsDetails.Add(objSplitEachAllocation);
                                             objSplitEachAllocation = new SplitAllocationsDetails();
+                                            span = TimeSpan.Zero;
 
                                         }
                                     }
@@ -261,7 +258,7 @@ public partial class eScheduler_Allocation1 : BasePage
 
                         // if there are atleast some hours between the end time of the last allocation and shift end time
                         // but  if there are no hours between the end time of the last allocation and shift end time
-                        if (lastgap_Hours != 0)
+                        if (lastgap_Hours != 0 && span > TimeSpan.Zero)
                         {
 
                             // allocstion start time - end time of last allocation
@@ -282,7 +279,7 @@ public partial class eScheduler_Allocation1 : BasePage
                                     objSplitEachAllocation.StartTime = objSplitEachAllocation.StartTime.AddSeconds(1);
 
                                 }
-                                objSplitEachAllocation.EndTime = Convert.ToDateTime(dr[dr.Length - 1]["start_datetime"]);
+                                objSplitEachAllocation.EndTime = forDate.AddHours(shiftEnd.Hour).AddMinutes(shiftEnd.Minute);
                                 if (objSplitEachAllocation.EndTime.TimeOfDay.ToString() == "00:00:00")
                                 {
                                     objSplitEachAllocation.EndTime = objSplitEachAllocation.EndTime.AddSeconds(-1);
@@ -292,8 +289,7 @@ public partial class eScheduler_Allocation1 : BasePage
                                 objlistSplitAllocationsDetails.Add(objSplitEachAllocation);
                                 objSplitEachAllocation = new SplitAllocationsDetails();
 
-                                span = TimeSpan.FromHours(span.Hours - lastgap_Hours);
-                                span = TimeSpan.FromMinutes(span.Minutes - lastgap_Mins);
+                                span -= objlistSplitAllocationsDetails[objlistSplitAllocationsDetails.Count - 1].EndTime - objlistSplitAllocationsDetails[objlistSplitAllocationsDetails.Count - 1].StartTime;
                             }
                             else
                             {
@@ -304,7 +300,7 @@ public partial class eScheduler_Allocation1 : BasePage
                                     objSplitEachAllocation.StartTime = objSplitEachAllocation.StartTime.AddSeconds(1);
                                 }
 
-                                objSplitEachAllocation.EndTime = Convert.ToDateTime(dr[dr.Length - 1]["start_datetime"]);
+                                objSplitEachAllocation.EndTime = objSplitEachAllocation.StartTime.Add(span);
                                 if (objSplitEachAllocation.EndTime.TimeOfDay.ToString() == "00:00:00")
                                 {
                                     objSplitEachAllocation.EndTime = objSplitEachAllocation.EndTime.AddSeconds(-1);
@@ -313,6 +309,7 @@ public partial class eScheduler_Allocation1 : BasePage
                                 objSplitEachAllocation.AllocationDurationMins = span.Minutes;
                                 objlistSplitAllocationsDetails.Add(objSplitEachAllocation);
                                 objSplitEachAllocation = new SplitAllocationsDetails();
+                                span = TimeSpan.Zero;
                             }
                         }
                     }
@@ -338,7 +335,7 @@ public partial class eScheduler_Allocation1 : BasePage
                                 objSplitEachAllocation.StartTime = objSplitEachAllocation.StartTime.AddSeconds(1);
 
                             }
-                            objSplitEachAllocation.EndTime = Convert.ToDateTime(dr[dr.Length - 1]["start_datetime"]);
+                            objSplitEachAllocation.EndTime = Convert.ToDateTime(dr[0]["start_datetime"]);
                             if (objSplitEachAllocation.EndTime.TimeOfDay.ToString() == "00:00:00")
                             {
                                 objSplitEachAllocation.EndTime = objSplitEachAllocation.EndTime.AddSeconds(-1);
@@ -347,19 +344,18 @@ public partial class eScheduler_Allocation1 : BasePage
                             objSplitEachAllocation.AllocationDurationMins = firstgap_Mins;
                             objlistSplitAllocationsDetails.Add(objSplitEachAllocation);
                             objSplitEachAllocation = new SplitAllocationsDetails();
-                            span = TimeSpan.FromHours(span.Hours - firstgap_Hours);
-                            span = TimeSpan.FromMinutes(span.Minutes - firstgap_Mins);
+                            span -= objlistSplitAllocationsDetails[objlistSplitAllocationsDetails.Count - 1].EndTime - objlistSplitAllocationsDetails[objlistSplitAllocationsDetails.Count - 1].StartTime;
                         }
                         else
                         {
-                            objSplitEachAllocation.StartTime = dtAllocationStartDate;
+                            objSplitEachAllocation.StartTime = forDate.AddHours(shiftStart.Hour).AddMinutes(shiftStart.Minute);
                             if (objSplitEachAllocation.StartTime.ToString("HH:mm:ss") == "23:59:59")
                             {
 
                                 objSplitEachAllocation.StartTime = objSplitEachAllocation.StartTime.AddSeconds(1);
 
                             }
-                            objSplitEachAllocation.EndTime = Convert.ToDateTime(dr[dr.Length - 1]["start_datetime"]);
+                            objSplitEachAllocation.EndTime = objSplitEachAllocation.StartTime.Add(span);
                             if (objSplitEachAllocation.EndTime.TimeOfDay.ToString() == "00:00:00")
                             {
                                 objSplitEachAllocation.EndTime = objSplitEachAllocation.EndTime.AddSeconds(-1);
@@ -368,6 +364,7 @@ public partial class eScheduler_Allocation1 : BasePage
                             objSplitEachAllocation.AllocationDurationMins = span.Minutes;
                             objlistSplitAllocationsDetails.Add(objSplitEachAllocation);
                             objSplitEachAllocation = new SplitAllocationsDetails();
+                            span = TimeSpan.Zero;
                         }
                     }
                 }
@@ -397,8 +394,7 @@ public partial class eScheduler_Allocation1 : BasePage
                         objlistSplitAllocationsDetails.Add(objSplitEachAllocation);
                         objSplitEachAllocation = new SplitAllocationsDetails();
 
-                        span = TimeSpan.FromHours(span.Hours - (shiftEnd.Hour - shiftStart.Hour));
-                        span += TimeSpan.FromMinutes(span.Minutes - (shiftEnd.Minute - shiftStart.Minute));
+                        span -= objlistSplitAllocationsDetails[objlistSplitAllocationsDetails.Count - 1].EndTime - objlistSplitAllocationsDetails[objlistSplitAllocationsDetails.Count - 1].StartTime;
 
                     }
                     else  // allocation durartion is more than what is needed within the shift duration for the technician.
@@ -430,21 +426,20 @@ public partial class eScheduler_Allocation1 : BasePage
                     }
                 }
 
-                // The day advanced here is fromDate, not forDate. Holiday lookups and the next-day
-                // recursion use fromDate, while the filter above keeps using forDate.
-                fromDate = fromDate.AddDays(1);
+                // The next day: the loop places the remaining time there, and the holidays are looked up for it.
+                forDate = forDate.AddDays(1);
 
                 if (dsOrganisationHolidays != null && dsOrganisationHolidays.Tables[0].Rows.Count > 0)
                 {
                     //Get the Organisation Holiday for the current HowMany range..
-                    drOrganisationHolidays = dsOrganisationHolidays.Tables[0].Select("HolidayDate = #" + fromDate + "# AND '" + strServiceCenter.Trim().Replace("'", "''") + "' = ServiceCenter");
+                    drOrganisationHolidays = dsOrganisationHolidays.Tables[0].Select("HolidayDate = #" + forDate + "# AND '" + strServiceCenter.Trim().Replace("'", "''") + "' = ServiceCenter");
                 }
 
                 //Employee Holidays
                 if (dsEmployeeHoliday != null && dsEmployeeHoliday.Tables[0].Rows.Count > 0)
                 {
                     //Get the Employee Holiday for the current HowMany range..
-                    drEmployeeHoliday = dsEmployeeHoliday.Tables[0].Select("#" + fromDate + "# >= Holiday_FromDate AND #" + fromDate + "# <= Holiday_ToDate AND '" + strResourceID.Trim().Replace("'", "''") + "' = Employee_ID");
+                    drEmployeeHoliday = dsEmployeeHoliday.Tables[0].Select("#" + forDate + "# >= Holiday_FromDate AND #" + forDate + "# <= Holiday_ToDate AND '" + strResourceID.Trim().Replace("'", "''") + "' = Employee_ID");
                 }
 
                 // drHolidayByServiceCenter is not set in this method, so it keeps whatever an
@@ -468,8 +463,8 @@ public partial class eScheduler_Allocation1 : BasePage
                             // When allocation on holidays is not allowed, the next date is taken
                             // from CheckForHoliday and the start moves to the shift start on that
                             // date. The loop then continues with the remaining span.
-                            fromDate = CheckForHoliday(fromDate);
-                            dtAllocationStartDate = fromDate;
+                            forDate = CheckForHoliday(forDate);
+                            dtAllocationStartDate = forDate;
                             dtAllocationStartDate = dtAllocationStartDate.AddHours(shiftStart.Hour);
                             dtAllocationStartDate = dtAllocationStartDate.AddMinutes(shiftStart.Minute);
                         }
@@ -477,7 +472,7 @@ public partial class eScheduler_Allocation1 : BasePage
                         {
                             // Only the whole hours of the remaining span are passed on, so any
                             // leftover minutes are not carried into the recursive call.
-                            dtAllocationStartDate = RecursivAllocateAllOrderbystartendtime(fromDate, span.Hours);
+                            dtAllocationStartDate = RecursivAllocateAllOrderbystartendtime(forDate, span.Hours);
                         }
                         
                     }

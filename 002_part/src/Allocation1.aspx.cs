@@ -249,12 +249,9 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                 methodInput = "Parameters - Username: " + currentUser + Environment.NewLine;
                 LogUtility.AddLogDetails(Convert.ToString(currentUser), methodName, LoggingConstants.MSG_METHOD_START, source, methodInput, string.Empty, string.Empty, string.Empty, string.Empty);
             }
-            string timeOfJob = "";
             //quering all assignments from database
             OrganisationHolidayBO objOrganisationHoliday = new OrganisationHolidayBO();
             EmployeeHolidayBO objEmployeeHoliday = new EmployeeHolidayBO();
-            // Only the first slot holds a column. The primary key is the Guid id alone.
-            DataColumn[] PrimaryKeyColumns = new DataColumn[3];
 
             //If the datatable is in session then reuse it, else create the table.
             if (Session["dtAssignmentsforMechanic"] != null)
@@ -263,27 +260,7 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
             }
             else
             {
-                dt = new DataTable();
-                //guid for id and sets as primary key.
-                DataColumn pkCol1 = new DataColumn();
-                pkCol1.DataType = typeof(System.Guid);
-                pkCol1.ColumnName = "id";
-                dt.Columns.Add(pkCol1);
-                //adding each column of the datatable
-                dt.Columns.Add("start", typeof(DateTime));
-                dt.Columns.Add("end", typeof(DateTime));
-                dt.Columns.Add("order", typeof(string));
-                dt.Columns.Add("lineNo", typeof(int));
-                dt.Columns.Add("status", typeof(string));
-                dt.Columns.Add("oldStart", typeof(DateTime));
-                dt.Columns.Add("oldEnd", typeof(DateTime));
-                dt.Columns.Add("resource", typeof(string));
-                dt.Columns.Add("Total_Parts_Short", typeof(Double));
-                dt.Columns.Add("Total_Parts_Short_Message", typeof(string));
-                dt.Columns.Add("tooltip", typeof(string));
-                dt.Columns.Add("SOStatus", typeof(string));
-                PrimaryKeyColumns[0] = pkCol1;
-                dt.PrimaryKey = PrimaryKeyColumns;
+                dt = NewAllocationTable();
             }
             //If objDS is null save it into ObjDS from session.
             if (objDS == null && Session["AssignmentsforMechanic"] != null)
@@ -302,127 +279,7 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                         // A job needs both start and end times to appear on the board.
                         if (dr["start_datetime"] != System.DBNull.Value && dr["end_datetime"] != System.DBNull.Value)
                         {
-                            DataRow newRow = dt.NewRow();
-                            // Each entry gets a fresh Guid, so the same job loaded twice produces
-                            // two separate rows.
-                            newRow["id"] = Guid.NewGuid().ToString();
-                            newRow["start"] = Convert.ToDateTime(dr["start_datetime"].ToString());
-                            // oldStart and oldEnd keep the loaded times, so later moves can be
-                            // compared with them.
-                            newRow["oldStart"] = Convert.ToDateTime(dr["start_datetime"].ToString());
-                            timeOfJob = Convert.ToDateTime(dr["end_datetime"].ToString()).ToShortTimeString();
-
-
-                            //code to change the end time if it is midnight
-                            if (timeOfJob == "12:00 AM")
-                            {
-                                newRow["end"] = Convert.ToDateTime(dr["end_datetime"].ToString()).AddMinutes(-1);
-                                newRow["oldEnd"] = Convert.ToDateTime(dr["end_datetime"].ToString()).AddMinutes(-1);
-                            }
-                            else
-                            {
-                                newRow["end"] = Convert.ToDateTime(dr["end_datetime"].ToString());
-                                newRow["oldEnd"] = Convert.ToDateTime(dr["end_datetime"].ToString());
-                            }
-                            newRow["order"] = dr["So_Number"] + "-" + dr["So_Segment_Number"];
-                            newRow["lineNo"] = Convert.ToInt32(dr["line_number"].ToString());
-                            newRow["resource"] = dr["Resource_ID"];
-                            newRow["Total_Parts_Short"] = Convert.ToDouble(dr["Total_Parts_Short"].ToString());
-                            string backOrder;
-                            // Any positive count of short parts marks the entry as having a
-                            // back-ordered part.
-                            if (Convert.ToDouble(dr["Total_Parts_Short"].ToString()) > 0)
-                            {
-                                backOrder = " is back order part";
-                            }
-                            else
-                            {
-                                backOrder = "";
-                            }
-                            newRow["Total_Parts_Short_Message"] = dr["So_Number"] + "-" + dr["So_Segment_Number"] + " " + backOrder;
-                            newRow["SOStatus"] = dr["AcceptRejectStatus"].ToString();
-                            string acceptRejectStatusGlobalisation;
-                            acceptRejectStatusGlobalisation = dr["AcceptRejectStatus"].ToString();
-                            // The checks run in this order and use Contains, so the first code
-                            // found anywhere in the text wins. For example, "230" contains both
-                            // "23" and "30", and it maps to _Rejected_ because "30" is tested
-                            // before "23".
-                            if (acceptRejectStatusGlobalisation.Contains("10"))
-                            {
-                                acceptRejectStatusGlobalisation = "_Unactioned_";
-                            }
-                            else if (acceptRejectStatusGlobalisation.Contains("20"))
-                            {
-                                acceptRejectStatusGlobalisation = "_Accepted_";
-                            }
-                            else if (acceptRejectStatusGlobalisation.Contains("30"))
-                            {
-                                acceptRejectStatusGlobalisation = "_Rejected_";
-                            }
-                            else if (acceptRejectStatusGlobalisation.Contains("40"))
-                            {
-                                acceptRejectStatusGlobalisation = "_Started_";
-                            }
-                            else if (acceptRejectStatusGlobalisation.Contains("50"))
-                            {
-                                acceptRejectStatusGlobalisation = "_Stopped_";
-                            }
-                            else if (acceptRejectStatusGlobalisation.Contains("60"))
-                            {
-                                acceptRejectStatusGlobalisation = "_Completed_";
-                            }
-                            else if (acceptRejectStatusGlobalisation.Contains("70"))
-                            {
-                                acceptRejectStatusGlobalisation = "_TravelStarted_";
-                            }
-                            else if (acceptRejectStatusGlobalisation.Contains("80"))
-                            {
-                                acceptRejectStatusGlobalisation = "_TravelEnded_";
-                            }
-                            else if (acceptRejectStatusGlobalisation.Contains("23"))
-                            {
-                                acceptRejectStatusGlobalisation = "_Costed_";
-                            }
-                            else if (acceptRejectStatusGlobalisation.Contains("35"))
-                            {
-                                acceptRejectStatusGlobalisation = "_Cancelled_" ;
-                            }
-                            else
-                            {
-                                // An unmatched status leaves an empty key, and that empty key is
-                                // what gets passed to the resource lookup in the tooltip below.
-                                acceptRejectStatusGlobalisation = "";
-                            }
-
-
-
-                            // The SOTooltipField setting chooses the tooltip's first line.
-                            // "workorder" (case ignored) leads with order-segment; any other value
-                            // leads with the customer name. The rest of the lines are the same in
-                            // both.
-                            if (((string)(AppSettings["SOTooltipField"])).ToLower() == "workorder")
-                                newRow["tooltip"] =
-                                    dr["So_Number"] + "-" + dr["So_Segment_Number"] + "\n\n" +
-                                    HttpContext.GetGlobalResourceObject("_Default", "_Status_").ToString().Replace("'", "\\'") + " :" + HttpContext.GetGlobalResourceObject("_Default", (acceptRejectStatusGlobalisation)).ToString().Replace("'", "\\'") +
-                                    "\n" + HttpContext.GetGlobalResourceObject("_Default", "_ModelNumber_").ToString().Replace("'", "\\'") + " :" + dr["ModelNumber"] + " (" + dr["ModelNoDesc"] + ")" +
-                                    "\n" + HttpContext.GetGlobalResourceObject("_Default", "_SerialNum_").ToString().Replace("'", "\\'") + " :" + dr["SerialNo"] +
-                                    "\n" + HttpContext.GetGlobalResourceObject("_Default", "_UnitNumber_").ToString().Replace("'", "") + " :" + dr["UnitNumber"] +
-                                    "\n" + HttpContext.GetGlobalResourceObject("_Default", "_CustMach_").ToString().Replace("'", "\\'") + " :" + dr["CustMach"] +
-                                    "\n" + HttpContext.GetGlobalResourceObject("_Default", "_JobCode_").ToString().Replace("'", "\\'") + " :" + dr["JobCode"] +
-                                    "\n" + HttpContext.GetGlobalResourceObject("_Default", "_CustomerContact_").ToString().Replace("'", "\\'") + " :" + dr["FirstName"] + dr["LastName"] +
-                                    "\n" + HttpContext.GetGlobalResourceObject("_Default", "_Telephone1_").ToString().Replace("'", "\\'") + " :" + dr["Telephone"];
-                            else
-                                newRow["tooltip"] =
-                                    HttpContext.GetGlobalResourceObject("_Default", "_Customer_").ToString().Replace("'", "\\'") + ":" + dr["CustomerName"] +
-                                    "\n\n" + HttpContext.GetGlobalResourceObject("_Default", "_Status_").ToString().Replace("'", "\\'") + " :" + HttpContext.GetGlobalResourceObject("_Default", (acceptRejectStatusGlobalisation)).ToString().Replace("'", "\\'") +
-                                    "\n" + HttpContext.GetGlobalResourceObject("_Default", "_ModelNumber_").ToString().Replace("'", "\\'") + " :" + dr["ModelNumber"] + " (" + dr["ModelNoDesc"] + ")" +
-                                    "\n" + HttpContext.GetGlobalResourceObject("_Default", "_SerialNum_").ToString().Replace("'", "\\'") + " :" + dr["SerialNo"] +
-                                    "\n" + HttpContext.GetGlobalResourceObject("_Default", "_UnitNumber_").ToString().Replace("'", "") + " :" + dr["UnitNumber"] +
-                                    "\n" + HttpContext.GetGlobalResourceObject("_Default", "_CustMach_").ToString().Replace("'", "\\'") + " :" + dr["CustMach"] +
-                                    "\n" + HttpContext.GetGlobalResourceObject("_Default", "_JobCode_").ToString().Replace("'", "\\'") + " :" + dr["JobCode"] +
-                                    "\n" + HttpContext.GetGlobalResourceObject("_Default", "_CustomerContact_").ToString().Replace("'", "\\'") + " :" + dr["FirstName"] + dr["LastName"] +
-                                    "\n" + HttpContext.GetGlobalResourceObject("_Default", "_Telephone1_").ToString().Replace("'", "\\'") + " :" + dr["Telephone"];
-                            dt.Rows.Add(newRow);
+                            AddAllocationRow(dt, dr);
                         }
                     }
                     // This stores the same table instance that this method returns.
@@ -468,6 +325,166 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
             throw;
         }
         return dt;
+    }
+
+    /// <summary>
+    /// The grid table of the scheduler: columns in this order, since some are read by position.
+    /// </summary>
+    private static DataTable NewAllocationTable()
+    {
+        // Only the first slot holds a column. The primary key is the Guid id alone.
+        DataColumn[] PrimaryKeyColumns = new DataColumn[3];
+        DataTable dt = new DataTable();
+        //guid for id and sets as primary key.
+        DataColumn pkCol1 = new DataColumn();
+        pkCol1.DataType = typeof(System.Guid);
+        pkCol1.ColumnName = "id";
+        dt.Columns.Add(pkCol1);
+        //adding each column of the datatable
+        dt.Columns.Add("start", typeof(DateTime));
+        dt.Columns.Add("end", typeof(DateTime));
+        dt.Columns.Add("order", typeof(string));
+        dt.Columns.Add("lineNo", typeof(int));
+        dt.Columns.Add("status", typeof(string));
+        dt.Columns.Add("oldStart", typeof(DateTime));
+        dt.Columns.Add("oldEnd", typeof(DateTime));
+        dt.Columns.Add("resource", typeof(string));
+        dt.Columns.Add("Total_Parts_Short", typeof(Double));
+        dt.Columns.Add("Total_Parts_Short_Message", typeof(string));
+        dt.Columns.Add("tooltip", typeof(string));
+        dt.Columns.Add("SOStatus", typeof(string));
+        PrimaryKeyColumns[0] = pkCol1;
+        dt.PrimaryKey = PrimaryKeyColumns;
+        return dt;
+    }
+
+    /// <summary>
+    /// Adds to the grid table the row of one of the technician's assignments (a row of SP_GET_EMP_SERVICE_ORDERS_FOR_WEEK).
+    /// </summary>
+    private void AddAllocationRow(DataTable dt, DataRow dr)
+    {
+        string timeOfJob = "";
+        DataRow newRow = dt.NewRow();
+        // Each entry gets a fresh Guid, so the same job loaded twice produces
+        // two separate rows.
+        newRow["id"] = Guid.NewGuid().ToString();
+        newRow["start"] = Convert.ToDateTime(dr["start_datetime"].ToString());
+        // oldStart and oldEnd keep the loaded times, so later moves can be
+        // compared with them.
+        newRow["oldStart"] = Convert.ToDateTime(dr["start_datetime"].ToString());
+        timeOfJob = Convert.ToDateTime(dr["end_datetime"].ToString()).ToShortTimeString();
+
+
+        //code to change the end time if it is midnight
+        if (timeOfJob == "12:00 AM")
+        {
+            newRow["end"] = Convert.ToDateTime(dr["end_datetime"].ToString()).AddMinutes(-1);
+            newRow["oldEnd"] = Convert.ToDateTime(dr["end_datetime"].ToString()).AddMinutes(-1);
+        }
+        else
+        {
+            newRow["end"] = Convert.ToDateTime(dr["end_datetime"].ToString());
+            newRow["oldEnd"] = Convert.ToDateTime(dr["end_datetime"].ToString());
+        }
+        newRow["order"] = dr["So_Number"] + "-" + dr["So_Segment_Number"];
+        newRow["lineNo"] = Convert.ToInt32(dr["line_number"].ToString());
+        newRow["resource"] = dr["Resource_ID"];
+        newRow["Total_Parts_Short"] = Convert.ToDouble(dr["Total_Parts_Short"].ToString());
+        string backOrder;
+        // Any positive count of short parts marks the entry as having a
+        // back-ordered part.
+        if (Convert.ToDouble(dr["Total_Parts_Short"].ToString()) > 0)
+        {
+            backOrder = " is back order part";
+        }
+        else
+        {
+            backOrder = "";
+        }
+        newRow["Total_Parts_Short_Message"] = dr["So_Number"] + "-" + dr["So_Segment_Number"] + " " + backOrder;
+        newRow["SOStatus"] = dr["AcceptRejectStatus"].ToString();
+        string acceptRejectStatusGlobalisation;
+        acceptRejectStatusGlobalisation = dr["AcceptRejectStatus"].ToString();
+        // The checks run in this order and use Contains, so the first code
+        // found anywhere in the text wins. For example, "230" contains both
+        // "23" and "30", and it maps to _Rejected_ because "30" is tested
+        // before "23".
+        if (acceptRejectStatusGlobalisation.Contains("10"))
+        {
+            acceptRejectStatusGlobalisation = "_Unactioned_";
+        }
+        else if (acceptRejectStatusGlobalisation.Contains("20"))
+        {
+            acceptRejectStatusGlobalisation = "_Accepted_";
+        }
+        else if (acceptRejectStatusGlobalisation.Contains("30"))
+        {
+            acceptRejectStatusGlobalisation = "_Rejected_";
+        }
+        else if (acceptRejectStatusGlobalisation.Contains("40"))
+        {
+            acceptRejectStatusGlobalisation = "_Started_";
+        }
+        else if (acceptRejectStatusGlobalisation.Contains("50"))
+        {
+            acceptRejectStatusGlobalisation = "_Stopped_";
+        }
+        else if (acceptRejectStatusGlobalisation.Contains("60"))
+        {
+            acceptRejectStatusGlobalisation = "_Completed_";
+        }
+        else if (acceptRejectStatusGlobalisation.Contains("70"))
+        {
+            acceptRejectStatusGlobalisation = "_TravelStarted_";
+        }
+        else if (acceptRejectStatusGlobalisation.Contains("80"))
+        {
+            acceptRejectStatusGlobalisation = "_TravelEnded_";
+        }
+        else if (acceptRejectStatusGlobalisation.Contains("23"))
+        {
+            acceptRejectStatusGlobalisation = "_Costed_";
+        }
+        else if (acceptRejectStatusGlobalisation.Contains("35"))
+        {
+            acceptRejectStatusGlobalisation = "_Cancelled_" ;
+        }
+        else
+        {
+            // An unmatched status leaves an empty key, and that empty key is
+            // what gets passed to the resource lookup in the tooltip below.
+            acceptRejectStatusGlobalisation = "";
+        }
+
+
+
+        // The SOTooltipField setting chooses the tooltip's first line.
+        // "workorder" (case ignored) leads with order-segment; any other value
+        // leads with the customer name. The rest of the lines are the same in
+        // both.
+        if (((string)(AppSettings["SOTooltipField"])).ToLower() == "workorder")
+            newRow["tooltip"] =
+                dr["So_Number"] + "-" + dr["So_Segment_Number"] + "\n\n" +
+                HttpContext.GetGlobalResourceObject("_Default", "_Status_").ToString().Replace("'", "\\'") + " :" + HttpContext.GetGlobalResourceObject("_Default", (acceptRejectStatusGlobalisation)).ToString().Replace("'", "\\'") +
+                "\n" + HttpContext.GetGlobalResourceObject("_Default", "_ModelNumber_").ToString().Replace("'", "\\'") + " :" + dr["ModelNumber"] + " (" + dr["ModelNoDesc"] + ")" +
+                "\n" + HttpContext.GetGlobalResourceObject("_Default", "_SerialNum_").ToString().Replace("'", "\\'") + " :" + dr["SerialNo"] +
+                "\n" + HttpContext.GetGlobalResourceObject("_Default", "_UnitNumber_").ToString().Replace("'", "") + " :" + dr["UnitNumber"] +
+                "\n" + HttpContext.GetGlobalResourceObject("_Default", "_CustMach_").ToString().Replace("'", "\\'") + " :" + dr["CustMach"] +
+                "\n" + HttpContext.GetGlobalResourceObject("_Default", "_JobCode_").ToString().Replace("'", "\\'") + " :" + dr["JobCode"] +
+                "\n" + HttpContext.GetGlobalResourceObject("_Default", "_CustomerContact_").ToString().Replace("'", "\\'") + " :" + dr["FirstName"] + dr["LastName"] +
+                "\n" + HttpContext.GetGlobalResourceObject("_Default", "_Telephone1_").ToString().Replace("'", "\\'") + " :" + dr["Telephone"];
+        else
+            newRow["tooltip"] =
+                HttpContext.GetGlobalResourceObject("_Default", "_Customer_").ToString().Replace("'", "\\'") + ":" + dr["CustomerName"] +
+                "\n\n" + HttpContext.GetGlobalResourceObject("_Default", "_Status_").ToString().Replace("'", "\\'") + " :" + HttpContext.GetGlobalResourceObject("_Default", (acceptRejectStatusGlobalisation)).ToString().Replace("'", "\\'") +
+                "\n" + HttpContext.GetGlobalResourceObject("_Default", "_ModelNumber_").ToString().Replace("'", "\\'") + " :" + dr["ModelNumber"] + " (" + dr["ModelNoDesc"] + ")" +
+                "\n" + HttpContext.GetGlobalResourceObject("_Default", "_SerialNum_").ToString().Replace("'", "\\'") + " :" + dr["SerialNo"] +
+                "\n" + HttpContext.GetGlobalResourceObject("_Default", "_UnitNumber_").ToString().Replace("'", "") + " :" + dr["UnitNumber"] +
+                "\n" + HttpContext.GetGlobalResourceObject("_Default", "_CustMach_").ToString().Replace("'", "\\'") + " :" + dr["CustMach"] +
+                "\n" + HttpContext.GetGlobalResourceObject("_Default", "_JobCode_").ToString().Replace("'", "\\'") + " :" + dr["JobCode"] +
+                "\n" + HttpContext.GetGlobalResourceObject("_Default", "_CustomerContact_").ToString().Replace("'", "\\'") + " :" + dr["FirstName"] + dr["LastName"] +
+                "\n" + HttpContext.GetGlobalResourceObject("_Default", "_Telephone1_").ToString().Replace("'", "\\'") + " :" + dr["Telephone"];
+        dt.Rows.Add(newRow);
     }
 
     ///<summary>

@@ -7,15 +7,11 @@ using System.Web.UI.WebControls;
 using System.Data;
 using DayPilot.Web.Ui.Events;
 using DayPilot.Web.Ui.Enums;
-using DayPilot.Web.Ui.Data;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using DayPilot.Utils;
 using DayPilot.Web.Ui;
-using DayPilot.Web.Ui.Enums.Bubble;
 using System.Threading;
 using System.Diagnostics;
-using eWareScheduler;
 using System.Resources;
 using eInfra.Logging;
 

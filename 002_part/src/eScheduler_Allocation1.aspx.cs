@@ -10,11 +10,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using DayPilot.Web.Ui.Events;
-using DayPilot.Web.Ui.Events.Menu;
-using DayPilot.Web.Ui.Events.Scheduler;
 
 using MELNELIN.eInfra.Admin.DAL;
-using MELNELIN.eScheduler.BusinessRule;
 using MELNELIN.eService.eScheduler;
 
 using eInfra.Logging;
@@ -43,7 +40,7 @@ public partial class eScheduler_Allocation1 : BasePage
     DateTime? dtOldStartDate;
     DateTime? dtrOldEndDate;
     string strOldResource = null;
-    int cellTracker = 30;
+    int cellTracker = 0;
     double diffstartend = 0;
     double diffstartendmins = 0;
     double endmyshift = 0;

@@ -801,3 +801,27 @@ eSch.onLoad = function (sender, args) {
 };
 
 if (window.Sys && Sys.Application) Sys.Application.add_load(eSch.onLoad); else window.addEventListener('load', eSch.onLoad);
+
+/* ---------- allocation popup ---------- */
+
+// The popup closes itself (it runs in the board's iframe).
+function ClosePopup() {
+    if (window.parent && window.parent !== window && window.parent.eSch) window.parent.eSch.closePopup();
+    else window.close();
+}
+
+// The scheduler takes the width of the popup window.
+function SetHeightWidth() {
+    var grid = document.querySelector('[data-uid]');
+    if (grid) grid.style.maxWidth = (window.innerWidth - 220) + 'px';
+}
+
+// The popup's frame in the board takes the height of the page.
+function SetPopupDimension() {
+    if (window.frameElement) window.frameElement.style.height = (document.body.scrollHeight + 20) + 'px';
+}
+
+// The dropped order reached a holiday: the rest of it is not placed (the message comes from the server).
+function Confirm() {
+    alert(typeof HolidayAlloc !== 'undefined' ? HolidayAlloc : '');
+}

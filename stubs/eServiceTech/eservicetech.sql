@@ -13,11 +13,14 @@ CREATE TABLE eServiceTech_Device (
 -- The time log of a technician's task (one assignment line of a segment) as the mobile application records it (UTC):
 -- TaskStartTime when the technician started it (NULL before), TaskEndTime when stopped; TaskEstimated* the planned
 -- times of the line; Approved once the foreman approved the hours (then they are booked in the ERP).
+-- LineNumber 0: time booked on the segment without an assignment line. TimeZone: the device's time zone (IANA id) the
+-- hours were worked in; LaborStatus: how far the ERP has processed the stopped hours as labour (1 open, 3 administered,
+-- 4 in review, 5 processed).
 CREATE TABLE eServiceTech_TaskTimeLog (
   TimeLogId INT NOT NULL AUTO_INCREMENT, Company VARCHAR(10) NOT NULL, ServiceCenter VARCHAR(20) NOT NULL DEFAULT '',
   ServiceOrder VARCHAR(20) NOT NULL, Segment INT NOT NULL, LineNumber INT NOT NULL DEFAULT 0, Technician VARCHAR(20) NOT NULL,
   TaskEstimatedStartTime DATETIME, TaskEstimatedEndTime DATETIME, TaskStartTime DATETIME, TaskEndTime DATETIME,
-  Approved BOOLEAN NOT NULL DEFAULT FALSE,
+  Approved BOOLEAN NOT NULL DEFAULT FALSE, TimeZone VARCHAR(50) NOT NULL DEFAULT 'UTC', LaborStatus INT NOT NULL DEFAULT 1,
   PRIMARY KEY (TimeLogId), KEY (Company, ServiceOrder, Segment, LineNumber));
 
 DELIMITER //
@@ -73,5 +76,29 @@ BEGIN
                             AND COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) < v_From + INTERVAL 7 DAY))
     AND (TRIM(IFNULL(ServiceCenter, '')) = '' OR fn_InList(t.ServiceCenter, ServiceCenter))
   ORDER BY t.TaskEndTime, t.TimeLogId;
+END //
+DELIMITER ;
+
+-- Allocation popup and reallocation board (resize of a started or stopped task).
+DELIMITER //
+-- Moves the time logs of the technician's task on the segment planned from PlannedStartTime to PlannedFinishTime
+-- (the line's old times, UTC, "MM/dd/yyyy HH:mm:ss"; logs whose planned, else worked, times overlap them) to the new
+-- planned times DefaultStartTime..DefaultEndTime. OldServiceEngineer empty: any technician.
+CREATE PROCEDURE eServiceTech_UpdateTimelog_v1(IN CompanyName VARCHAR(10), IN ServiceOrder VARCHAR(20), IN ServiceSegment INT,
+  IN OldServiceEngineer VARCHAR(20), IN PlannedStartTime VARCHAR(30), IN PlannedFinishTime VARCHAR(30), IN DefaultStartTime VARCHAR(30),
+  IN DefaultEndTime VARCHAR(30))
+BEGIN
+  DECLARE v_OldStart DATETIME DEFAULT fn_ParseDate(PlannedStartTime);
+  DECLARE v_OldEnd DATETIME DEFAULT fn_ParseDate(PlannedFinishTime);
+  DECLARE v_NewStart DATETIME DEFAULT fn_ParseDate(DefaultStartTime);
+  DECLARE v_NewEnd DATETIME DEFAULT fn_ParseDate(DefaultEndTime);
+  UPDATE eServiceTech_TaskTimeLog t
+  SET t.TaskEstimatedStartTime = COALESCE(v_NewStart, t.TaskEstimatedStartTime),
+      t.TaskEstimatedEndTime = COALESCE(v_NewEnd, t.TaskEstimatedEndTime)
+  WHERE t.Company = CompanyName AND t.ServiceOrder = ServiceOrder AND t.Segment = ServiceSegment
+    AND (TRIM(IFNULL(OldServiceEngineer, '')) = '' OR t.Technician = TRIM(OldServiceEngineer))
+    AND COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) IS NOT NULL
+    AND (v_OldEnd IS NULL OR COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) < v_OldEnd)
+    AND (v_OldStart IS NULL OR COALESCE(t.TaskEstimatedEndTime, t.TaskEndTime, t.TaskStartTime) > v_OldStart);
 END //
 DELIMITER ;

@@ -138,3 +138,36 @@ INSERT INTO eInfra_Notification (Company, ServiceCenter, SONo, SOSNo, OtherLineN
  ('100', 'SC1', '1003', '2', '0', '', 'demo', NULL, NULL, 'PARTS', 'Parts short for 1003-2', FALSE, UTC_TIMESTAMP() - INTERVAL 1 DAY);
 INSERT INTO eInfra_NotificationRead (NotificationID, UserName)
  SELECT n.NotificationID, 'demo' FROM eInfra_Notification n WHERE n.Company = '100' AND n.SONo = '1003' AND n.SOSNo = '2';
+
+-- The allocation popup and the reallocation board. Order 1007 (north centre) was worked on by Adams John: yesterday
+-- 13:00-17:00 on segment 1 (line 10) and two days ago 13:00-15:00 on segment 2 (line 20). He booked his hours from the
+-- segment's job list, not from the assignment line (time logs of line 0), so the task check finds no started line: the
+-- hours of segment 1 are stopped but not yet approved (a resize sends them to the ERP's labour entry again), those of
+-- segment 2 are approved (a resize is refused). Clark Peter is planned on 1005-1 tomorrow 07:00-10:00, not yet actioned.
+INSERT INTO ERP_ServiceOrder (Company, ServiceOrder, ServiceCenter, ServiceOrderDesc, CustomerCode, CustomerName, InvCustomerName,
+  CustomerContact, ContactName, ContactTelephone, Foreman, ForemanName, BlockedForCredit, BlockedForEstimate, PromiseDate, EffectiveDate,
+  UnitNumber, UnitNumberDesc, ModelNumber, ModelNumberDesc, SerialNumber, Manufacturer, ManufacturerDesc, CustMachine,
+  WorkSiteAddressCode, WorkAddr1, WorkAddr2, WorkAptNum, WorkPost, WorkCity, WorkState, WorkZip, WorkCntry, WorkCounty, WorkArea,
+  Latitude, Longitude, EquipLastLocUpdatedOn, WarrantyEndDate) VALUES
+ ('100', '1007', 'SC1', 'Hydraulic pump replacement', 'C700', 'Wingtip Farms', 'Wingtip Farms', 'CC7', 'Andrew Fuller', '217 555 0207',
+  'F01', 'Frank Foreman', 'No', 'No', CURDATE() + INTERVAL 4 DAY, CURDATE() - INTERVAL 6 DAY,
+  'U1007', 'Tractor 8R', 'TR8R', 'Row crop tractor 8R', 'SN800007', 'JD', 'John Deere', 'CM07',
+  'A700', '2 Silo Road', '', '', '', 'Springfield', 'IL', '62707', 'USA', 'Sangamon', 'North', 39.7600, -89.7000, UTC_TIMESTAMP(), NULL);
+INSERT INTO ERP_ServiceSegment (Company, ServiceOrder, Segment, SegmentStatus, BlockedForEstimate, SegmentDesc, JobCode, JobCodeDescription,
+  ServiceType, ServiceTypeDesc, ComponentClass, ComponentClassDesc, EstimatedHrs, TotalPartsShort, Priority,
+  Skill1, Skill2, Skill3, JCSkill1, JCSkill2, JCSkill3, Complaint, Cause, Correction, Coverage, ActualHrs, ServicePlanningDate) VALUES
+ ('100', '1007', 1, 15, 'No', 'Replace hydraulic pump', 'HYD03', 'Pump replacement', 'REP', 'Repair', 'HYDR', 'Hydraulics', 4.00, 0, 1,
+  'HYD', NULL, NULL, 'HYD', NULL, NULL, 'No lift pressure', NULL, NULL, 'Customer', 0, NULL),
+ ('100', '1007', 2, 15, 'No', 'Pressure test', 'TST02', 'Pressure test', 'INS', 'Inspection', 'HYDR', 'Hydraulics', 2.00, 0, 2,
+  'HYD', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 'Customer', 2.00, NULL);
+INSERT INTO ERP_ServiceAssignment (Company, ServiceOrder, Segment, LineNumber, ServiceCenter, ServiceEngineer, PlannedStart, PlannedFinish,
+  AssignmentDuration, UpdateTechnicianInERP, AcceptRejectStatus) VALUES
+ ('100', '1007', 1, 10, 'SC1', 'T100', CURDATE() - INTERVAL 1 DAY + INTERVAL 13 HOUR, CURDATE() - INTERVAL 1 DAY + INTERVAL 17 HOUR, 4, 'false', '50'),
+ ('100', '1007', 2, 20, 'SC1', 'T100', CURDATE() - INTERVAL 2 DAY + INTERVAL 13 HOUR, CURDATE() - INTERVAL 2 DAY + INTERVAL 15 HOUR, 2, 'false', '50'),
+ ('100', '1005', 1, 10, 'SC2', 'T300', CURDATE() + INTERVAL 1 DAY + INTERVAL 7 HOUR, CURDATE() + INTERVAL 1 DAY + INTERVAL 10 HOUR, 3, 'false', '10');
+INSERT INTO eServiceTech_TaskTimeLog (Company, ServiceCenter, ServiceOrder, Segment, LineNumber, Technician, TaskEstimatedStartTime,
+  TaskEstimatedEndTime, TaskStartTime, TaskEndTime, Approved, TimeZone, LaborStatus) VALUES
+ ('100', 'SC1', '1007', 1, 0, 'T100', CURDATE() - INTERVAL 1 DAY + INTERVAL 13 HOUR, CURDATE() - INTERVAL 1 DAY + INTERVAL 17 HOUR,
+  CURDATE() - INTERVAL 1 DAY + INTERVAL 790 MINUTE, CURDATE() - INTERVAL 1 DAY + INTERVAL 940 MINUTE, FALSE, 'America/Chicago', 1),
+ ('100', 'SC1', '1007', 2, 0, 'T100', CURDATE() - INTERVAL 2 DAY + INTERVAL 13 HOUR, CURDATE() - INTERVAL 2 DAY + INTERVAL 15 HOUR,
+  CURDATE() - INTERVAL 2 DAY + INTERVAL 13 HOUR, CURDATE() - INTERVAL 2 DAY + INTERVAL 15 HOUR, TRUE, 'America/Chicago', 1);
