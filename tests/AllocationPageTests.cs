@@ -112,7 +112,7 @@ namespace eScheduler.Tests
         }
 
         [Fact]
-        public void A4_A7_a_moved_allocation_is_saved_with_its_new_times_and_a_started_one_is_refused()
+        public void A4_A7_a_moved_and_resized_allocation_is_saved_with_its_new_times_and_a_started_one_is_refused()
         {
             TestData data = new TestData();
             data.Assign(data.Order, data.Technician);
@@ -121,11 +121,12 @@ namespace eScheduler.Tests
 
             site.PostBack(url, "DayPilotScheduler1", "Move|" + Event(site, data.Order).Groups[1].Value + "|" + Iso(Tomorrow.AddHours(13)) + "|" + Iso(Tomorrow.AddHours(15)) + "|");
             Assert.Equal(Iso(Tomorrow.AddHours(13)), Event(site, data.Order).Groups[2].Value);
+            site.PostBack(url, "DayPilotScheduler1", "Resize|" + Event(site, data.Order).Groups[1].Value + "|" + Iso(Tomorrow.AddHours(13)) + "|" + Iso(Tomorrow.AddHours(16)));
             site.Click(url, "btnSave");
 
             Assert.Contains("AllocateResource(", site.Html);
             Assert.Equal(Tomorrow.AddHours(13), Convert.ToDateTime(Assigned(data.Order, "PlannedStart")));
-            Assert.Equal(Tomorrow.AddHours(15), Convert.ToDateTime(Assigned(data.Order, "PlannedFinish")));
+            Assert.Equal(Tomorrow.AddHours(16), Convert.ToDateTime(Assigned(data.Order, "PlannedFinish")));
 
             TestContext.Execute("UPDATE ERP_ServiceAssignment SET AcceptRejectStatus = '40' WHERE ServiceOrder = @p0", data.Order);
             site = OpenPopup(data, url);
