@@ -72,10 +72,10 @@ namespace eScheduler.Tests
             return Read(client.PostAsync(path + "/" + method, new StringContent(json, Encoding.UTF8, "application/json")).Result);
         }
 
-        /// <summary>The name the page gives a control of the given ID (its UniqueID), from the current HTML.</summary>
+        /// <summary>The name the page gives a control of the given ID (its UniqueID, also of links that post back).</summary>
         public string NameOf(string id)
         {
-            Match match = Regex.Match(Html, "name=\"((?:[^\"]*\\$)?" + Regex.Escape(id) + ")\"");
+            Match match = Regex.Match(Html, "(?:name=\"|__doPostBack\\((?:'|&#39;))((?:[^\"'&]*\\$)?" + Regex.Escape(id) + ")[\"'&]");
             return match.Success ? match.Groups[1].Value : null;
         }
 

@@ -19,7 +19,6 @@ using MELNELIN.eInfra.Admin.DAL;
 using System.Diagnostics;
 using eInfra.Logging;
 using eInfra.PushNotification;
-using Resources;
 using System.Linq;
 using System.Web.Services;
 
@@ -138,7 +137,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
             }
             else
             {
-                hlnkAllocation.NavigateUrl = Page.ResolveUrl("Allocation.aspx" + Session["URL"].ToString());
+                hlnkAllocation.NavigateUrl = Page.ResolveUrl("Allocation.aspx" + Convert.ToString(Session["URL"]));
             }
             #endregion If Querystring has called from ViewService Orders page
 
@@ -191,7 +190,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                     //Display in user Culture
                     lblStartDateValue.Text = fromDate.ToLongDateString();
                 }
-                fromDate = Convert.ToDateTime(Session["CalenderClickedDate"]);
+                fromDate = Convert.ToDateTime(Session["CalenderClickedDate"] ?? fromDate);
             }
             #endregion If querystring is called by otherpage
 
@@ -201,7 +200,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
 
             if (strResourceID == string.Empty)
             {
-                strResourceID = Session["resourceidforleaves"].ToString();
+                strResourceID = Convert.ToString(Session["resourceidforleaves"]);
             }
             dsEmpLeaves = CheckResourceHoliday(fromDate, strResourceID);
             dsOrganisationLeave = CheckOrganisationHoliday(fromDate);
@@ -364,7 +363,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
     /// </summary>
     /// <param name="sender"></param>
     /// <param name="e"></param>
-    protected void Page_UnLoad(object sender, EventArgs e)
+    protected void Page_Unload(object sender, EventArgs e)
     {
         try
         {
@@ -487,13 +486,8 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                                 dr["start"] = e.NewStart;
                                 dr["end"] = e.NewEnd;
                                 dr["resource"] = e.NewResource;
-                                // Moving a row back after it was changed clears its status, and a
-                                // "today" row also gets an empty status, so the next save skips
-                                // it.
-                                if (dr["status"].ToString().Equals("changed") || dr["status"].ToString().Equals("today"))
-
-                                    dr["status"] = "";
-                                else
+                                // A moved row is saved as a change, a new ("today") row stays new.
+                                if (!dr["status"].ToString().Equals("today"))
                                     dr["status"] = "changed";
                             }
                             else
@@ -507,10 +501,6 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                             lblErrorMessage.Visible = true;
                             lblErrorMessage.Text = HttpContext.GetGlobalResourceObject("_Default", "_PrevAllcation_") as string;
                         }
-                        // AcceptChanges makes the new position the Original version here, so the
-                        // save compares against the position after this move and not the one from
-                        // loading.
-                        table.AcceptChanges();
                     }
                 }
                 DayPilotScheduler1.DataBind();
@@ -1377,6 +1367,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
 
             string StringCrosscheck = "";
             Dictionary<string, string> lstProperty = new Dictionary<string, string>();
+            hdnAlloc.Value = hdnDealloc.Value = hdnRealloc.Value = "";
 
             // Only rows whose status is "today" (copied in), "changed" (moved, resized or pasted)
             // or otherwise non-empty are saved; rows left with an empty status are skipped, so
@@ -1704,14 +1695,14 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                                 if (htAppSetting["AllowResizeOrder"].ToString().ToLower() == "true")
                                 {
 
-                                    resObj.ReallocateResizeServiceSegment(strCompanyName, order[0], Int32.Parse(order[1]), Int32.Parse(rows[i]["lineNo"].ToString()), rows[i]["resource"].ToString(), rows[i]["resource"].ToString(), startDate, endDate, Math.Round(activityHours, 2)
+                                    resObj.ReallocateResizeServiceSegment(strCompanyName, order[0], Int32.Parse(order[1]), Int32.Parse(rows[i]["lineNo"].ToString()), operation, rows[i]["resource"].ToString(), startDate, endDate, Math.Round(activityHours, 2)
                                                               , UserTimeZone.ToUniversalTime(Convert.ToDateTime(rows[i].HasVersion(System.Data.DataRowVersion.Original) ? rows[i]["start", DataRowVersion.Original].ToString() : rows[i]["start"].ToString()))
                                                               , UserTimeZone.ToUniversalTime(Convert.ToDateTime(rows[i].HasVersion(System.Data.DataRowVersion.Original) ? rows[i]["end", DataRowVersion.Original].ToString() : rows[i]["end"].ToString()))
                                                               , UserTimeZone.ToUniversalTime(startDate), UserTimeZone.ToUniversalTime(endDate), notifyBy, strResizeStatus);
                                 }
                                 else
                                 {
-                                    resObj.ReallocateServiceSegment(strCompanyName, order[0], Int32.Parse(order[1].Trim()), Int32.Parse(rows[i]["lineNo"].ToString().Trim()), rows[i]["resource"].ToString(), rows[i]["resource"].ToString(), startDate, endDate, activityHours, notifyBy);
+                                    resObj.ReallocateServiceSegment(strCompanyName, order[0], Int32.Parse(order[1].Trim()), Int32.Parse(rows[i]["lineNo"].ToString().Trim()), operation, rows[i]["resource"].ToString(), startDate, endDate, activityHours, notifyBy);
                                 }
                                 rows[i]["status"] = string.Empty;
                                 hdnRealloc.Value += order[0] + "-" + Int32.Parse(order[1]) + "~" + strResourceID.Trim() + "~" + rows[i]["lineNo"].ToString() + "~" + ReallocMail + "~" + FailureReallocMail + "~" + operation + "#";
@@ -1874,6 +1865,8 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                     }
                 }
             }
+            // The deallocations are done: a later Save must not send them again.
+            dt.Clear();
 
             if (strNewServiceOrder != null)
             {

@@ -399,12 +399,10 @@ namespace MELNELIN.eService.eScheduler
                 // This requires ACTIVE_BRANCH_NAME in the session and throws if it is missing. The
                 // branch is used both for the line lookups and for the log rows.
                 string sActiveBranch = HttpContext.Current.Session["ACTIVE_BRANCH_NAME"].ToString();
-                // The old engineer is passed in the first engineer position, so, given the
-                // crosswise mapping in SplitAllocations, OldServiceEngineer on each row holds
-                // strNewServiceEngineer and NewServiceEngineer holds strOldServiceEngineer.
-                // UpdateServiceAssignment receives them in that order.
+                // SplitAllocations puts its first engineer into NewServiceEngineer and its second
+                // into OldServiceEngineer, so the new engineer goes first.
                 ServiceOrderEntity[] lstRowData = SplitAllocations(strCompanyName, strServiceOrder, ServiceSegment, string.Empty, LineNumber,
-                                                                   strOldServiceEngineer, strNewServiceEngineer, PlannedStartTime,
+                                                                   strNewServiceEngineer, strOldServiceEngineer, PlannedStartTime,
                                                                    PlannedFinishTime, AssignmentDuration, "");
                 for (int i = 0; i < lstRowData.Length; i++)
                 {
@@ -538,12 +536,11 @@ namespace MELNELIN.eService.eScheduler
                 ResourceAllocSchedularDAL RASDAL = new ResourceAllocSchedularDAL();
 
                 string sActiveBranch = HttpContext.Current.Session["ACTIVE_BRANCH_NAME"].ToString();
-                // updateTechnicianInERP is passed as SplitAllocations' user argument, so a
-                // non-empty value replaces the session user for tracing and for the line lookup
-                // inside the split.
+                // SplitAllocations puts its first engineer into NewServiceEngineer and its second
+                // into OldServiceEngineer, so the new engineer goes first.
                 ServiceOrderEntity[] lstRowData = SplitAllocations(strCompanyName, strServiceOrder, ServiceSegment, string.Empty, LineNumber,
-                                                                   strOldServiceEngineer, strNewServiceEngineer, PlannedStartTime,
-                                                                   PlannedFinishTime, AssignmentDuration, updateTechnicianInERP);
+                                                                   strNewServiceEngineer, strOldServiceEngineer, PlannedStartTime,
+                                                                   PlannedFinishTime, AssignmentDuration, "");
                 for (int i = 0; i < lstRowData.Length; i++)
                 {
                     if (i == 0)
@@ -1029,11 +1026,8 @@ namespace MELNELIN.eService.eScheduler
                     lstRowData[i].LineNumber = iMaXLine ;
                     lstRowData[i].Company = strCompanyName;
                     lstRowData[i].ServiceOrderhdr = strServiceOrder;
-                    // The fields are filled crosswise on purpose. The strServiceEngineer parameter
-                    // lands in NewServiceEngineer and strNewServiceEngineer lands in
-                    // OldServiceEngineer. Callers pass their arguments in the order that matches
-                    // this mapping, so swapping these two lines would swap the engineers on every
-                    // row.
+                    // strServiceEngineer is the engineer the rows go to (NewServiceEngineer);
+                    // strNewServiceEngineer, when given, the one they come from.
                     lstRowData[i].NewServiceEngineer = strServiceEngineer;
                     lstRowData[i].OldServiceEngineer = strNewServiceEngineer;
                     lstRowData[i].ServiceOrderSeg = ServiceSegment;

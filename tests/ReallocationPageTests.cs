@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace eScheduler.Tests
+{
+    /// <summary>The reallocation board's jobs R1 to R6: one day of the technicians of a service centre.</summary>
+    public class ReallocationPageTests
+    {
+        private static readonly DateTime Tomorrow = DateTime.UtcNow.Date.AddDays(1);
+
+        private static string Board(TestData data)
+        {
+            return "/eScheduler/Reallocation.aspx?AllocDt=" + Tomorrow.ToString("M:d:yyyy") + "&serviceCenterList='" + data.ServiceCenter + "'";
+        }
+
+        private static SiteClient Open(TestData data)
+        {
+            SiteClient site = new SiteClient().SignIn(data.User);
+            site.Get(Board(data));
+            Assert.Equal(HttpStatusCode.OK, site.Status);
+            return site;
+        }
+
+        private static string Iso(DateTime time)
+        {
+            return time.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        private static string EventId(SiteClient site, string order)
+        {
+            Match match = Regex.Match(site.Html, "data-id=\"([^\"]+)\"[^>]*><div class=\"dps-event-inner\">" + order + "-10");
+            Assert.True(match.Success, "no event of " + order);
+            return match.Groups[1].Value;
+        }
+
+        [Fact]
+        public void R1_R4_the_day_shows_each_technician_with_shift_colours_and_assignments_with_tooltips()
+        {
+            TestData data = new TestData();
+            string other = data.AddTechnician(TestContext.Unique("T"), null);
+            data.Assign(data.Order, data.Technician);
+
+            SiteClient site = Open(data);
+
+            Assert.Contains("Tech " + data.Technician, site.Html);
+            Assert.Contains("Tech " + other, site.Html);
+            Assert.Contains("background-color:#669933", site.Html);
+            Assert.Matches("title=\"[^\"]*Customer " + data.Order, site.Html);
+            Assert.Contains("1 to 2 of 2", site.Html);
+        }
+
+        [Fact]
+        public void R2_pages_of_technicians_search_by_mechanic_and_fetch_all()
+        {
+            TestData data = new TestData();
+            for (int i = 0; i < 10; i++)
+                data.AddTechnician(data.Technician + "X" + i, null);
+            SiteClient site = Open(data);
+            Assert.Contains("1 to 10 of 11", site.Html);
+
+            site.PostBack(Board(data), site.NameOf("lnkNext"));
+            Assert.Contains("11 to 11 of 11", site.Html);
+
+            site.Click(Board(data), "btnSearch", new Dictionary<string, string> { { site.NameOf("txtMechanic1"), data.Technician + "X7" } });
+            Assert.Contains("Tech " + data.Technician + "X7", site.Html);
+            Assert.DoesNotContain("Tech " + data.Technician + "X6", site.Html);
+
+            site.Click(Board(data), "btnClearFilter");
+            Assert.Contains("1 to 10 of 11", site.Html);
+        }
+
+        [Fact]
+        public void R3_R5_an_assignment_moved_twice_to_another_technician_is_saved_to_him()
+        {
+            TestData data = new TestData();
+            string other = data.AddTechnician(TestContext.Unique("T"), null);
+            data.Assign(data.Order, data.Technician);
+            SiteClient site = Open(data);
+
+            site.PostBack(Board(data), "DayPilotScheduler1", "Move|" + EventId(site, data.Order) + "|" + Iso(Tomorrow.AddHours(13)) + "|" + Iso(Tomorrow.AddHours(15)) + "|" + other);
+            site.PostBack(Board(data), "DayPilotScheduler1", "Move|" + EventId(site, data.Order) + "|" + Iso(Tomorrow.AddHours(14)) + "|" + Iso(Tomorrow.AddHours(16)) + "|" + other);
+            site.Click(Board(data), "btnSave");
+
+            Assert.Equal(HttpStatusCode.OK, site.Status);
+            Assert.Contains("AllocateResource(", site.Html);
+            Assert.Equal(other, TestContext.Scalar("SELECT ServiceEngineer FROM ERP_ServiceAssignment WHERE ServiceOrder = @p0", data.Order));
+            Assert.Equal(Tomorrow.AddHours(14), Convert.ToDateTime(TestContext.Scalar("SELECT PlannedStart FROM ERP_ServiceAssignment WHERE ServiceOrder = @p0", data.Order)));
+        }
+
+        [Fact]
+        public void R3_R5_copy_paste_to_another_technician_and_deallocate_are_saved_once()
+        {
+            TestData data = new TestData();
+            string other = data.AddTechnician(TestContext.Unique("T"), null);
+            data.Assign(data.Order, data.Technician);
+            SiteClient site = Open(data);
+            string id = EventId(site, data.Order);
+
+            site.PostBack(Board(data), "DayPilotScheduler1", "Menu|" + id + "|Copy");
+            site.PostBack(Board(data), "DayPilotScheduler1", "Range|" + Iso(Tomorrow.AddHours(8)) + "|" + Iso(Tomorrow.AddHours(9)) + "|" + other);
+            site.PostBack(Board(data), "DayPilotScheduler1", "Menu|" + id + "|Deallocate");
+            site.Click(Board(data), "btnSave");
+            site.Click(Board(data), "btnSave");
+
+            Assert.Equal(other, TestContext.Scalar("SELECT GROUP_CONCAT(ServiceEngineer) FROM ERP_ServiceAssignment WHERE ServiceOrder = @p0", data.Order));
+            Assert.Equal(1L, Convert.ToInt64(TestContext.Scalar("SELECT COUNT(*) FROM eInfra_AssignmentLog WHERE ServiceOrder = @p0 AND Action = 'Dealloc'", data.Order)));
+        }
+
+        [Fact]
+        public void R6_script_errors_are_logged()
+        {
+            TestData data = new TestData();
+            SiteClient site = Open(data);
+
+            site.PageMethod("/eScheduler/Reallocation.aspx", "GetJavascriptError", "{\"message\":\"realloc " + data.Order + "\",\"source\":\"x.js\",\"lineno\":\"3\",\"colno\":\"4\"}");
+
+            Assert.Equal(HttpStatusCode.OK, site.Status);
+            Assert.Contains("realloc " + data.Order, File.ReadAllText("/tmp/escheduler/trace.log"));
+        }
+    }
+}
