@@ -6,6 +6,9 @@ using System.Web;
 using System.Web.SessionState;
 using MySqlConnector;
 
+// The tests share the started site, the database and the process's configuration system: one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace eScheduler.Tests
 {
     /// <summary>
