@@ -39,7 +39,8 @@ CREATE TABLE ERP_ServiceOrder (
   PRIMARY KEY (Company, ServiceOrder));
 
 -- SegmentStatus: 5 open, 15 released, 20 completed, 40 started, 50 stopped. ActualHrs: hours booked in the ERP;
--- ServicePlanningDate: next planned maintenance of the unit (UTC).
+-- ServicePlanningDate: next planned maintenance of the unit (UTC). Complaint, Cause, Correction, Coverage and
+-- GeneralRemark: the segment's service texts (kinds 1 to 5 of the ERP's GetSetServiceText service).
 CREATE TABLE ERP_ServiceSegment (
   Company VARCHAR(10) NOT NULL, ServiceOrder VARCHAR(20) NOT NULL, Segment INT NOT NULL, SegmentStatus INT NOT NULL DEFAULT 5,
   BlockedForEstimate VARCHAR(3) NOT NULL DEFAULT 'No', SegmentDesc VARCHAR(200), JobCode VARCHAR(20), JobCodeDescription VARCHAR(100),
@@ -47,7 +48,7 @@ CREATE TABLE ERP_ServiceSegment (
   EstimatedHrs DECIMAL(9,2) NOT NULL DEFAULT 0, TotalPartsShort INT NOT NULL DEFAULT 0, Priority INT NOT NULL DEFAULT 3,
   Skill1 VARCHAR(20), Skill2 VARCHAR(20), Skill3 VARCHAR(20), JCSkill1 VARCHAR(20), JCSkill2 VARCHAR(20), JCSkill3 VARCHAR(20),
   Complaint TEXT, Cause TEXT, Correction TEXT, Coverage TEXT,
-  ActualHrs DECIMAL(9,2) NOT NULL DEFAULT 0, ServicePlanningDate DATETIME,
+  ActualHrs DECIMAL(9,2) NOT NULL DEFAULT 0, ServicePlanningDate DATETIME, GeneralRemark TEXT,
   PRIMARY KEY (Company, ServiceOrder, Segment));
 
 -- Planned times are kept in UTC, as the code writes them.

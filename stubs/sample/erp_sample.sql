@@ -171,3 +171,68 @@ INSERT INTO eServiceTech_TaskTimeLog (Company, ServiceCenter, ServiceOrder, Segm
   CURDATE() - INTERVAL 1 DAY + INTERVAL 790 MINUTE, CURDATE() - INTERVAL 1 DAY + INTERVAL 940 MINUTE, FALSE, 'America/Chicago', 1),
  ('100', 'SC1', '1007', 2, 0, 'T100', CURDATE() - INTERVAL 2 DAY + INTERVAL 13 HOUR, CURDATE() - INTERVAL 2 DAY + INTERVAL 15 HOUR,
   CURDATE() - INTERVAL 2 DAY + INTERVAL 13 HOUR, CURDATE() - INTERVAL 2 DAY + INTERVAL 15 HOUR, TRUE, 'America/Chicago', 1);
+
+-- The ERP's lines behind its SOAP services (stand-in stubs/erp/) and the warranties of the units. The unit U1007 of
+-- Wingtip Farms had its 500-hour service two months ago (order 0997, completed): its parts, labour (Adams John and
+-- Baker Mary) and other costs are booked. On 1007 the new pump and its seals are delivered to segment 1, and the
+-- two approved hours of segment 2 are booked with the travel. On 1003-2 the seal kit is back-ordered (the 2 parts
+-- short), due in three days; half the bolts are handed out. The two approved hours of 1002-1 are booked.
+INSERT INTO ERP_ServiceOrder (Company, ServiceOrder, ServiceCenter, ServiceOrderDesc, CustomerCode, CustomerName, InvCustomerName,
+  CustomerContact, ContactName, ContactTelephone, Foreman, ForemanName, BlockedForCredit, BlockedForEstimate, PromiseDate, EffectiveDate,
+  UnitNumber, UnitNumberDesc, ModelNumber, ModelNumberDesc, SerialNumber, Manufacturer, ManufacturerDesc, CustMachine,
+  WorkSiteAddressCode, WorkAddr1, WorkAddr2, WorkAptNum, WorkPost, WorkCity, WorkState, WorkZip, WorkCntry, WorkCounty, WorkArea,
+  Latitude, Longitude, EquipLastLocUpdatedOn, WarrantyEndDate) VALUES
+ ('100', '0997', 'SC1', '500 hour service', 'C700', 'Wingtip Farms', 'Wingtip Farms', 'CC7', 'Andrew Fuller', '217 555 0207',
+  'F01', 'Frank Foreman', 'No', 'No', CURDATE() - INTERVAL 55 DAY, CURDATE() - INTERVAL 60 DAY,
+  'U1007', 'Tractor 8R', 'TR8R', 'Row crop tractor 8R', 'SN800007', 'JD', 'John Deere', 'CM07',
+  'A700', '2 Silo Road', '', '', '', 'Springfield', 'IL', '62707', 'USA', 'Sangamon', 'North', 39.7600, -89.7000, UTC_TIMESTAMP(), NULL);
+INSERT INTO ERP_ServiceSegment (Company, ServiceOrder, Segment, SegmentStatus, BlockedForEstimate, SegmentDesc, JobCode, JobCodeDescription,
+  ServiceType, ServiceTypeDesc, ComponentClass, ComponentClassDesc, EstimatedHrs, TotalPartsShort, Priority,
+  Skill1, Skill2, Skill3, JCSkill1, JCSkill2, JCSkill3, Complaint, Cause, Correction, Coverage, ActualHrs, ServicePlanningDate,
+  GeneralRemark) VALUES
+ ('100', '0997', 1, 20, 'No', '500 hour engine service', 'ENG01', 'Engine service', 'PM', 'Planned maintenance', 'ENGN', 'Engine', 5.00, 0, 2,
+  'ENG', NULL, NULL, 'ENG', NULL, NULL, 'Service due at 500 hours', 'Scheduled maintenance',
+  'Changed engine oil and filters and checked belts', 'Contract', 5.00, NULL, 'Next service at 1000 hours');
+
+-- The texts of 1007-1 once the pump was looked at.
+UPDATE ERP_ServiceSegment s SET s.Cause = 'Worn hydraulic pump', s.GeneralRemark = 'Customer asks for a call before the visit'
+WHERE s.Company = '100' AND s.ServiceOrder = '1007' AND s.Segment = 1;
+
+INSERT INTO ERP_Warehouse (Company, Warehouse, WarehouseDesc) VALUES
+ ('100', 'WH1', 'North main warehouse'), ('100', 'WH2', 'South main warehouse');
+
+INSERT INTO ERP_ServicePartLine (Company, ServiceOrder, Segment, LineNo, PartCode, PartDescription, Warehouse, DeliveryType,
+  EstimatedQty, DeliveredQty, BackOrderedQty, PlannedReceiptDate, SalesPrice, CorePrice, TaxPercent) VALUES
+ ('100', '0997', 1, 10, 'OF-8R-01', 'Engine oil filter', 'WH1', 'Warehouse', 1, 1, 0, NULL, 42.00, 0, 8),
+ ('100', '0997', 1, 20, 'EO-15W40-20', 'Engine oil 15W-40 20 l', 'WH1', 'Warehouse', 2, 2, 0, NULL, 110.00, 0, 8),
+ ('100', '0997', 1, 30, 'AF-8R-02', 'Air filter element', 'WH1', 'Warehouse', 1, 1, 0, NULL, 65.00, 0, 8),
+ ('100', '1007', 1, 10, 'HP-8R-200', 'Hydraulic pump 8R', 'WH1', 'Warehouse', 1, 1, 0, NULL, 2450.00, 350.00, 8),
+ ('100', '1007', 1, 20, 'ORK-22', 'O-ring kit 22 pieces', 'WH1', 'Warehouse', 1, 1, 0, NULL, 38.00, 0, 8),
+ ('100', '1007', 1, 30, 'HYD-OIL-20', 'Hydraulic oil 20 l', 'WH1', 'Warehouse', 2, 2, 0, NULL, 96.00, 0, 8),
+ ('100', '1003', 2, 10, 'SEAL-SG60', 'Slewing gear seal kit', 'WH1', 'Warehouse', 2, 0, 2, CURDATE() + INTERVAL 3 DAY + INTERVAL 14 HOUR,
+  185.00, 0, 8),
+ ('100', '1003', 2, 20, 'GRS-EP2', 'Grease EP2 cartridge', 'WH1', 'Warehouse', 4, 4, 0, NULL, 12.50, 0, 8),
+ ('100', '1003', 2, 30, 'BOLT-M16', 'Bolt M16x60 10.9', 'WH1', 'Direct delivery', 12, 6, 0, NULL, 2.40, 0, 8);
+
+INSERT INTO ERP_ServiceLaborLine (Company, ServiceOrder, Segment, LineNo, TaskCode, Description, HourlyLaborType, Employee, WorkDate,
+  ActualHours, SalesRate, TaxPercent) VALUES
+ ('100', '0997', 1, 10, 'ENG01', 'Engine service', 'REG', 'T100', CURDATE() - INTERVAL 58 DAY, 3.50, 95.00, 0),
+ ('100', '0997', 1, 20, 'ENG01', 'Engine service', 'OT', 'T200', CURDATE() - INTERVAL 58 DAY, 1.50, 142.50, 0),
+ ('100', '1007', 2, 10, 'TST02', 'Pressure test', 'REG', 'T100', CURDATE() - INTERVAL 2 DAY, 2.00, 95.00, 0),
+ ('100', '1002', 1, 10, 'ENG01', 'Engine service', 'REG', 'T100', CURDATE() - INTERVAL 1 DAY, 2.00, 95.00, 0);
+
+INSERT INTO ERP_ServiceOtherLine (Company, ServiceOrder, Segment, LineNo, CostComponent, Description, EstimatedQty, ActualQty,
+  SalesPrice, TaxPercent) VALUES
+ ('100', '0997', 1, 10, 'TRAVEL', 'Travel to site', 1, 1, 75.00, 8),
+ ('100', '0997', 1, 20, 'SUPPLIES', 'Shop supplies', 1, 1, 18.50, 8),
+ ('100', '1007', 2, 10, 'TRAVEL', 'Travel to site', 1, 1, 75.00, 8);
+
+-- Warranties: the forklift U1005 is under its machine warranty for ten more days (the order's WarrantyEndDate) and under
+-- an extended warranty of its brakes; its battery warranty has run out. The tractor's machine warranty has run out.
+INSERT INTO ERP_UnitWarranty (Company, UnitNumber, WarrantyCerNo, WarrantyCode, Description, ComponentClass, StartDate, EndDate,
+  StartReading, EndReading) VALUES
+ ('100', 'U1005', 'WC-1005-01', 'STD', 'Standard machine warranty', NULL, CURDATE() - INTERVAL 355 DAY, CURDATE() + INTERVAL 10 DAY, 0, 2000),
+ ('100', 'U1005', 'WC-1005-02', 'BRK', 'Brake system extended warranty', 'BRAK', CURDATE() - INTERVAL 355 DAY, CURDATE() + INTERVAL 375 DAY,
+  0, 5000),
+ ('100', 'U1005', 'WC-1005-03', 'BAT', 'Traction battery warranty', 'BATT', CURDATE() - INTERVAL 355 DAY, CURDATE() - INTERVAL 30 DAY, 0, 1500),
+ ('100', 'U1007', 'WC-1007-01', 'STD', 'Standard machine warranty', NULL, CURDATE() - INTERVAL 800 DAY, CURDATE() - INTERVAL 70 DAY, 0, 3000);

@@ -1136,11 +1136,6 @@ namespace MELNELIN.eService.eScheduler
                 activationType.companySpecified = true;
                 BDE.Activation = activationType;
 
-                // The first request's header and its first data line carry "2". After the first
-                // line is built the flag becomes "1" and stays "1" for every later line and row,
-                // so only the first row is sent with "2".
-                string actionFlage = "2";
-
                 // A per-company setting such as "LaborEntry_" plus the company code overrides the
                 // shared "LaborEntry" endpoint.
                 if (ConfigurationManager.AppSettings["LaborEntry_" + company] != null)
@@ -1156,6 +1151,8 @@ namespace MELNELIN.eService.eScheduler
                 {
                     for (int i = 0; i < dsStopData.Tables[0].Rows.Count; i++)
                     {
+                        // Each row's request and its first line (the edit of the earlier entry) carry "2", its second line "1".
+                        string actionFlage = "2";
                         addEditDeleteLaborEntryRequestTypeAddEditDelete[] addEditDelete = new addEditDeleteLaborEntryRequestTypeAddEditDelete[1];
 
                         var reqEstimateComponentType = new addEditDeleteLaborEntryRequestType();

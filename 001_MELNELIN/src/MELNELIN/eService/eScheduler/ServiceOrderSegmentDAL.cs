@@ -941,7 +941,7 @@ namespace MELNELIN.eService.eScheduler
 
 
                 //Get serservice URL
-                wsCustomer.Url = ConfigurationManager.AppSettings["SegmentTextDetailsService_" + Company];
+                wsCustomer.Url = ConfigurationManager.AppSettings["SegmentTextDetailsService_" + Company] ?? ConfigurationManager.AppSettings["SegmentTextDetailsService"];
                 //Create object for rquest type.
                 retrieveTextRequestType request = new retrieveTextRequestType();
 
@@ -1121,11 +1121,10 @@ namespace MELNELIN.eService.eScheduler
                 {
                     if (retValues[0].textDataStr != null && retValues[0].textDataStr.Length > 0)
                     {
-                        // Only the last echoed line survives the loop, so the return value is the
-                        // final line's text, not the whole text.
+                        // The echoed lines together are the saved text.
                         for (int j = 0; j < retValues[0].textDataStr.Length; j++)
                         {
-                            strData = retValues[0].textDataStr[j].text;
+                            strData += retValues[0].textDataStr[j].text;
                         }
                     }
                 }
