@@ -190,6 +190,24 @@ namespace eScheduler.Tests
         }
 
         [Fact]
+        public void A7_a_resized_stopped_order_sends_its_labour_to_the_erp_with_the_new_window()
+        {
+            TestData data = new TestData();
+            data.Assign(data.Order, data.Technician);
+            TestContext.Execute("INSERT INTO eServiceTech_TaskTimeLog (Company, ServiceCenter, ServiceOrder, Segment, LineNumber, Technician, TaskEstimatedStartTime, TaskEstimatedEndTime, TaskStartTime, TaskEndTime, TimeZone) VALUES ('100', @p1, @p0, 10, 0, @p2, @p3, @p4, @p3, @p4, 'UTC')",
+                data.Order, data.ServiceCenter, data.Technician, Tomorrow.AddHours(10), Tomorrow.AddHours(12));
+            string url = Popup(data);
+            SiteClient site = OpenPopup(data, url);
+
+            site.PostBack(url, "DayPilotScheduler1", "Resize|" + Event(site, data.Order).Groups[1].Value + "|" + Iso(Tomorrow.AddHours(10)) + "|" + Iso(Tomorrow.AddHours(13)));
+            site.Click(url, "btnSave");
+
+            Assert.Equal(Tomorrow.AddHours(13), Convert.ToDateTime(Assigned(data.Order, "PlannedFinish")));
+            Assert.Equal("2|1:10:00-12:00 10:00-13:00", TestContext.Scalar("SELECT GROUP_CONCAT(e.ActionFlagLine, IF(e.ActionFlagLine = '1', CONCAT(':', DATE_FORMAT(e.StartTime, '%H:%i'), '-', DATE_FORMAT(e.EndTime, '%H:%i'), ' ', DATE_FORMAT(e.ScheduledStartTime, '%H:%i'), '-', DATE_FORMAT(e.ScheduledEndTime, '%H:%i')), '') ORDER BY e.EntryId SEPARATOR '|') FROM ERP_LaborEntry e WHERE e.Sequence = (SELECT l.Sequence FROM ERP_LaborEntry l WHERE l.ServiceOrder = @p0 AND l.Employee = @p1)",
+                data.Order, data.Technician));
+        }
+
+        [Fact]
         public void A8_page_methods_mail_the_deallocation_and_log_script_errors()
         {
             TestData data = new TestData();
