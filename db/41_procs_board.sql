@@ -17,13 +17,16 @@ BEGIN
 END //
 
 -- The first service centre of the list that the company has, as "code,description" in the OUT parameter Result
--- (NULL when none).
+-- (NULL when none). A list that names none of them is taken as a login (Helper passes Session EXTEND_LOGIN_ID): then
+-- the user's default service centre of the company.
 CREATE PROCEDURE eScheduler_GetDefaultServiceCenter_v1(IN CompanyName VARCHAR(10), IN ServiceCenterlist TEXT, OUT Result VARCHAR(100))
 BEGIN
   SET Result = (SELECT LEFT(CONCAT(c.ServiceCenterID, ',', IFNULL(c.ServiceCenterDesc, '')), 50)
                 FROM ERP_ServiceCenter c
-                WHERE c.Company = CompanyName AND fn_InList(c.ServiceCenterID, ServiceCenterlist)
-                ORDER BY FIND_IN_SET(c.ServiceCenterID, REPLACE(REPLACE(REPLACE(ServiceCenterlist, '''', ''), ' ', ''), '"', '')), c.ServiceCenterID
+                WHERE c.Company = CompanyName AND (fn_InList(c.ServiceCenterID, ServiceCenterlist)
+                  OR c.ServiceCenterID = (SELECT u.DefaultServiceCenter FROM eInfra_UserServiceCenter u
+                                          WHERE u.UserName = ServiceCenterlist AND u.Company = CompanyName LIMIT 1))
+                ORDER BY NOT fn_InList(c.ServiceCenterID, ServiceCenterlist), FIND_IN_SET(c.ServiceCenterID, REPLACE(REPLACE(REPLACE(ServiceCenterlist, '''', ''), ' ', ''), '"', '')), c.ServiceCenterID
                 LIMIT 1);
 END //
 

@@ -172,7 +172,7 @@ END //
 -- (first result), and their assignment lines not finished before today (UTC) with order, customer and work site (second).
 CREATE PROCEDURE eScheduler_GetServiceEmployeeDetails_MapView_v1(IN CompanyName VARCHAR(10), IN EmployeeList TEXT)
 BEGIN
-  SELECT e.EmpNo, e.EmployeeName1, e.ServiceCenter, c.ServiceCenterDesc, e.Foreman,
+  SELECT e.EmpNo, e.EmployeeName1, e.EmployeeName2, e.ServiceCenter, c.ServiceCenterDesc, e.Foreman,
          COALESCE(f.EmployeeName1, (SELECT MAX(x.ForemanName) FROM ERP_ServiceOrder x WHERE x.Company = e.Company AND x.Foreman = e.Foreman),
                   e.Foreman) AS ForemanName
   FROM ERP_Employee e

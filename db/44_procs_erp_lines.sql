@@ -1,4 +1,5 @@
--- Procedures of the library's ERP lookups over the tables of db/14_erp_lines_tables.sql (job L8: unit warranties).
+-- Procedures of the library's ERP lookups over the tables of db/14_erp_lines_tables.sql (job L8: unit warranties; L10:
+-- the parts of a segment).
 -- Parameter names are the code's SQL names without "@"; inside a procedure table columns are written with their alias.
 DELIMITER //
 
@@ -30,5 +31,18 @@ BEGIN
   WHERE w.Company = CompanyName AND w.UnitNumber = v_Unit
     AND (NOT v_Segment OR w.ComponentClass IS NULL OR w.ComponentClass = v_Component)
   ORDER BY w.StartDate, w.WarrantyCerNo;
+END //
+
+-- ERP: the parts of the segment ServiceSegment of an order (ServiceOrderPartsManager.FetchServiceOrderParts), by line,
+-- with the quantities still to deliver and the planned receipt (UTC) of a back-ordered part.
+CREATE PROCEDURE eScheduler_GetServiceOrderParts_v1(IN CompanyName VARCHAR(10), IN ServiceOrder VARCHAR(20), IN ServiceSegment VARCHAR(10))
+BEGIN
+  SELECT p.LineNo, p.PartCode, p.PartDescription, p.Warehouse, w.WarehouseDesc, p.DeliveryType, p.EstimatedQty, p.DeliveredQty,
+         GREATEST(p.EstimatedQty - p.DeliveredQty, 0) AS ToBeDeliveredQty, p.BackOrderedQty,
+         IF(p.BackOrderedQty > 0, p.PlannedReceiptDate, NULL) AS PlannedReceiptDate, p.SalesPrice, p.CorePrice
+  FROM ERP_ServicePartLine p
+  LEFT JOIN ERP_Warehouse w ON w.Company = p.Company AND w.Warehouse = p.Warehouse
+  WHERE p.Company = CompanyName AND p.ServiceOrder = TRIM(ServiceOrder) AND CAST(p.Segment AS CHAR) = TRIM(ServiceSegment)
+  ORDER BY p.LineNo;
 END //
 DELIMITER ;

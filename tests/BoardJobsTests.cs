@@ -84,11 +84,13 @@ namespace eScheduler.Tests
         {
             TestData data = new TestData();
             data.Assign(data.Order, data.Technician);
+            TestContext.Execute("UPDATE ERP_Employee SET EmployeeName2 = 'Second name' WHERE EmpNo = @p0", data.Technician);
             SiteClient site = OpenBoard(data);
 
             Assert.Contains("\"ServiceOrderNumber\":\"" + data.Order + "\"", site.PageMethod(Board, "GetSOSDetailsMapView"));
             string technicians = site.PageMethod(Board, "GetEmployeeLocationsDetails");
             Assert.Contains("\"EmployeeCode\":\"" + data.Technician + "\"", technicians);
+            Assert.Contains("\"ServiceEmployeeName2\":\"Second name\"", technicians);
             Assert.Contains("\"ServiceOrderNumber\":\"" + data.Order + "\"", technicians);
             Assert.Contains("/maps?saddr=1 Test Street", site.PageMethod(Board, "getMapDetails", "{\"SO\":\"" + data.Order + "\",\"SOS\":\"10\"}"));
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Web;
 using MELNELIN.eInfra.Admin.DAL;
@@ -61,7 +62,7 @@ namespace eScheduler.Tests
         }
 
         [Fact]
-        public void L10_parts_of_a_segment_show_the_back_ordered_quantity_and_its_receipt_date()
+        public void L10_parts_of_a_segment_from_the_erp_and_its_service_show_the_back_ordered_quantity_and_its_receipt_date()
         {
             TestData data = OrderWithLines(TestContext.Unique("U"));
             HttpContext.Current.Application["AppSettings"] = new ApplicationSettings().GetApplicationSettings();
@@ -70,6 +71,8 @@ namespace eScheduler.Tests
 
             Assert.Equal(new[] { "P1", "4", "2", "2" }, new[] { part.Item, part.EstQty, part.Deliv, part.BckOrder });
             Assert.Equal(DateTime.UtcNow.Date.AddDays(3), Convert.ToDateTime(part.PlannedReceiptDate).Date);
+            DataRow line = Assert.Single(new ServiceOrderPartsManager().FetchServiceOrderParts("100", data.Order, "10").Rows.Cast<DataRow>());
+            Assert.Equal(new object[] { "P1", 2m }, new[] { line["PartCode"], line["BackOrderedQty"] });
         }
 
         [Fact]

@@ -102,3 +102,42 @@ BEGIN
     AND (v_OldStart IS NULL OR COALESCE(t.TaskEstimatedEndTime, t.TaskEndTime, t.TaskStartTime) > v_OldStart);
 END //
 DELIMITER ;
+
+-- Library calls (JOBS.md L6 sign-off report, L17 delay notifications).
+-- The files the technicians uploaded from the mobile application for a segment (FileType "signoff" for a customer's
+-- sign-off, or "images", "videos", "others"); FileName is the bare file name as stored in the folder or document store,
+-- DateUploaded UTC, EmployeeName the technician's name as the application knew it.
+CREATE TABLE eServiceTech_UploadedFile (
+  FileId INT NOT NULL AUTO_INCREMENT, Company VARCHAR(10) NOT NULL, ServiceOrder VARCHAR(20) NOT NULL, Segment INT NOT NULL,
+  FileName VARCHAR(255) NOT NULL, FileType VARCHAR(20) NOT NULL DEFAULT 'signoff', EmployeeNo VARCHAR(20) NOT NULL,
+  EmployeeName VARCHAR(100), DateUploaded DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  PRIMARY KEY (FileId), KEY (Company, ServiceOrder, Segment));
+
+DELIMITER //
+-- The sign-off files uploaded for a segment with who uploaded them and when: FileName, DateUploaded, EmployeeNo, EmployeeName.
+CREATE PROCEDURE eServiceTech_GetEmpDeatilsForSignOffReport_v1(IN Company VARCHAR(10), IN ServiceOrder VARCHAR(20), IN ServiceSegment VARCHAR(10))
+BEGIN
+  SELECT f.Company, f.ServiceOrder, f.Segment AS ServiceOrderSegment, f.FileName, f.FileType, f.DateUploaded, f.EmployeeNo,
+         COALESCE(NULLIF(f.EmployeeName, ''), f.EmployeeNo) AS EmployeeName
+  FROM eServiceTech_UploadedFile f
+  WHERE f.Company = Company AND f.ServiceOrder = TRIM(ServiceOrder) AND CAST(f.Segment AS CHAR) = TRIM(ServiceSegment)
+    AND LOWER(f.FileType) = 'signoff'
+  ORDER BY f.DateUploaded, f.FileId;
+END //
+
+-- When the technician EmpNo started his task on the segment planned StartDateTime..EndDateTime (his time logs overlapping
+-- it): StartTime, the first start (UTC); no row when he has not started it.
+CREATE PROCEDURE eServiceTech_CalculateDelay_v1(IN Company VARCHAR(10), IN ServiceOrder VARCHAR(20), IN ServiceSegment VARCHAR(10),
+  IN EmpNo VARCHAR(20), IN StartDateTime VARCHAR(40), IN EndDateTime VARCHAR(40))
+BEGIN
+  DECLARE v_Start DATETIME DEFAULT fn_ParseDate(StartDateTime);
+  DECLARE v_End DATETIME DEFAULT fn_ParseDate(EndDateTime);
+  SELECT MIN(t.TaskStartTime) AS StartTime
+  FROM eServiceTech_TaskTimeLog t
+  WHERE t.Company = Company AND t.ServiceOrder = TRIM(ServiceOrder) AND CAST(t.Segment AS CHAR) = TRIM(ServiceSegment)
+    AND t.Technician = TRIM(EmpNo) AND t.TaskStartTime IS NOT NULL
+    AND (v_End IS NULL OR COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) < v_End)
+    AND (v_Start IS NULL OR COALESCE(t.TaskEstimatedEndTime, t.TaskEndTime, t.TaskStartTime) > v_Start)
+  HAVING MIN(t.TaskStartTime) IS NOT NULL;
+END //
+DELIMITER ;

@@ -991,9 +991,10 @@ namespace eService.eScheduler
                             rem_est_hours = Convert.ToDouble(htAppSetting["DefaultAllocationDuration"]);
                         }
 
-                        // Every segment begins its search from the same startDateofAllocation.
-                        // Later segments avoid earlier ones only because pieces already written to
-                        // getAssignData count as busy time.
+                        // Every segment begins its search from the same startDateofAllocation, its
+                        // first day from that time. Later segments avoid earlier ones only because
+                        // pieces already written to getAssignData count as busy time.
+                        callFirstTym = true;
                         RecursiveAllocationsByOrder(serviceOrder[i], serviceorderseg[i], startDateofAllocation);
                     }
                 }

@@ -123,9 +123,7 @@ namespace MELNELIN.eService.eScheduler
 
                         objServiceEmployeeMap[count].EmployeeCode = rows[0]["EmpNo"].ToString().Trim();
                         objServiceEmployeeMap[count].ServiceEmployeeName1 = rows[0]["EmployeeName1"].ToString();
-                        // Name2 is filled from the EmployeeName1 column, so both name fields carry
-                        // the same value.
-                        objServiceEmployeeMap[count].ServiceEmployeeName2 = rows[0]["EmployeeName1"].ToString();
+                        objServiceEmployeeMap[count].ServiceEmployeeName2 = rows[0]["EmployeeName2"].ToString();
                         objServiceEmployeeMap[count].ServiceCenter = rows[0]["ServiceCenter"].ToString();
                         objServiceEmployeeMap[count].ServiceCenterDesc = rows[0]["ServiceCenterDesc"].ToString();
                         objServiceEmployeeMap[count].Foreman = rows[0]["Foreman"].ToString();

@@ -1905,11 +1905,10 @@ namespace MELNELIN.eService.eScheduler
                     string logPath = System.Configuration.ConfigurationManager.AppSettings["LogPath"];
                     System.IO.StreamWriter sw = null;
 
-                    // LogPath must contain a backslash, since everything before the last one is
-                    // taken as the directory and created if missing.
-                    if (!(System.IO.Directory.Exists(logPath.Substring(0, logPath.LastIndexOf("\\")))))
+                    // The folder of LogPath is created if missing.
+                    if (!(System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(logPath))))
                     {
-                        System.IO.Directory.CreateDirectory(logPath.Substring(0, logPath.LastIndexOf("\\")));
+                        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(logPath));
                     }
                     if (!(System.IO.File.Exists(logPath)))
                     {

@@ -263,11 +263,10 @@ namespace MELNELIN.eService.eScheduler
                     string strFilePath = ConfigurationManager.AppSettings["LogPath"];
                     StreamWriter sLogFile = null;
 
-                    // LogPath must contain a backslash; the folder part is everything before the
-                    // last one.
-                    if (!(Directory.Exists(strFilePath.Substring(0, strFilePath.LastIndexOf("\\")))))
+                    // The folder of LogPath is created if missing.
+                    if (!(Directory.Exists(Path.GetDirectoryName(strFilePath))))
                     {
-                        Directory.CreateDirectory(strFilePath.Substring(0, strFilePath.LastIndexOf("\\")));
+                        Directory.CreateDirectory(Path.GetDirectoryName(strFilePath));
                     }
 
                     if (!(File.Exists(strFilePath)))

@@ -99,10 +99,10 @@ namespace MELNELIN.eService.eScheduler
                                 foreach (KeyValuePair<string, string> entry in SignOffPath)
 
                                 {
-                                    // Keeps the text after the last backslash, so full share paths
+                                    // Keeps the text after the last slash or backslash, so full paths
                                     // and bare document store names compare alike; a path such as
                                     // "\\srv\SO1\a.pdf" gives "a.pdf".
-                                    string[] finalsplit = System.Text.RegularExpressions.Regex.Split(entry.Key, @"\\");
+                                    string[] finalsplit = System.Text.RegularExpressions.Regex.Split(entry.Key, @"[\\/]");
                                     if (finalsplit[finalsplit.Length - 1] == Convert.ToString(dsEmp.Tables[0].Rows[j]["FileName"]))
                                     {
 
@@ -185,9 +185,9 @@ namespace MELNELIN.eService.eScheduler
                 {
                     string strFilePath = ConfigurationManager.AppSettings["LogPath"];
                     StreamWriter sLogFile = null;
-                    if (!(Directory.Exists(strFilePath.Substring(0, strFilePath.LastIndexOf("\\")))))
+                    if (!(Directory.Exists(Path.GetDirectoryName(strFilePath))))
 
-                        Directory.CreateDirectory(strFilePath.Substring(0, strFilePath.LastIndexOf("\\")));
+                        Directory.CreateDirectory(Path.GetDirectoryName(strFilePath));
 
 
                     if (!(File.Exists(strFilePath)))
