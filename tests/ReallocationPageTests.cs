@@ -112,6 +112,22 @@ namespace eScheduler.Tests
         }
 
         [Fact]
+        public void R5_a_resized_stopped_order_sends_its_labour_to_the_erp_with_the_new_window()
+        {
+            TestData data = new TestData();
+            data.Assign(data.Order, data.Technician);
+            TestContext.Execute("INSERT INTO eServiceTech_TaskTimeLog (Company, ServiceOrder, Segment, LineNumber, Technician, TaskEstimatedStartTime, TaskEstimatedEndTime, TaskStartTime, TaskEndTime) VALUES ('100', @p0, 10, 0, @p1, @p2, @p3, @p2, @p3)",
+                data.Order, data.Technician, Tomorrow.AddHours(10), Tomorrow.AddHours(12));
+            SiteClient site = Open(data);
+
+            site.PostBack(Board(data), "DayPilotScheduler1", "Resize|" + EventId(site, data.Order) + "|" + Iso(Tomorrow.AddHours(10)) + "|" + Iso(Tomorrow.AddHours(13)));
+            site.Click(Board(data), "btnSave");
+
+            Assert.Equal("10:00-12:00 10:00-13:00", TestContext.Scalar("SELECT CONCAT(DATE_FORMAT(StartTime, '%H:%i'), '-', DATE_FORMAT(EndTime, '%H:%i'), ' ', DATE_FORMAT(ScheduledStartTime, '%H:%i'), '-', DATE_FORMAT(ScheduledEndTime, '%H:%i')) FROM ERP_LaborEntry WHERE ServiceOrder = @p0 AND Employee = @p1",
+                data.Order, data.Technician));
+        }
+
+        [Fact]
         public void R6_script_errors_are_logged()
         {
             TestData data = new TestData();
