@@ -298,9 +298,10 @@ BEGIN
   ORDER BY x.RowNo;
 END //
 
--- ERP: the assignment lines meeting the Days days (default 1) from FromDate of the technicians of ServiceCenter (NULL, "" or "ALL" = all; code or list), by technician and start.
-CREATE PROCEDURE eScheduler_GetSegmentAssigmentsByDays_v1(IN CompanyName VARCHAR(10), IN ServiceCenter TEXT, IN FromDate VARCHAR(40),
-  IN `Days` VARCHAR(10))
+-- ERP: the assignment lines meeting the Days days (default 1) from FromDate of the technicians of ServiceCenter (NULL, "" or
+-- "ALL" = all; code or list) and of the technician EmpNo ("" = any), by technician and start.
+CREATE PROCEDURE eScheduler_GetAssigmentsByDays(IN CompanyName VARCHAR(10), IN ServiceCenter TEXT, IN EmpNo VARCHAR(20),
+  IN FromDate VARCHAR(40), IN `Days` VARCHAR(10))
 BEGIN
   DECLARE v_From DATE DEFAULT COALESCE(DATE(fn_ParseDate(FromDate)), UTC_DATE());
   DECLARE v_Days INT DEFAULT IF(TRIM(IFNULL(`Days`, '')) REGEXP '^[0-9]+$', GREATEST(CAST(TRIM(`Days`) AS INT), 1), 1);
@@ -317,30 +318,23 @@ BEGIN
   LEFT JOIN ERP_Employee e ON e.Company = a.Company AND e.EmpNo = a.ServiceEngineer
   WHERE a.Company = CompanyName
     AND (TRIM(IFNULL(ServiceCenter, '')) IN ('', 'ALL') OR fn_InList(e.ServiceCenter, ServiceCenter))
+    AND (TRIM(IFNULL(EmpNo, '')) = '' OR a.ServiceEngineer = TRIM(EmpNo))
     AND a.PlannedStart < v_From + INTERVAL v_Days DAY AND a.PlannedFinish > v_From
   ORDER BY e.EmployeeName1, a.ServiceEngineer, a.PlannedStart, a.ServiceOrder, a.LineNumber;
 END //
 
--- ERP: the assignment lines of the technician EmpNo meeting the Days days (default 1) from FromDate, by start.
+-- ERP: the assignment lines of the technicians of ServiceCenter meeting the Days days from FromDate.
+CREATE PROCEDURE eScheduler_GetSegmentAssigmentsByDays_v1(IN CompanyName VARCHAR(10), IN ServiceCenter TEXT, IN FromDate VARCHAR(40),
+  IN `Days` VARCHAR(10))
+BEGIN
+  CALL eScheduler_GetAssigmentsByDays(CompanyName, ServiceCenter, '', FromDate, `Days`);
+END //
+
+-- ERP: the assignment lines of the technician EmpNo meeting the Days days from FromDate, by start.
 CREATE PROCEDURE eScheduler_GetEmpSegmentAssigmentsByDays_v1(IN CompanyName VARCHAR(10), IN FromDate VARCHAR(40), IN `Days` VARCHAR(10),
   IN EmpNo VARCHAR(20))
 BEGIN
-  DECLARE v_From DATE DEFAULT COALESCE(DATE(fn_ParseDate(FromDate)), UTC_DATE());
-  DECLARE v_Days INT DEFAULT IF(TRIM(IFNULL(`Days`, '')) REGEXP '^[0-9]+$', GREATEST(CAST(TRIM(`Days`) AS INT), 1), 1);
-  SELECT a.PlannedStart AS start_datetime, a.PlannedFinish AS end_datetime, e.ServiceCenter AS Service_Center_Code,
-         a.ServiceOrder AS So_Number, a.Segment AS So_Segment_Number, a.LineNumber AS line_number,
-         a.ServiceEngineer AS Resource_ID, e.EmployeeName1 AS Resource_Name,
-         CAST(IFNULL(a.AssignmentDuration, TIMESTAMPDIFF(MINUTE, a.PlannedStart, a.PlannedFinish) / 60) AS DOUBLE) AS Activity_Hours,
-         s.SegmentStatus AS SOSStatus, COALESCE(NULLIF(a.AcceptRejectStatus, ''), '10') AS AcceptRejectStatus,
-         s.TotalPartsShort AS Total_Parts_Short, o.CustomerName, s.JobCode, s.JobCodeDescription, o.CustMachine AS CustMach,
-         o.UnitNumber, o.ModelNumber, o.SerialNumber AS SerialNo
-  FROM ERP_ServiceAssignment a
-  JOIN ERP_ServiceSegment s ON s.Company = a.Company AND s.ServiceOrder = a.ServiceOrder AND s.Segment = a.Segment
-  JOIN ERP_ServiceOrder o ON o.Company = a.Company AND o.ServiceOrder = a.ServiceOrder
-  LEFT JOIN ERP_Employee e ON e.Company = a.Company AND e.EmpNo = a.ServiceEngineer
-  WHERE a.Company = CompanyName AND a.ServiceEngineer = TRIM(EmpNo)
-    AND a.PlannedStart < v_From + INTERVAL v_Days DAY AND a.PlannedFinish > v_From
-  ORDER BY a.PlannedStart, a.ServiceOrder, a.LineNumber;
+  CALL eScheduler_GetAssigmentsByDays(CompanyName, '', EmpNo, FromDate, `Days`);
 END //
 
 -- ERP: the technicians assigned to a segment, one row an assignment line (times UTC).

@@ -373,13 +373,15 @@ namespace eScheduler.Tests
             ServiceEmployeeManager employees = new ServiceEmployeeManager();
 
             Assert.Equal("Open (any)", Assert.Single(segments.GetMiscellaneousDetails("100", code, "fr-FR").Tables[0].Rows.Cast<DataRow>())["Description"]);
-            Assert.Equal("ACT7 Planned", segments.GetServicePlanningDetails("100", data.Order, "10").ActivityNo + " " + segments.GetServicePlanningDetails("100", data.Order, "10").Status);
+            ServicePlanning planning = segments.GetServicePlanningDetails("100", data.Order, "10");
+            Assert.Equal("ACT7 Planned", planning.ActivityNo + " " + planning.Status);
             Assert.Equal("Welding", Assert.Single(segments.GetServiceSegmentSkillDetails("100", data.Order, 10).Tables[0].Rows.Cast<DataRow>())["SkillDescription"]);
             Assert.Equal(1.5, Convert.ToDouble(Assert.Single(segments.GetServiceSegmentTaskDetails("100", data.Order, 10).Tables[0].Rows.Cast<DataRow>())["Estimated_Hours"]));
             Assert.Equal("Yes", Assert.Single(new ServiceOrderSegmentDAL().GetSkillSetting(company).Tables[0].Rows.Cast<DataRow>())["SettingValue"]);
             Assert.Equal(skill, Assert.Single(employees.FetchServiceEmployeeSkills("100", data.Technician).Rows.Cast<DataRow>())["SkillCode"]);
             Assert.Equal(data.Order, Assert.Single(employees.FetchServiceAssignment("100", data.Technician).Rows.Cast<DataRow>())["ServiceOrderNo"]);
-            Assert.Equal("8 7:00 AM 11:00 PM", eSchedulerShiftSettings.GetConfig().HOURS_PER_SHIFT + " " + eSchedulerShiftSettings.GetConfig().FIRST_SHIFT + " " + eSchedulerShiftSettings.GetConfig().THIRD_SHIFT);
+            eSchedulerShiftSettings shifts = eSchedulerShiftSettings.GetConfig();
+            Assert.Equal("8 7:00 AM 11:00 PM", shifts.HOURS_PER_SHIFT + " " + shifts.FIRST_SHIFT + " " + shifts.THIRD_SHIFT);
         }
     }
 }

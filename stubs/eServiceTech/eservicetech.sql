@@ -47,35 +47,34 @@ BEGIN
   LIMIT 1;
 END //
 
--- The technicians' task executions not yet approved, of the seven days from FromDate (by planned start, else actual
--- start) and of the service centre(s) ServiceCenter ("SC1" or 'SC1','SC2'); times UTC.
-CREATE PROCEDURE eServiceTech_GetServiceActualExecution_v1(IN CompanyName VARCHAR(10), IN FromDate VARCHAR(30), IN ServiceCenter TEXT)
+-- The technicians' task executions approved by the foreman (IsApproved TRUE: booked in the ERP) or not yet, of the seven
+-- days from FromDate (by planned start, else actual start) and of the service centre(s) ServiceCenter ("SC1" or
+-- 'SC1','SC2'); times UTC.
+CREATE PROCEDURE eServiceTech_GetTaskExecutions(IN CompanyName VARCHAR(10), IN FromDate VARCHAR(30), IN ServiceCenter TEXT,
+  IN IsApproved BOOLEAN)
 BEGIN
   DECLARE v_From DATE DEFAULT DATE(fn_ParseDate(FromDate));
   SELECT t.ServiceOrder, t.Segment AS SOSegment, t.Technician, t.TaskStartTime, t.TaskEndTime,
          COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) AS TaskEstimatedStartTime,
          COALESCE(t.TaskEstimatedEndTime, t.TaskEndTime) AS TaskEstimatedEndTime
   FROM eServiceTech_TaskTimeLog t
-  WHERE t.Company = CompanyName AND NOT t.Approved AND COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) IS NOT NULL
+  WHERE t.Company = CompanyName AND t.Approved = IsApproved AND COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) IS NOT NULL
     AND (v_From IS NULL OR (COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) >= v_From
                             AND COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) < v_From + INTERVAL 7 DAY))
     AND (TRIM(IFNULL(ServiceCenter, '')) = '' OR fn_InList(t.ServiceCenter, ServiceCenter))
   ORDER BY t.TaskEndTime, t.TimeLogId;
 END //
 
--- As above for the executions the foreman approved (booked in the ERP; called on the ERP connection).
+-- The executions not yet approved.
+CREATE PROCEDURE eServiceTech_GetServiceActualExecution_v1(IN CompanyName VARCHAR(10), IN FromDate VARCHAR(30), IN ServiceCenter TEXT)
+BEGIN
+  CALL eServiceTech_GetTaskExecutions(CompanyName, FromDate, ServiceCenter, FALSE);
+END //
+
+-- The executions the foreman approved (called on the ERP connection).
 CREATE PROCEDURE eServiceTech_GetServiceApprovedActualExecution_v1(IN CompanyName VARCHAR(10), IN FromDate VARCHAR(30), IN ServiceCenter TEXT)
 BEGIN
-  DECLARE v_From DATE DEFAULT DATE(fn_ParseDate(FromDate));
-  SELECT t.ServiceOrder, t.Segment AS SOSegment, t.Technician, t.TaskStartTime, t.TaskEndTime,
-         COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) AS TaskEstimatedStartTime,
-         COALESCE(t.TaskEstimatedEndTime, t.TaskEndTime) AS TaskEstimatedEndTime
-  FROM eServiceTech_TaskTimeLog t
-  WHERE t.Company = CompanyName AND t.Approved AND COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) IS NOT NULL
-    AND (v_From IS NULL OR (COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) >= v_From
-                            AND COALESCE(t.TaskEstimatedStartTime, t.TaskStartTime) < v_From + INTERVAL 7 DAY))
-    AND (TRIM(IFNULL(ServiceCenter, '')) = '' OR fn_InList(t.ServiceCenter, ServiceCenter))
-  ORDER BY t.TaskEndTime, t.TimeLogId;
+  CALL eServiceTech_GetTaskExecutions(CompanyName, FromDate, ServiceCenter, TRUE);
 END //
 DELIMITER ;
 
