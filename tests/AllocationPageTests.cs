@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -94,6 +95,44 @@ namespace eScheduler.Tests
 
             site = OpenPopup(data, Popup(data, "&ServiceOrders=" + backOrdered + "&ServiceSegNos=10&BackOrder=1"));
             Assert.DoesNotContain("dps-event-inner\">" + backOrdered, site.Html);
+        }
+
+        /// <summary>The order's parts on the popup, as "day hh:mm-hh:mm" (day 0 is tomorrow), in the order shown.</summary>
+        private static string Parts(SiteClient site, string order)
+        {
+            return string.Join("|", Regex.Matches(site.Html, "data-s=\"([^\"]+)\" data-e=\"([^\"]+)\"[^>]*><div class=\"dps-event-inner\">" + order + "-10").Cast<Match>()
+                .Select(part => (DateTime.Parse(part.Groups[1].Value).Date - Tomorrow).Days + " " + part.Groups[1].Value.Substring(11, 5) + "-" + part.Groups[2].Value.Substring(11, 5)));
+        }
+
+        /// <summary>A stored assignment of another order of the technician, tomorrow between the given hours.</summary>
+        private static void Busy(TestData data, double from, double to)
+        {
+            TestContext.Execute("INSERT INTO ERP_ServiceAssignment (Company, ServiceOrder, Segment, LineNumber, ServiceCenter, ServiceEngineer, PlannedStart, PlannedFinish, AssignmentDuration) VALUES ('100', @p0, 10, 10, @p1, @p2, @p3, @p4, 1)",
+                data.AddOrder(TestContext.Unique("O")), data.ServiceCenter, data.Technician, Tomorrow.AddHours(from), Tomorrow.AddHours(to));
+        }
+
+        [Fact]
+        public void A2_rules_orders_dropped_together_fill_the_free_time_around_each_other_and_a_longer_gap_takes_only_the_time_left()
+        {
+            TestData data = new TestData();
+            TestContext.Execute("UPDATE ERP_EmployeeShift SET ShiftEnd = '16:00' WHERE EmpNo = @p0", data.Technician);
+            TestContext.Execute("UPDATE ERP_ServiceSegment SET EstimatedHrs = 3 WHERE ServiceOrder = @p0", data.Order);
+            string second = data.AddOrder(TestContext.Unique("O"));
+            Busy(data, 10, 11.5);
+            Busy(data, 13, 14);
+
+            SiteClient site = OpenPopup(data, Popup(data, "&ServiceOrders=" + data.Order + "," + second + "&ServiceSegNos=10,10&BackOrder=0,0", "08:00-16:00"));
+            Assert.Equal("0 08:00-10:00|1 08:00-09:00", Parts(site, data.Order));
+            Assert.Equal("0 11:30-13:00|0 14:00-14:30", Parts(site, second));
+
+            data = new TestData();
+            TestContext.Execute("UPDATE ERP_EmployeeShift SET ShiftEnd = '16:00' WHERE EmpNo = @p0", data.Technician);
+            TestContext.Execute("UPDATE ERP_ServiceSegment SET EstimatedHrs = 3 WHERE ServiceOrder = @p0", data.Order);
+            Busy(data, 8, 9.5);
+            Busy(data, 11, 12);
+
+            site = OpenPopup(data, Popup(data, "&ServiceOrders=" + data.Order + "&ServiceSegNos=10&BackOrder=0", "08:00-16:00"));
+            Assert.Equal("0 09:30-11:00|0 12:00-13:30", Parts(site, data.Order));
         }
 
         [Fact]

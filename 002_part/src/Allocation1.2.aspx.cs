@@ -173,7 +173,7 @@ public partial class eScheduler_Allocation1 : BasePage
                                         // then we can allocate the rem_estimated_hours without overlapping the existing allocations
                                         // bur if the calcuated time between the 2 allocations is less than the pending estimated_hours for the order
                                         // then we will allocate the remaining hours - roughly the calculated hours or whateever left in the calculated time slot
-                                        if ((span.Hours - diffstartend) > 0 || (span.Minutes - diffstartendmins) > 0) //if the remaining span hours are greater
+                                        if (span > Convert.ToDateTime(dr[i + 1]["start_datetime"]) - dtAllocationStartDate) //if the remaining span is greater
                                         {
                                             objSplitEachAllocation.StartTime = dtAllocationStartDate;
                                             // A slot that would start at 23:59:59 is pushed
@@ -270,7 +270,7 @@ public partial class eScheduler_Allocation1 : BasePage
                             dtAllocationStartDate = getForDate.AddMinutes(Convert.ToDouble(Convert.ToDateTime(dr[dr.Length - 1]["end_datetime"].ToString()).Minute));
 
                             // check if calcuated hours don't exceed the gap between last allocation end time and shift end time when reflecting the estimated time left in allocation
-                            if ((span.Hours - lastgap_Hours) > 0 || (span.Minutes - lastgap_Mins) > 0)
+                            if (span > forDate.AddHours(shiftEnd.Hour).AddMinutes(shiftEnd.Minute) - dtAllocationStartDate)
                             {
                                 objSplitEachAllocation.StartTime = dtAllocationStartDate;
                                 if (objSplitEachAllocation.StartTime.ToString("HH:mm:ss") == "23:59:59")
@@ -323,7 +323,7 @@ public partial class eScheduler_Allocation1 : BasePage
                         {
                             firstgap_Mins = 0;
                         }
-                        if ((span.Hours - firstgap_Hours) > 0 || (span.Minutes - firstgap_Mins) > 0)
+                        if (span > Convert.ToDateTime(dr[0]["start_datetime"]) - forDate.AddHours(shiftStart.Hour).AddMinutes(shiftStart.Minute))
                         {
                             // start time for allocation is now the shift starttime as there is a gap to fill between shift start and 1st allocatiom start
                             dtAllocationStartDate = forDate.AddHours(shiftStart.Hour).AddMinutes(shiftStart.Minute);
@@ -374,7 +374,7 @@ public partial class eScheduler_Allocation1 : BasePage
                     // is available. If the remaining time is larger than the shift, the full shift
                     // becomes one slot. Otherwise a single slot of the remaining time is placed
                     // from the shift start.
-                    if ((span.Hours - (shiftEnd.Hour - shiftStart.Hour)) > 0 || (span.Minutes - (shiftEnd.Minute - shiftStart.Minute)) > 0)
+                    if (span > shiftEnd.TimeOfDay - shiftStart.TimeOfDay)
                     {
                         objSplitEachAllocation.StartTime = forDate.AddHours(shiftStart.Hour).AddMinutes(shiftStart.Minute);
                         if (objSplitEachAllocation.StartTime.ToString("HH:mm:ss") == "23:59:59")

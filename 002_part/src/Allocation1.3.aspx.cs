@@ -56,6 +56,7 @@ public partial class eScheduler_Allocation1
     /// Places rem_est_hours of a dropped segment into the free time of the technician's shifts from the given day on
     /// (RecursivAllocateAllOrderbystartendtime), and adds one grid row per part to Session["AllAssignment"]: a new
     /// allocation ("today"), or, for an assignment dragged from the board (InternalDrop), its moved line ("changed").
+    /// The search for the next order of the drop reads objDS, which then holds the placed parts too (session's stays as it is).
     /// </summary>
     private void RecursiveAllocationsByOrder(string serviceOrder, string serviceOrderSegment, DateTime startDateOfAllocation, string backOrder)
     {
@@ -71,8 +72,14 @@ public partial class eScheduler_Allocation1
             DataTable dt = (DataTable)Session["AllAssignment"];
             string order = serviceOrder + "-" + serviceOrderSegment;
             double partsShort = Convert.ToDouble(backOrder);
+            // the next order of the same drop is placed around these parts: a copy of the assignments, in start order
+            DataTable busy = objDS.Tables[0].Copy();
             foreach (SplitAllocationsDetails part in objlistSplitAllocationsDetails)
             {
+                DataRow placed = busy.NewRow();
+                placed["start_datetime"] = part.StartTime;
+                placed["end_datetime"] = part.EndTime;
+                busy.Rows.Add(placed);
                 DataRow row = dt.NewRow();
                 row["id"] = Guid.NewGuid();
                 row["start"] = part.StartTime;
@@ -95,6 +102,9 @@ public partial class eScheduler_Allocation1
                 }
                 dt.Rows.Add(row);
             }
+            busy.DefaultView.Sort = "start_datetime";
+            objDS = new DataSet();
+            objDS.Tables.Add(busy.DefaultView.ToTable());
         }
         catch (Exception ex)
         {
