@@ -119,8 +119,8 @@ BEGIN
     iPageIndex, iPageSize);
 END //
 
--- eInfra: the leave of the employee Employee_ID that meets the dates Holiday_FromDate..Holiday_ToDate; dates as text
--- "MM/dd/yyyy" (the reallocation board reads them as strings).
+-- eInfra: the leave of the employee Employee_ID (all the organisation's employees when it is empty) that meets the dates
+-- Holiday_FromDate..Holiday_ToDate; dates as text "MM/dd/yyyy" (the reallocation board reads them as strings).
 CREATE PROCEDURE eScheduler_GetEmpWeekHoliday_v1(IN Organisation_ID VARCHAR(10), IN Holiday_FromDate VARCHAR(30), IN Holiday_ToDate VARCHAR(30),
   IN Employee_ID VARCHAR(20))
 BEGIN
@@ -129,7 +129,7 @@ BEGIN
   SELECT h.Holiday_ID, h.Organisation_ID, h.Employee_ID, DATE_FORMAT(h.Holiday_FromDate, '%m/%d/%Y') AS Holiday_FromDate,
          DATE_FORMAT(h.Holiday_ToDate, '%m/%d/%Y') AS Holiday_ToDate
   FROM eInfra_EmployeeHoliday h
-  WHERE h.Organisation_ID = Organisation_ID AND h.Employee_ID = TRIM(Employee_ID)
+  WHERE h.Organisation_ID = Organisation_ID AND (TRIM(Employee_ID) = '' OR h.Employee_ID = TRIM(Employee_ID))
     AND (v_To IS NULL OR h.Holiday_FromDate <= v_To) AND (v_From IS NULL OR h.Holiday_ToDate >= v_From)
   ORDER BY h.Holiday_FromDate;
 END //

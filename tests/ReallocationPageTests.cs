@@ -127,6 +127,80 @@ namespace eScheduler.Tests
                 data.Order, data.Technician));
         }
 
+        private static string Move(string id, double from, double to, string technician)
+        {
+            return "Move|" + id + "|" + Iso(Tomorrow.AddHours(from)) + "|" + Iso(Tomorrow.AddHours(to)) + "|" + technician;
+        }
+
+        [Fact]
+        public void R1_rules_a_technician_on_leave_is_shaded_when_the_board_asks_the_leave_of_all()
+        {
+            TestData data = new TestData();
+            Assert.DoesNotContain("#ffd0d7", Open(data).Html);
+            TestContext.Execute("INSERT INTO eInfra_EmployeeHoliday (Organisation_ID, Employee_ID, Holiday_FromDate, Holiday_ToDate) VALUES ('100', @p0, @p1, @p1)", data.Technician, Tomorrow);
+
+            Assert.Contains("#ffd0d7", Open(data).Html);
+        }
+
+        [Fact]
+        public void R5_rules_each_saved_row_is_checked_and_listed_with_its_own_technician()
+        {
+            TestData data = new TestData();
+            string other = data.AddTechnician(TestContext.Unique("T"), null);
+            string approved = data.AddOrder(TestContext.Unique("O")), plain = data.AddOrder(TestContext.Unique("O"));
+            TestContext.Execute("INSERT INTO ERP_ServiceAssignment (Company, ServiceOrder, Segment, LineNumber, ServiceCenter, ServiceEngineer, PlannedStart, PlannedFinish, AssignmentDuration) VALUES ('100', @p0, 10, 10, @p1, @p2, @p3, @p4, 1)",
+                approved, data.ServiceCenter, data.Technician, Tomorrow.AddHours(8), Tomorrow.AddHours(9));
+            TestContext.Execute("INSERT INTO eServiceTech_TaskTimeLog (Company, ServiceOrder, Segment, LineNumber, Technician, TaskEstimatedStartTime, TaskEstimatedEndTime, TaskStartTime, TaskEndTime, Approved) VALUES ('100', @p0, 10, 0, @p1, @p2, @p3, @p2, @p3, TRUE)",
+                approved, data.Technician, Tomorrow.AddHours(8), Tomorrow.AddHours(9));
+            data.Assign(plain, data.Technician);
+            data.Assign(data.Order, other);
+            SiteClient site = Open(data);
+
+            site.PostBack(Board(data), "DayPilotScheduler1", Move(EventId(site, approved), 8, 9.5, data.Technician));
+            site.PostBack(Board(data), "DayPilotScheduler1", "Resize|" + EventId(site, plain) + "|" + Iso(Tomorrow.AddHours(10)) + "|" + Iso(Tomorrow.AddHours(13)));
+            site.PostBack(Board(data), "DayPilotScheduler1", Move(EventId(site, data.Order), 14, 16, other));
+            site.Click(Board(data), "btnSave");
+
+            Assert.Equal(Tomorrow.AddHours(9), Convert.ToDateTime(TestContext.Scalar("SELECT PlannedFinish FROM ERP_ServiceAssignment WHERE ServiceOrder = @p0", approved)));
+            Assert.Equal(Tomorrow.AddHours(13), Convert.ToDateTime(TestContext.Scalar("SELECT PlannedFinish FROM ERP_ServiceAssignment WHERE ServiceOrder = @p0", plain)));
+            Assert.Contains(plain + "-10~" + data.Technician + "~10~", site.Html);
+            Assert.Contains(data.Order + "-10~" + other + "~10~", site.Html);
+        }
+
+        [Fact]
+        public void R3_rules_rows_pasted_after_paging_or_search_keep_their_old_technician_and_a_pasted_copy_moves()
+        {
+            TestData data = new TestData();
+            string last = data.AddTechnician(data.Technician + "Z", null);
+            for (int i = 0; i < 9; i++)
+                data.AddTechnician(data.Technician + "X" + i, null);
+            data.Assign(data.Order, data.Technician);
+            TestContext.Execute("INSERT INTO eServiceTech_Device (Company, EmpNo, DeviceToken, DeviceType) VALUES ('100', @p0, @p1, 'ios')", data.Technician, "token-" + data.Technician);
+            SiteClient site = Open(data);
+
+            site.PostBack(Board(data), "DayPilotScheduler1", "Menu|" + EventId(site, data.Order) + "|Cut");
+            site.PostBack(Board(data), site.NameOf("lnkNext"));
+            site.PostBack(Board(data), "DayPilotScheduler1", "Range|" + Iso(Tomorrow.AddHours(13)) + "|" + Iso(Tomorrow.AddHours(14)) + "|" + last);
+            site.Click(Board(data), "btnSave");
+            Assert.Equal(last, TestContext.Scalar("SELECT ServiceEngineer FROM ERP_ServiceAssignment WHERE ServiceOrder = @p0", data.Order));
+            Assert.Contains(File.ReadAllLines("/tmp/escheduler/push.log"), line => line.StartsWith("ios|token-" + data.Technician + "|" + data.Technician + "|") && line.Contains("|" + data.Order + "|10|Dealloc|"));
+
+            site = Open(data);
+            site.PostBack(Board(data), site.NameOf("lnkNext"));
+            site.PostBack(Board(data), "DayPilotScheduler1", "Menu|" + EventId(site, data.Order) + "|Cut");
+            site.Click(Board(data), "btnSearch", new Dictionary<string, string> { { site.NameOf("txtMechanic1"), data.Technician + "X1" } });
+            site.PostBack(Board(data), "DayPilotScheduler1", "Range|" + Iso(Tomorrow.AddHours(8)) + "|" + Iso(Tomorrow.AddHours(9)) + "|" + data.Technician + "X1");
+            Assert.Equal(HttpStatusCode.OK, site.Status);
+            Assert.Matches("data-s=\"" + Iso(Tomorrow.AddHours(8)) + "\"[^>]*><div class=\"dps-event-inner\">" + data.Order + "-10", site.Html);
+
+            site.PostBack(Board(data), "DayPilotScheduler1", "Menu|" + EventId(site, data.Order) + "|Copy");
+            site.PostBack(Board(data), "DayPilotScheduler1", "Range|" + Iso(Tomorrow.AddHours(15)) + "|" + Iso(Tomorrow.AddHours(16)) + "|" + data.Technician + "X1");
+            string copy = Regex.Match(site.Html, "data-id=\"([^\"]+)\" data-s=\"" + Iso(Tomorrow.AddHours(15))).Groups[1].Value;
+            site.PostBack(Board(data), "DayPilotScheduler1", Move(copy, 11, 12, data.Technician + "X1"));
+            Assert.DoesNotContain("Task already Started", site.Html);
+            Assert.Matches("data-s=\"" + Iso(Tomorrow.AddHours(11)) + "\"[^>]*><div class=\"dps-event-inner\">" + data.Order + "-10", site.Html);
+        }
+
         [Fact]
         public void R6_script_errors_are_logged()
         {

@@ -1116,6 +1116,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                                 dr["end"] = e.Start.AddHours(diff.TotalHours);
                                 dr["resource"] = e.ColumnId;
                                 dr["status"] = "today";
+                                dr["SOStatus"] = "10";
                                 dr["Total_Parts_Short"] = Convert.ToInt32(Copy[6]);
                                 table.Rows.Add(dr);
                             }
@@ -1132,14 +1133,14 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                                 }
                                 else
                                 {
-                                    // When a paging postback has reloaded the table, a cut row is
-                                    // looked up in the previous page's table kept in
+                                    // When paging, Search or Fetch all has reloaded the table, a cut
+                                    // row is looked up in the previous table kept in
                                     // ReAllocationPrev.
                                     DataTable Deallocated = (DataTable)Session["ReAllocationPrev"];
                                     DataRow ddr = Deallocated.Rows.Find(Copy[1]);
                                     if (ddr != null)
                                     {
-                                        table.Rows.Add(ddr.ItemArray);
+                                        table.ImportRow(ddr);
                                         DataRow dr1 = table.Rows.Find(Copy[1]);
                                         dr1["start"] = e.Start;
                                         dr1["end"] = e.Start.AddHours(diff.TotalHours);
@@ -1385,6 +1386,8 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                 // The order text is "SO-Segment" as built in GetData, so order[1] is the segment
                 // number; an order text without a hyphen would make order[1] throw here.
                 string[] order = rows[i]["order"].ToString().Split('-');
+                isShiftHoursVar = 0;
+                strResizeStatus = string.Empty;
                 MELNELIN.eService.eScheduler.ServiceOrderSegmentManager so1 = new MELNELIN.eService.eScheduler.ServiceOrderSegmentManager();
                 so = so1.GetServiceOrderSegmentDetails(strCompanyName, order[0], Int32.Parse(order[1]), "");
 
@@ -1424,6 +1427,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                             maxAssignLine = resObj.FetchMaxAssignmentLine(strCompanyName, strServiceCenter, order[0].ToString());
                             resObj.AllocateServiceSegment(strCompanyName, strServiceCenter, order[0], Int32.Parse(order[1]), rows[i]["resource"].ToString(), startDate, endDate, activityHours, string.Empty, string.Empty, notifyBy);
                             rows[i]["status"] = string.Empty;
+                            strResourceID = rows[i]["resource"].ToString().Trim();
                             if (!lstProperty.ContainsKey(order[0] + "-" + Int32.Parse(order[1])))
                             {
                                 // The new line number is taken as the fetched maximum plus 10; for
@@ -1444,8 +1448,6 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                             }
 
                             AddRecentSOS(rows[i]["order"].ToString(), "Allocated", activityHours, rows[i]["resource"].ToString().Trim());
-
-                            strResourceID = rows[i]["resource"].ToString().Trim();
 
                             Session["RedeallocLineNoValue"] = null; //resetting the redealloc line value                            
 
@@ -1669,8 +1671,6 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
 
                     }
 
-                    // isShiftHoursVar keeps its value from the previous row unless ShiftHours is
-                    // set and a check assigns it again.
                     if (isShiftHoursVar == 0)
                     {
                         DataSet dtSegStatus = null;
@@ -1705,12 +1705,11 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                                     resObj.ReallocateServiceSegment(strCompanyName, order[0], Int32.Parse(order[1].Trim()), Int32.Parse(rows[i]["lineNo"].ToString().Trim()), operation, rows[i]["resource"].ToString(), startDate, endDate, activityHours, notifyBy);
                                 }
                                 rows[i]["status"] = string.Empty;
+                                strResourceID = rows[i]["resource"].ToString().Trim();
                                 hdnRealloc.Value += order[0] + "-" + Int32.Parse(order[1]) + "~" + strResourceID.Trim() + "~" + rows[i]["lineNo"].ToString() + "~" + ReallocMail + "~" + FailureReallocMail + "~" + operation + "#";
                                 // The hours recorded are the new length minus the old length; for
                                 // example, 3 h moved to 5 h records 2.
                                 AddRecentSOS(rows[i]["order"].ToString(), "Reallocated", activityHours - DateTime.Parse(rows[i].HasVersion(DataRowVersion.Original) ? rows[i]["end", DataRowVersion.Original].ToString() : rows[i]["end"].ToString()).Subtract(DateTime.Parse(rows[i].HasVersion(DataRowVersion.Original) ? rows[i]["start", DataRowVersion.Original].ToString() : rows[i]["start"].ToString())).TotalHours, rows[i]["resource"].ToString().Trim());
-
-                                strResourceID = rows[i]["resource"].ToString().Trim();
 
 
                                 //Send Push Notification to mechanic about reallocation
@@ -1978,6 +1977,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
             }
 
             ucPaging.ResetPaging();
+            Session["ReAllocationPrev"] = Session["ReAllocation"];
             GetAssignmentsForMechanic(fromDate);
 
             dtWeeklyShifts = GetWeeklyShifts(fromDate);
@@ -2045,6 +2045,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
             txtMechanic2.Text = string.Empty;
             btnSearch.Enabled = false;
             btnSearch.Style.Add(HtmlTextWriterStyle.Color, "grey");
+            Session["ReAllocationPrev"] = Session["ReAllocation"];
 
             GetAssignmentsForMechanic(fromDate);
 
