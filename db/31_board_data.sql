@@ -21,5 +21,5 @@ INSERT INTO eInfra_NotificationType (NotifnId, NotifnName, NotifnValue, notifnIm
  (2, 'Warranty', '_WarrantyExpDays_', '../Images/warranty.svg', 2, TRUE),
  (3, 'Blocked for credit', '_BlockForCredit_', '../Images/BlockedForCredit.svg', 3, TRUE),
  (4, 'Blocked for estimate', '_BlockForEstimate_', '../Images/BlockedForEstimate.svg', 4, TRUE),
- (5, 'Service Planning', '_ServicePlannedDate_', '../Images/ServicePlanningBlack.svg|../Images/ServicePlanningGreen.svg', 5, TRUE),
+ (5, 'Service Planning', '_ServicePlanning_', '../Images/ServicePlanningBlack.svg|../Images/ServicePlanningGreen.svg', 5, TRUE),
  (6, 'Promise Date Expired', '_PromiseDateExp_', '../Images/Icons/alert.svg', 6, TRUE);

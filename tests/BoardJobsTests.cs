@@ -64,6 +64,21 @@ namespace eScheduler.Tests
         }
 
         [Fact]
+        public void D4_rules_the_recent_list_shows_the_newest_entry_first()
+        {
+            TestData data = new TestData();
+            string later = data.AddOrder(TestContext.Unique("O"));
+            DateTime[] times = data.Assign(data.Order, data.Technician);
+            data.Assign(later, data.Technician);
+            SiteClient site = OpenBoard(data);
+            site.PostBack(Board, "", "", new Dictionary<string, string> { { site.NameOf("hdnfld"), "WODealloc" }, { site.NameOf("hdnSOSDetails"), SegmentDetails(data, times, "15") } });
+            site.PostBack(Board, "", "", new Dictionary<string, string> { { site.NameOf("hdnfld"), "WODealloc" }, { site.NameOf("hdnSOSDetails"), SegmentDetails(data, times, "15").Replace(data.Order, later) } });
+
+            string recent = site.Get(Board).Substring(site.Html.IndexOf("id=\"ctl00_AppPgPlcHldr_gvSOS3\""));
+            Assert.InRange(recent.IndexOf(later + "-10"), 0, recent.IndexOf(data.Order + "-10"));
+        }
+
+        [Fact]
         public void D5_suitable_technicians_are_those_with_the_segments_skill()
         {
             TestData data = new TestData();
@@ -123,6 +138,20 @@ namespace eScheduler.Tests
             string mail = Directory.GetFiles("/tmp/escheduler/mail").Select(File.ReadAllText)
                 .Single(text => text.Contains(data.Technician.ToLowerInvariant() + "@example.com"));
             Assert.Contains("Assigned: service order " + data.Order + "-10", mail);
+        }
+
+        [Fact]
+        public void D9_rules_a_mail_without_a_line_gives_the_segments_planned_times()
+        {
+            TestData data = new TestData();
+            DateTime[] times = data.Assign(data.Order, data.Technician);
+            SiteClient site = OpenBoard(data);
+
+            site.PageMethod(Board, "NotifyUser", "{\"Action\":\"Allocate\",\"ServiceOrder\":\"" + data.Order + "-10\",\"resourceID\":\"" + data.Technician + "\"}");
+
+            string mail = Directory.GetFiles("/tmp/escheduler/mail").Select(File.ReadAllText).Single(text => text.Contains(data.Technician.ToLowerInvariant() + "@example.com"));
+            Assert.Contains("segment 10 for Customer " + data.Order, mail);
+            Assert.Contains("From " + times[0].ToString("g", UnitedStates) + " UTC to " + times[1].ToString("g", UnitedStates) + " UTC.", mail);
         }
 
         [Fact]

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace eScheduler.Tests
@@ -72,6 +74,66 @@ namespace eScheduler.Tests
             site.PostBack(Board, "", "", new Dictionary<string, string> { { site.NameOf("hdnfld"), "SwitchBranch," + data.ServiceCenter + ",Other centre" } });
             Assert.Equal(HttpStatusCode.OK, site.Status);
             Assert.Contains("Other centre[" + data.ServiceCenter + "]", site.Html);
+        }
+
+        /// <summary>A second service centre of the test's user, with an order of its own: gives the centre and the order.</summary>
+        private static string[] SecondCentre(TestData data)
+        {
+            string centre = TestContext.Unique("C"), order = data.AddOrder(TestContext.Unique("O"));
+            TestContext.Execute("INSERT INTO ERP_ServiceCenter (Company, ServiceCenterID, ServiceCenterDesc) VALUES ('100', @p0, @p0)", centre);
+            TestContext.Execute("UPDATE eInfra_UserServiceCenter SET ServiceCenters = CONCAT(ServiceCenters, ',', @p1) WHERE UserName = @p0", data.User, centre);
+            TestContext.Execute("UPDATE ERP_ServiceOrder SET ServiceCenter = @p1 WHERE ServiceOrder = @p0", order, centre);
+            return new[] { centre, order };
+        }
+
+        private static Dictionary<string, string> Centres(string workPanel, string techView)
+        {
+            return new Dictionary<string, string> { { "workOrderPanelSC", workPanel }, { "techViewSC", techView } };
+        }
+
+        [Fact]
+        public void D3_rules_apply_ticks_only_the_applied_centres_and_today_and_fetch_all_are_links_with_captions()
+        {
+            TestData data = new TestData();
+            string[] second = SecondCentre(data);
+            SiteClient site = new SiteClient().SignIn(data.User);
+            site.Get(Board);
+            Assert.Contains(">Today</a>", site.Html);
+            Assert.Contains(">Fetch All</a>", site.Html);
+
+            site.Click(Board, "btnWorkOrderApply", Centres(second[0], data.ServiceCenter + "," + second[0]));
+
+            Assert.Equal(new[] { second[0] }, Regex.Matches(site.Html, "MaintainCheckboxStateWorkPanel\\('([^']*)'\\)").Cast<Match>().Select(m => m.Groups[1].Value).Distinct());
+            Assert.DoesNotContain(data.Order, site.Html);
+            site.PostBack(Board, site.NameOf("lnkbtnFetchAll"));
+            Assert.Contains(data.Order, site.Html);
+        }
+
+        [Fact]
+        public void D5_rules_the_suitable_view_moves_by_week_and_says_when_nobody_fits_and_sorting_keeps_the_applied_centres()
+        {
+            TestData data = new TestData();
+            string skill = TestContext.Unique("S");
+            string skilled = data.AddTechnician(TestContext.Unique("T"), skill);
+            string[] second = SecondCentre(data);
+            TestContext.Execute("UPDATE ERP_ServiceSegment SET Skill1 = @p1 WHERE ServiceOrder = @p0", data.Order, skill);
+            TestContext.Execute("UPDATE ERP_ServiceSegment SET Skill1 = @p1 WHERE ServiceOrder = @p0", second[1], TestContext.Unique("S"));
+            SiteClient site = new SiteClient().SignIn(data.User);
+            site.Get(Board);
+            DateTime from = DateTime.Parse(site.ValueOf("hdnFromDate"), CultureInfo.GetCultureInfo("en-US"));
+
+            site.PostBack(Board, "", "", new Dictionary<string, string> { { site.NameOf("hdnfld"), "SuitMech" }, { site.NameOf("hdnNewSOSDetails"), data.Order + "-10" } });
+            site.Click(Board, "btnNextWeek");
+            Assert.Contains("Tech " + skilled, site.Html);
+            Assert.Contains(from.AddDays(7).ToString("dddd, dd MMMM", CultureInfo.GetCultureInfo("en-US")), site.Html);
+
+            site.PostBack(Board, "", "", new Dictionary<string, string> { { site.NameOf("hdnfld"), "SuitMech" }, { site.NameOf("hdnNewSOSDetails"), second[1] + "-10" } });
+            Assert.Contains("No suitable technician found.", site.Html);
+
+            site.Click(Board, "btnWorkOrderApply", Centres(second[0], data.ServiceCenter + "," + second[0]));
+            site.PostBack(Board, site.NameOf("lnkbtnOrderHdr"));
+            Assert.Contains(second[1], site.Html);
+            Assert.DoesNotContain(data.Order, site.Html);
         }
     }
 }

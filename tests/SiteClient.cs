@@ -50,11 +50,16 @@ namespace eScheduler.Tests
             return Read(client.PostAsync(path, new FormUrlEncodedContent(form)).Result);
         }
 
-        /// <summary>Presses a submit button of the current page (its name and value go with the form).</summary>
+        /// <summary>
+        /// Presses a button of the current page: a submit button sends its name and value with the form, one that posts
+        /// back by script (UseSubmitBehavior false) is the event target.
+        /// </summary>
         public string Click(string path, string buttonId, IDictionary<string, string> fields = null)
         {
             Dictionary<string, string> all = new Dictionary<string, string>(fields ?? new Dictionary<string, string>());
             Match button = Regex.Match(Html, "<input[^>]*name=\"((?:[^\"]*\\$)?" + Regex.Escape(buttonId) + ")\"[^>]*>");
+            if (button.Value.Contains("__doPostBack("))
+                return PostBack(path, button.Groups[1].Value, "", all);
             all[button.Groups[1].Value] = WebUtility.HtmlDecode(Attribute(button.Value, "value") ?? "");
             return PostBack(path, "", "", all);
         }

@@ -130,12 +130,13 @@ public partial class _Default : BasePage
             Session["SORT_EXP"] = sortExpression + " " + direction;
             ResourceAllocationBoardManager objRAB = new ResourceAllocationBoardManager();
 
-            // Session["SelectedServiceCenterList"] must already be set, normally by
+            // The list applied in the work panel (Session["serviceCenter"]) takes priority, as in
+            // FetchServicesFromDB. Otherwise Session["SelectedServiceCenterList"] must already be set, normally by
             // FillMultiCompanyServiceCenter. Calling ToString on a missing entry throws, and the
             // catch below logs the exception and rethrows it. The filter and sort are passed as
             // empty strings when absent. The boolean-like settings are lowercased so the query
             // receives "true" or "false" in one casing.
-            dsServicesWithSeg = objRAB.GetAllServiceOrdersWithPaging(strCompanyName, "ALL", Session["SelectedServiceCenterList"].ToString(),
+            dsServicesWithSeg = objRAB.GetAllServiceOrdersWithPaging(strCompanyName, "ALL", Convert.ToString(Session["serviceCenter"]) != "" ? (string)Session["serviceCenter"] : Session["SelectedServiceCenterList"].ToString(),
                ucPagingSO.CurrentPage, ucPagingSO.PageSize, (Session["ROW_FILTER"] == null ? string.Empty : Session["ROW_FILTER"].ToString()), (Session["SORT_EXP"] == null ? string.Empty : Session["SORT_EXP"].ToString()),
                htAppSetting["IsAutoWorkProgress"].ToString(), Convert.ToString(htAppSetting["WarrantyExpiringDays"]), Convert.ToString(htAppSetting["AllowExpWarr"]).ToLower(),
                Convert.ToString(htAppSetting["ShowOpenOrders"]).ToLower(), Convert.ToString(htAppSetting["IsJapanAddressFormat"]).ToLower(),

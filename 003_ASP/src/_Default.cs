@@ -492,6 +492,7 @@ public partial class _Default : BasePage
                 }
                 else
                 {
+                    MaxMatchCount = 0;
                     lblSearchResult.Text = HttpContext.GetGlobalResourceObject("_Default", "_NoMechanicFound_") as string;
                 }
             }

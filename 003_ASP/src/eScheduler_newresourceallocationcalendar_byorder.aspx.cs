@@ -407,9 +407,10 @@ public partial class _Default : BasePage
                 {
                     lblSearchResult.Text = HttpContext.GetGlobalResourceObject("_Default", "_NoMecFound_") as string;
                 }
-                // A null data source clears the grid from the previous request.
+                // A null data source clears the grid from the previous request, and no week table is kept.
                 gvAllocMtx.DataSource = null;
                 gvAllocMtx.DataBind();
+                dtFinalAllocationsForWeek = null;
                 lblSearchResult.Visible = true;
             }
             #region Log Exception And Trace

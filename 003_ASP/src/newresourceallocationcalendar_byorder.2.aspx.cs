@@ -591,9 +591,9 @@ public partial class _Default : BasePage, System.Web.SessionState.IRequiresSessi
           btnTab3.Visible = true;
           gvSOS3.Visible = true;
           DataView dvAllSO = new DataView(Session["RecentSOS"] as DataTable);
+          dvAllSO.Sort = "dt desc";
           gvSOS3.DataSource = dvAllSO;
           gvSOS3.DataBind();
-          dvAllSO.Sort = "dt desc";
           ucPagingSO.Attributes.Add("style", "display:none");
         }
         else

@@ -262,14 +262,15 @@ public partial class _Default : BasePage
             FillSOSSegments();
             if (hdnfld.Value == "SuitMech")//if hdnfield is equal to SuitMech, then it is suitableMechanic screen mode, not the ResourceAllocation matrix mode
             {
+                Session["ALLOCATION_START_DATE"] = _Date.AddDays(-7);
                 HighlightSuitableResource();
             }
             else
             {
                 DrawAllocationMatrixForWeek(_Date.AddDays(-7));
             }
-            // The session date is stored only after drawing succeeds. If drawing throws, the board
-            // keeps its previous start date.
+            // The matrix's session date is stored only after drawing succeeds. If drawing throws, the
+            // board keeps its previous start date. (The suitable view reads it while drawing.)
             Session["ALLOCATION_START_DATE"] = _Date.AddDays(-7);
             // The update panel is refreshed explicitly here. The single-day handlers do not call
             // Update.
@@ -333,6 +334,7 @@ public partial class _Default : BasePage
             FillSOSSegments();
             if (hdnfld.Value == "SuitMech")//if hdnfield is equal to SuitMech, then it is suitableMechanic screen mode, not the ResourceAllocation matrix mode
             {
+                Session["ALLOCATION_START_DATE"] = _Date.AddDays(7);
                 HighlightSuitableResource();
             }
             else
@@ -400,6 +402,7 @@ public partial class _Default : BasePage
             FillSOSSegments();
             if (hdnfld.Value == "SuitMech")//if hdnfield is equal to SuitMech, then it is suitableMechanic screen mode, not the ResourceAllocation matrix mode
             {
+                Session["ALLOCATION_START_DATE"] = _Date.AddDays(-1);
                 HighlightSuitableResource();
             }
             else
@@ -466,6 +469,7 @@ public partial class _Default : BasePage
             FillSOSSegments();
             if (hdnfld.Value == "SuitMech")//if hdnfield is equal to SuitMech, then it is suitableMechanic screen mode, not the ResourceAllocation matrix mode
             {
+                Session["ALLOCATION_START_DATE"] = _Date.AddDays(1);
                 HighlightSuitableResource();
             }
             else

@@ -34,13 +34,15 @@
       <asp:HiddenField ID="hdnNewSOSDetails" runat="server" />
       <asp:HiddenField ID="hdnSetAlarm" runat="server" />
 
-      <asp:Label ID="lblLoading" runat="server" OnLoad="lblLoading_Load" />
+      <asp:UpdateProgress ID="UProgressResourcePlanningBoard" runat="server" AssociatedUpdatePanelID="UPanelResourcePlanningBoard">
+        <ProgressTemplate><asp:Label ID="lblLoading" runat="server" OnLoad="lblLoading_Load" /></ProgressTemplate>
+      </asp:UpdateProgress>
 
       <table>
           <tr>
               <td id="tdStatus" runat="server">
                   <div id="divStatus" runat="server">
-                      <asp:ImageButton ID="imgStatusIcon" runat="server" />
+                      <asp:ImageButton ID="imgStatusIcon" runat="server" ImageUrl="../Images/blank.svg" AlternateText="<%$ Resources:_Default, _Status_ %>" />
                       <asp:Label ID="lblStatusMessage" runat="server" />
                   </div>
               </td>
@@ -50,11 +52,11 @@
                   <asp:LinkButton ID="lnkbtnadmin" runat="server" />
                   <asp:LinkButton ID="lnkAboutus" runat="server" />
                   <span id="hlinkLegend" runat="server"></span>
-                  <asp:ImageButton ID="imgException" runat="server" OnClick="imgException_Click" />
-                  <asp:ImageButton ID="imgAgingDetail" runat="server" />
-                  <asp:ImageButton ID="ImageSyncTechnician" runat="server" />
-                  <asp:ImageButton ID="imgShowMap" runat="server" OnClick="btnShowMap_Click" />
-                  <asp:ImageButton ID="imgHideMap" runat="server" OnClick="btnShowMap_Click" />
+                  <asp:ImageButton ID="imgException" runat="server" ImageUrl="../Images/blank.svg" AlternateText="<%$ Resources:_Default, _ViewExceptions_ %>" OnClick="imgException_Click" />
+                  <asp:ImageButton ID="imgAgingDetail" runat="server" ImageUrl="../Images/blank.svg" AlternateText="<%$ Resources:_Default, _ViewAgingReport_ %>" />
+                  <asp:ImageButton ID="ImageSyncTechnician" runat="server" ImageUrl="../Images/blank.svg" AlternateText="<%$ Resources:_Default, _DemoRelocateTech_ %>" />
+                  <asp:ImageButton ID="imgShowMap" runat="server" ImageUrl="../Images/blank.svg" AlternateText="<%$ Resources:_Default, _MapViewEnable_ %>" OnClick="btnShowMap_Click" />
+                  <asp:ImageButton ID="imgHideMap" runat="server" ImageUrl="../Images/blank.svg" AlternateText="<%$ Resources:_Default, _MapViewDisable_ %>" OnClick="btnShowMap_Click" />
                   <asp:Button ID="dummyButtonMap" runat="server" OnClick="dummyButtonMap_click" />
                   <asp:Button ID="Button1" runat="server" />
               </td>
@@ -83,7 +85,7 @@
                        so that the segment grid (div "div"/"div1" + order number) gets a row of its own. --%>
                   <asp:TextBox ID="txtSearchServiceOrder" runat="server" />
                   <asp:Button ID="btnSearchServiceOrder" runat="server" OnClick="btnSearchServiceOrder_Click" />
-                  <asp:LinkButton ID="lnkbtnFetchAll" runat="server" OnClick="lnkbtnFetchAll_Click" />
+                  <asp:LinkButton ID="lnkbtnFetchAll" runat="server" Text="<%$ Resources:_Default, _FetchAll_ %>" OnClick="lnkbtnFetchAll_Click" />
                   <asp:Button ID="btnClearSearch" runat="server" OnClick="btnClearSearch_Click" />
                   <asp:Button ID="dummybutton1" runat="server" OnClick="dummybutton1_click" />
                   <asp:Button ID="btnRefreshWO" runat="server" OnClick="btnRefreshWO_Click" />
@@ -92,7 +94,7 @@
                   <div id="advSearchOnWorkPanel" runat="server">
                       <div id="divFilter" runat="server"></div>
                       <ul id="filterbyservicecenterid" runat="server"></ul>
-                      <asp:Button ID="btnWorkOrderApply" runat="server" OnClick="btnWorkOrderApply_Click" />
+                      <asp:Button ID="btnWorkOrderApply" runat="server" UseSubmitBehavior="false" OnClick="btnWorkOrderApply_Click" />
                       <asp:Button ID="btnReset" runat="server" />
                   </div>
                   <asp:Label ID="lblSearchResult1" runat="server" />
@@ -108,7 +110,7 @@
                       <Columns>
                           <asp:TemplateField HeaderText="Segment">
                               <ItemTemplate>
-                                  <asp:ImageButton ID="imgExpand1" runat="server" AlternateText="+" />
+                                  <asp:ImageButton ID="imgExpand1" runat="server" ImageUrl="../Images/blank.svg" AlternateText="+" />
                               </ItemTemplate>
                           </asp:TemplateField>
                           <asp:TemplateField HeaderText="Order" SortExpression="ServiceOrder_Number">
@@ -184,13 +186,13 @@
                                               <asp:TemplateField HeaderText="Notification">
                                                   <HeaderTemplate><asp:Label ID="lblNotifiHdr" runat="server" /></HeaderTemplate>
                                                   <ItemTemplate>
-                                                      <asp:Image ID="imgBellBlueSeg" runat="server" Visible="false" />
+                                                      <asp:Image ID="imgBellBlueSeg" runat="server" ImageUrl="../Images/blank.svg" AlternateText="<%$ Resources:_Default, _Notification_ %>" Visible="false" />
                                                       <span id="countSegLevel" runat="server" visible="false"></span>
                                                       <ul id="menu" runat="server"></ul>
                                                       <asp:Image ID="imgAlert" runat="server" ImageUrl="../Images/Icons/alert.svg" Visible="false" />
                                                       <asp:Image ID="imgWarranty" runat="server" ImageUrl="../Images/warranty.svg" Visible="false" />
                                                       <asp:Image ID="imgWeather" runat="server" ImageUrl="../Images/weather.svg" Visible="false" />
-                                                      <asp:Image ID="imgOpenOrderSeg" runat="server" Visible="false" />
+                                                      <asp:Image ID="imgOpenOrderSeg" runat="server" ImageUrl="../Images/blank.svg" AlternateText="<%$ Resources:_Default, _OpenOrder_ %>" Visible="false" />
                                                       <asp:Image ID="imgSegNotifi0" runat="server" Visible="false" />
                                                       <asp:Image ID="imgSegNotifi1" runat="server" Visible="false" />
                                                       <asp:Image ID="imgSegNotifi2" runat="server" Visible="false" />
@@ -276,9 +278,9 @@
                           <asp:TemplateField HeaderText="Notification">
                               <HeaderTemplate><asp:LinkButton ID="lnkbtnNotificationHdr" runat="server" /></HeaderTemplate>
                               <ItemTemplate>
-                                  <asp:Image ID="imgBellBlue" runat="server" Visible="false" />
+                                  <asp:Image ID="imgBellBlue" runat="server" ImageUrl="../Images/blank.svg" AlternateText="<%$ Resources:_Default, _Notification_ %>" Visible="false" />
                                   <span id="counthdr" runat="server" visible="false"></span>
-                                  <asp:Image ID="imgOpenOrderHdr" runat="server" Visible="false" />
+                                  <asp:Image ID="imgOpenOrderHdr" runat="server" ImageUrl="../Images/blank.svg" AlternateText="<%$ Resources:_Default, _OpenOrder_ %>" Visible="false" />
                                   <asp:Image ID="imgOrderNotifi0" runat="server" Visible="false" />
                                   <asp:Image ID="imgOrderNotifi1" runat="server" Visible="false" />
                                   <asp:Image ID="imgOrderNotifi2" runat="server" Visible="false" />
@@ -298,7 +300,7 @@
                                   <asp:TextBox ID="txtSOHdrFilter" runat="server" AutoPostBack="true" />
                               </HeaderTemplate>
                               <ItemTemplate>
-                                  <asp:ImageButton ID="imgExpand2" runat="server" AlternateText="+" />
+                                  <asp:ImageButton ID="imgExpand2" runat="server" ImageUrl="../Images/blank.svg" AlternateText="+" />
                                   <asp:Label ID="lblSOS2" runat="server" Text='<%# Eval("ServiceOrder_Number") %>' />
                                   <asp:HiddenField ID="hdnServiceCenter" runat="server" Value='<%# Eval("ServiceCenter") %>' />
                                   <asp:Image ID="imgProDtAlert" runat="server" ImageUrl="../Images/Icons/alert.svg" Visible="false" />
@@ -430,19 +432,19 @@
                       <asp:ListItem Text="Friday" Value="5" />
                       <asp:ListItem Text="Saturday" Value="6" />
                   </asp:DropDownList>
-                  <asp:LinkButton ID="lnkToday" runat="server" OnClick="lnkToday_Click" />
+                  <asp:LinkButton ID="lnkToday" runat="server" Text="Today" OnClick="lnkToday_Click" />
                   <asp:Button ID="btnPreviousWeek" runat="server" OnClick="btnPreviousWeek_Click" />
                   <asp:Button ID="btnPrevious" runat="server" OnClick="btnPrevious_Click" />
                   <asp:Button ID="btnNext" runat="server" OnClick="btnNext_Click" />
                   <asp:Button ID="btnNextWeek" runat="server" OnClick="btnNextWeek_Click" />
                   <asp:Button ID="btnRefresh" runat="server" OnClick="RefreshAllocationView" />
-                  <asp:ImageButton ID="imgDayView" runat="server" />
+                  <asp:ImageButton ID="imgDayView" runat="server" ImageUrl="../Images/blank.svg" AlternateText="<%$ Resources:_Default, _DailyAllocView_ %>" />
 
                   <div id="TechViewFilter" runat="server">
                       <h1 id="H1" runat="server"></h1>
                       <span id="lblselectSCtech" runat="server"></span>
                       <ul id="ByServiceCenter" runat="server"></ul>
-                      <asp:Button ID="btnTechViewApply" runat="server" OnClick="btnTechViewApply_Click" />
+                      <asp:Button ID="btnTechViewApply" runat="server" UseSubmitBehavior="false" OnClick="btnTechViewApply_Click" />
                       <asp:Button ID="btnResetToDefaultMulti" runat="server" />
                   </div>
                   <div id="divFilterMap" runat="server"></div>

@@ -16,7 +16,7 @@ namespace eInfra.MailDetailsAdapter
     /// the eInfra database, the order and the technician's address from the ERP, and the mail goes out
     /// through System.Net.Mail as the configuration's mailSettings say. Body and subject may hold the
     /// placeholders {Technician} {Sender} {ServiceOrder} {Segment} {Line} {Customer} {Address} {Description}
-    /// {Start} {End}.
+    /// {Start} {End}; without a line, " (line {Line})" is left out.
     /// </summary>
     public class MailDetails
     {
@@ -112,14 +112,16 @@ namespace eInfra.MailDetailsAdapter
                     lineNumber == "" ? "0" : lineNumber, user, erpDataLang == "" ? eServiceConstants.DEFAULT_DATA_LANGUAGE : erpDataLang).Tables[0];
                 row = details.Rows.Count > 0 ? details.Rows[0] : null;
             }
-            if (start == "" && row != null && row["StartDate"] != DBNull.Value)
+            // without a line, the segment's planned times (its first start and last finish)
+            string startColumn = lineNumber == "" ? "StartTime" : "StartDate", endColumn = lineNumber == "" ? "EndTime" : "EndDate";
+            if (start == "" && row != null && row[startColumn] != DBNull.Value)
             {
-                start = Convert.ToDateTime(row["StartDate"]).ToString("g") + " UTC";
-                end = Convert.ToDateTime(row["EndDate"]).ToString("g") + " UTC";
+                start = Convert.ToDateTime(row[startColumn]).ToString("g") + " UTC";
+                end = Convert.ToDateTime(row[endColumn]).ToString("g") + " UTC";
             }
             Func<string, string> fill = text => text
                 .Replace("{Technician}", Convert.ToString(technician.Rows[0]["EmployeeName"])).Replace("{Sender}", sender)
-                .Replace("{ServiceOrder}", order[0]).Replace("{Segment}", segment).Replace("{Line}", lineNumber)
+                .Replace("{ServiceOrder}", order[0]).Replace("{Segment}", segment).Replace(lineNumber == "" ? " (line {Line})" : "{Line}", lineNumber)
                 .Replace("{Customer}", row == null ? "" : Convert.ToString(row["CustomerName"]))
                 .Replace("{Address}", row == null ? "" : string.Join(", ", Convert.ToString(row["WorkAddr1"]), Convert.ToString(row["WorkCity"])))
                 .Replace("{Description}", row == null ? "" : Convert.ToString(row["SegmentDesc"]))
