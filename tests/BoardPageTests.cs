@@ -27,6 +27,19 @@ namespace eScheduler.Tests
         }
     
         [Fact]
+        public void D1_the_board_of_a_user_of_another_erp_data_language_shows_the_same_orders_and_technicians()
+        {
+            TestData data = new TestData();
+            SiteClient site = new SiteClient().SignIn(data.User, TestData.Company, "de_DE");
+
+            string html = site.Get(Board);
+
+            Assert.Equal(HttpStatusCode.OK, site.Status);
+            Assert.Contains("Customer " + data.Order, html);
+            Assert.Contains("Tech " + data.Technician, html);
+        }
+
+        [Fact]
         public void D2_next_week_moves_the_matrix_seven_days_on()
         {
             TestData data = new TestData();

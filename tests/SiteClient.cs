@@ -19,9 +19,9 @@ namespace eScheduler.Tests
 
         public HttpStatusCode Status { get; private set; }
 
-        public SiteClient SignIn(string user, string company = "100")
+        public SiteClient SignIn(string user, string company = "100", string language = "en_US")
         {
-            Get("/User/LoginForm.aspx?user=" + WebUtility.UrlEncode(user) + "&company=" + company);
+            Get("/User/LoginForm.aspx?user=" + WebUtility.UrlEncode(user) + "&company=" + company + "&language=" + language);
             return this;
         }
 
