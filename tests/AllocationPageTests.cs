@@ -68,8 +68,7 @@ namespace eScheduler.Tests
         {
             TestData data = new TestData();
             if (busyFirstHour)
-                TestContext.Execute("INSERT INTO ERP_ServiceAssignment (Company, ServiceOrder, Segment, LineNumber, ServiceCenter, ServiceEngineer, PlannedStart, PlannedFinish, AssignmentDuration) VALUES ('100', @p0, 10, 10, @p1, @p2, @p3, @p4, 1)",
-                    data.AddOrder(TestContext.Unique("O")), data.ServiceCenter, data.Technician, Tomorrow.AddHours(8), Tomorrow.AddHours(9));
+                Busy(data, 8, 9);
 
             SiteClient site = OpenPopup(data, Popup(data, "&ServiceOrders=" + data.Order + "&ServiceSegNos=10&BackOrder=" + backOrder));
 
@@ -107,8 +106,7 @@ namespace eScheduler.Tests
         /// <summary>A stored assignment of another order of the technician, tomorrow between the given hours.</summary>
         private static void Busy(TestData data, double from, double to)
         {
-            TestContext.Execute("INSERT INTO ERP_ServiceAssignment (Company, ServiceOrder, Segment, LineNumber, ServiceCenter, ServiceEngineer, PlannedStart, PlannedFinish, AssignmentDuration) VALUES ('100', @p0, 10, 10, @p1, @p2, @p3, @p4, 1)",
-                data.AddOrder(TestContext.Unique("O")), data.ServiceCenter, data.Technician, Tomorrow.AddHours(from), Tomorrow.AddHours(to));
+            data.Assign(data.AddOrder(TestContext.Unique("O")), data.Technician, from, to);
         }
 
         [Fact]

@@ -82,8 +82,8 @@ namespace eScheduler.Tests
             data.Assign(data.Order, data.Technician);
             SiteClient site = Open(data);
 
-            site.PostBack(Board(data), "DayPilotScheduler1", "Move|" + EventId(site, data.Order) + "|" + Iso(Tomorrow.AddHours(13)) + "|" + Iso(Tomorrow.AddHours(15)) + "|" + other);
-            site.PostBack(Board(data), "DayPilotScheduler1", "Move|" + EventId(site, data.Order) + "|" + Iso(Tomorrow.AddHours(14)) + "|" + Iso(Tomorrow.AddHours(16)) + "|" + other);
+            site.PostBack(Board(data), "DayPilotScheduler1", Move(EventId(site, data.Order), 13, 15, other));
+            site.PostBack(Board(data), "DayPilotScheduler1", Move(EventId(site, data.Order), 14, 16, other));
             site.Click(Board(data), "btnSave");
 
             Assert.Equal(HttpStatusCode.OK, site.Status);
@@ -148,8 +148,7 @@ namespace eScheduler.Tests
             TestData data = new TestData();
             string other = data.AddTechnician(TestContext.Unique("T"), null);
             string approved = data.AddOrder(TestContext.Unique("O")), plain = data.AddOrder(TestContext.Unique("O"));
-            TestContext.Execute("INSERT INTO ERP_ServiceAssignment (Company, ServiceOrder, Segment, LineNumber, ServiceCenter, ServiceEngineer, PlannedStart, PlannedFinish, AssignmentDuration) VALUES ('100', @p0, 10, 10, @p1, @p2, @p3, @p4, 1)",
-                approved, data.ServiceCenter, data.Technician, Tomorrow.AddHours(8), Tomorrow.AddHours(9));
+            data.Assign(approved, data.Technician, 8, 9);
             TestContext.Execute("INSERT INTO eServiceTech_TaskTimeLog (Company, ServiceOrder, Segment, LineNumber, Technician, TaskEstimatedStartTime, TaskEstimatedEndTime, TaskStartTime, TaskEndTime, Approved) VALUES ('100', @p0, 10, 0, @p1, @p2, @p3, @p2, @p3, TRUE)",
                 approved, data.Technician, Tomorrow.AddHours(8), Tomorrow.AddHours(9));
             data.Assign(plain, data.Technician);

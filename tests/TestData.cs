@@ -34,13 +34,13 @@ namespace eScheduler.Tests
             return technician;
         }
 
-        /// <summary>Assigns segment 10 of the order to the technician, as line 10, tomorrow 10:00-12:00 UTC; gives start and end.</summary>
-        public DateTime[] Assign(string order, string technician)
+        /// <summary>Assigns segment 10 of the order to the technician, as line 10, tomorrow between the hours given (10:00-12:00) UTC; gives start and end.</summary>
+        public DateTime[] Assign(string order, string technician, double from = 10, double to = 12)
         {
-            DateTime start = DateTime.UtcNow.Date.AddDays(1).AddHours(10);
-            TestContext.Execute("INSERT INTO ERP_ServiceAssignment (Company, ServiceOrder, Segment, LineNumber, ServiceCenter, ServiceEngineer, PlannedStart, PlannedFinish, AssignmentDuration) VALUES ('100', @p0, 10, 10, @p1, @p2, @p3, @p4, 2)",
-                order, ServiceCenter, technician, start, start.AddHours(2));
-            return new[] { start, start.AddHours(2) };
+            DateTime start = DateTime.UtcNow.Date.AddDays(1).AddHours(from);
+            TestContext.Execute("INSERT INTO ERP_ServiceAssignment (Company, ServiceOrder, Segment, LineNumber, ServiceCenter, ServiceEngineer, PlannedStart, PlannedFinish, AssignmentDuration) VALUES ('100', @p0, 10, 10, @p1, @p2, @p3, @p4, @p5)",
+                order, ServiceCenter, technician, start, start.AddHours(to - from), to - from);
+            return new[] { start, start.AddHours(to - from) };
         }
 
         /// <summary>A released order of the service centre with segment 10 (2 hours).</summary>
