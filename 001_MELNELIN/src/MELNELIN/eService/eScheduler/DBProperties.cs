@@ -1663,8 +1663,7 @@ namespace MELNELIN.eService.eScheduler
         }
 
         /// <summary>
-        /// Under Oracle this returns the same GetDetailsByTemplateName procedure as
-        /// SP_GET_TEMPLATE_DETAILS_BY_NAME. Under SQL Server it returns the update procedure.
+        /// Under both SQL Server and Oracle this returns the update procedure.
         /// </summary>
         public static string SP_SAVE_TEMPLATE_DETAILS
         {
@@ -1676,7 +1675,7 @@ namespace MELNELIN.eService.eScheduler
                 }
                 if (dbProvider.Equals("System.Data.OracleClient"))
                 {
-                    sp_saveEmailTemplate = DBOwner + ".PKG_ESCHEDULER.eScheduler_GetDetailsByTemplateName";
+                    sp_saveEmailTemplate = DBOwner + ".PKG_ESCHEDULER.eScheduler_UpdateTemplateDetails";
                 }
 
                 return sp_saveEmailTemplate;
