@@ -244,6 +244,17 @@ namespace eScheduler.Tests
             Assert.Equal(data.Technician, Assert.Single(leave.GetTechnicianList("100", data.ServiceCenter).Tables[0].Rows.Cast<DataRow>())["EmpNo"]);
             Assert.Equal(new[] { 1, 0 }, new[] { leave.GetIsEmployeeExist(data.Technician, "100"), leave.GetIsEmployeeExist(data.Technician + "X", "100") }.Select(d => d.Tables[0].Rows.Count));
             Assert.Equal(1, leave.DeleteHoliday("100", id));
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+            try
+            {
+                leave.Insert("100", data.Technician, new DateTime(2027, 3, 5), new DateTime(2027, 3, 5));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal(new DateTime(2027, 3, 5), TestContext.Scalar("SELECT Holiday_FromDate FROM eInfra_EmployeeHoliday WHERE Employee_ID = @p0", data.Technician));
 
             Assert.Equal(1, holidays.Insert("100", name, new DateTime(2027, 7, 4), data.ServiceCenter + ",SC9"));
             int holiday = Convert.ToInt32(TestContext.Scalar("SELECT Holiday_ID FROM eInfra_OrganisationHoliday WHERE HolidayName = @p0", name));

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.Common;
+using System.Globalization;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Web;
 using MELNELIN.eService.Common;
@@ -55,11 +56,11 @@ namespace MELNELIN.eService.eScheduler
 
                 dbObject.AddInParameter(dbCommand, DBProperties.PARAM_ORGANISATION_ID, DbType.String, strOrganisation_ID);
                 dbObject.AddInParameter(dbCommand, DBProperties.PARAM_EMPLOYEE_ID, DbType.String, EmployeeID);
-                // Both dates are sent as text produced by DateTime.ToString() in the server's
-                // current culture, including the time of day. The procedure therefore receives
-                // whatever format that culture gives, not a DateTime value.
-                dbObject.AddInParameter(dbCommand, DBProperties.PARAM_EMPLOYEE_HOLIDAY_FROMDATE, DbType.String, dtHolidayFromDate.ToString());
-                dbObject.AddInParameter(dbCommand, DBProperties.PARAM_EMPLOYEE_HOLIDAY_TODATE, DbType.String, dtHolidayToDate.ToString());
+                // Both dates are sent as text in the culture-independent ISO 8601 form, including
+                // the time of day. The procedure therefore receives the same format on every
+                // server, not a DateTime value.
+                dbObject.AddInParameter(dbCommand, DBProperties.PARAM_EMPLOYEE_HOLIDAY_FROMDATE, DbType.String, dtHolidayFromDate.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
+                dbObject.AddInParameter(dbCommand, DBProperties.PARAM_EMPLOYEE_HOLIDAY_TODATE, DbType.String, dtHolidayToDate.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
                 iResultSet = dbObject.ExecuteNonQuery(dbCommand);
 
                 if (TraceLogOn)
