@@ -56,6 +56,11 @@ namespace MELNELIN.eService.eScheduler
         private static string sp_DeleteHoliday = string.Empty;
 
         /// <summary>
+        /// SQL server stored procedure name to delete organisation holiday
+        /// </summary>
+        private static string sp_DeleteOrganisationHoliday = string.Empty;
+
+        /// <summary>
         /// SQL server stored procedure name to get week holiday
         /// </summary>
         private static string sp_GetEmpWeekHoliday = string.Empty;
@@ -678,18 +683,18 @@ namespace MELNELIN.eService.eScheduler
             {
                 if (dbProvider.Equals("System.Data.SqlClient"))
                 {
-                    sp_DeleteHoliday = "[" + DBOwner + "].[eScheduler_DeleteHoliday_" + SPSuffix + "]";
+                    sp_DeleteOrganisationHoliday = "[" + DBOwner + "].[eScheduler_DeleteHoliday_" + SPSuffix + "]";
                 }
                 else if (dbProvider.Equals("IBM.Data.DB2"))
                 {
-                    sp_DeleteHoliday = (DBOwner + "eScheduler_DeleteHoliday").ToUpper();
+                    sp_DeleteOrganisationHoliday = (DBOwner + "eScheduler_DeleteHoliday").ToUpper();
                 }
                 else if (dbProvider.Equals("System.Data.OracleClient"))
                 {
-                    sp_DeleteHoliday = DBOwner + ".PKG_ESCHEDULER.DeleteHoliday";
+                    sp_DeleteOrganisationHoliday = DBOwner + ".PKG_ESCHEDULER.DeleteHoliday";
                 }
 
-                return sp_DeleteHoliday;
+                return sp_DeleteOrganisationHoliday;
             }
         }
 
