@@ -117,9 +117,13 @@ namespace MELNELIN.eService.eScheduler
                         // 02:30 PM".
                         objServiceEmployeeMap[count].LastUpdatedOn = dr["ModifiedOn"] != null && dr["ModifiedOn"].ToString() != string.Empty ? UserTimeZone.ToLocalTime(Convert.ToDateTime(dr["ModifiedOn"])).ToString("dd-MMM-yyyy hh:mm tt") : string.Empty;
                         // Single quotes are doubled so a code such as O'Neil stays a valid
-                        // DataTable filter literal. If no detail row matches, rows is empty and
-                        // rows[0] below throws, which aborts the whole call through the catch.
+                        // DataTable filter literal. If no detail row matches, that employee is
+                        // skipped and left off the map.
                         var rows = dsEmployeeDetails.Tables[0].Select(" EmpNo ='" + dr["EmployeeCode"].ToString().Replace("'", "''") + "'").ToArray();
+                        if (rows.Length == 0)
+                        {
+                            continue;
+                        }
 
                         objServiceEmployeeMap[count].EmployeeCode = rows[0]["EmpNo"].ToString().Trim();
                         objServiceEmployeeMap[count].ServiceEmployeeName1 = rows[0]["EmployeeName1"].ToString();
@@ -199,6 +203,7 @@ namespace MELNELIN.eService.eScheduler
                         }
                         count++;
                     }
+                    Array.Resize(ref objServiceEmployeeMap, count);
                 }
                 if (log)
                 {
