@@ -282,7 +282,7 @@ namespace MELNELIN.eService.eScheduler
                     // of 30.
                     var hrs = (int)t2.TotalHours;
                     var minutes = t2.Minutes;
-                    string est = Convert.ToString(hrs) + "." + Convert.ToString(minutes);
+                    string est = Convert.ToString(hrs) + "." + minutes.ToString("00");
 
                     Helper h = new Helper();
                     if (HttpContext.Current.Session["LaborRateTimeUnit"] != null &&
@@ -294,9 +294,9 @@ namespace MELNELIN.eService.eScheduler
                     }
                     else
                     {
-                        // Parsed with the current culture, so the "." separator is read as a
-                        // decimal point only where the culture uses one.
-                        objServiceOrderSegment.Est_Hours = Convert.ToDouble(est);
+                        // Parsed with the invariant culture, so the "." separator is always read
+                        // as a decimal point.
+                        objServiceOrderSegment.Est_Hours = Convert.ToDouble(est, System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
                 if (logTrace)
@@ -1933,6 +1933,10 @@ namespace MELNELIN.eService.eScheduler
                     // until the writer is collected.
                     sw.Close();
                 }
+            }
+            catch (System.IO.IOException)
+            {
+                // The log file is in use by another writer; this entry is skipped.
             }
             catch (Exception)
             {
