@@ -90,6 +90,16 @@ namespace eScheduler.Tests
             Assert.Contains("OPEN_RELEASED_ALLOWED", Convert.ToString(TestContext.Scalar("SELECT ResData FROM eInfra_ApiLog WHERE ReqData LIKE @p0", "%" + data.Order + "%")));
         }
 
+        [Fact]
+        public void L1_rules_a_failure_part_way_reports_every_segment_not_yet_answered()
+        {
+            TestData data = SignedIn();
+            AssignmentRequest request = Request(data, "10");
+            request.TimeZone = "Nowhere/Unknown";
+
+            Assert.Equal("10 Failure", string.Join(";", new AllAssignments().InsertAssignments(request).Select(r => r.Segment + " " + r.AssignmentStatus)));
+        }
+
         [Theory]
         [InlineData("OverAllocation", "true")]
         [InlineData("AllocationByShift", "0")]

@@ -252,6 +252,24 @@ namespace eService.eScheduler
                     var serializedParameters = LogUtility.GetSerializedData(ex);
                     LogUtility.AddLogDetails(Convert.ToString(currentUser), methodName, LoggingConstants.MSG_METHOD_EXCEPTION, source, paramVal, "", Convert.ToString(ex.Message), Convert.ToString(ex.StackTrace), serializedParameters);
                 }
+                if (request != null && request.Segments != null)
+                {
+                    foreach (string seg in request.Segments)
+                    {
+                        if (!response.Any(r => Convert.ToString(r.Segment).Trim() == Convert.ToString(seg).Trim()))
+                        {
+                            response.Add(new AssignmentResponse()
+                            {
+                                WorkOrder = request.WorkOrderNo,
+                                Segment = seg,
+                                AssignmentDate = null,
+                                AssignmentStatus = "Failure",
+                                ValidationMessage = string.Empty,
+                                ExceptionOcurred = Convert.ToString(ex.Message)
+                            });
+                        }
+                    }
+                }
             }
 
             return response;
@@ -777,8 +795,8 @@ namespace eService.eScheduler
                         }
                         toAdd["Total_Parts_Short"] = 0;
 
-                        // allFit is never set back to true. After one segment fails this check,
-                        // every later segment in the request is also not added.
+                        // A segment that fails this check is not added and is reported as a
+                        // failure. Later segments are checked on their own.
                         if (effshiftend < nxtDayWorkHrs && nxtDayWorkHrs < 1)
                         {
                             allFit = false;
@@ -918,6 +936,16 @@ namespace eService.eScheduler
                         if (!allFit)
                         {
                             notFitOrders = notFitOrders + toAdd["order"] + ", ";
+                            response.Add(new AssignmentResponse()
+                            {
+                                WorkOrder = strNewServiceOrder[i],
+                                Segment = strNewServiceOrderSeg[i],
+                                AssignmentDate = null,
+                                AssignmentStatus = "Failure",
+                                ValidationMessage = string.Empty,
+                                ExceptionOcurred = string.Empty
+                            });
+                            allFit = true;
                         }
                         else
                         {
@@ -1245,12 +1273,9 @@ namespace eService.eScheduler
                             else
                             {
                                 objSplitAllocationsDetails.EndTime = tmpEIETime;
-                                // When the piece is clipped at the shift end, only whole hours are
-                                // subtracted (end hour minus start hour). A gap from 09:30 to
-                                // 17:00 therefore counts as 8 hours rather than 7.5, so
-                                // rem_est_hours can drop by more or less than the time actually
-                                // booked.
-                                rem_est_hours = rem_est_hours - (tmpEIETime.Hour - tempDate.Hour);
+                                // When the piece is clipped at the shift end, the time actually
+                                // booked up to the shift end is subtracted.
+                                rem_est_hours = rem_est_hours - tmpEIETime.Subtract(tempDate).TotalHours;
                             }
 
                             // Ends that fall exactly on midnight are stored as 23:59:59 of the
@@ -1295,7 +1320,7 @@ namespace eService.eScheduler
                                     else
                                     {
                                         objSplitAllocationsDetails.EndTime = tmpEIETime;
-                                        rem_est_hours = rem_est_hours - (tmpEIETime.Hour - Convert.ToDateTime(dsTemp.Tables[0].Rows[0]["end"]).Hour);
+                                        rem_est_hours = rem_est_hours - tmpEIETime.Subtract(Convert.ToDateTime(dsTemp.Tables[0].Rows[0]["end"])).TotalHours;
                                     }
 
                                     if (objSplitAllocationsDetails.EndTime.TimeOfDay.ToString() == "00:00:00")
@@ -1342,7 +1367,7 @@ namespace eService.eScheduler
                                         else
                                         {
                                             objSplitAllocationsDetails.EndTime = tmpEIETime;
-                                            rem_est_hours = rem_est_hours - (tmpEIETime.Hour - nextDate.Hour);
+                                            rem_est_hours = rem_est_hours - tmpEIETime.Subtract(nextDate).TotalHours;
                                         }
 
                                         if (objSplitAllocationsDetails.EndTime.TimeOfDay.ToString() == "00:00:00")
@@ -1375,11 +1400,7 @@ namespace eService.eScheduler
                                     else
                                     {
                                         objSplitAllocationsDetails.EndTime = tmpEIETime;
-                                        // The hours subtracted here are based on nextDate plus the
-                                        // capped piece, not on nextDate itself. This differs from
-                                        // the other clipped branches, so rem_est_hours is reduced
-                                        // by a different amount in this case.
-                                        rem_est_hours = rem_est_hours - (tmpEIETime.Hour - nextDate.AddHours(Convert.ToDouble(SOT_rem_est_hours)).Hour);
+                                        rem_est_hours = rem_est_hours - tmpEIETime.Subtract(nextDate).TotalHours;
                                     }
 
                                     if (objSplitAllocationsDetails.EndTime.TimeOfDay.ToString() == "00:00:00")
@@ -1651,11 +1672,10 @@ namespace eService.eScheduler
                                     shiftEndTime = weeklyShifts.Split('~')[ts.Days].Split('-')[1];
                                 }
 
-                                // These two lines use the raw entry at ts.Days and ignore the
-                                // 24-hour mapping made just above. For a 00:00-00:00 day the
-                                // result is 0 working hours.
-                                shiftStart = Convert.ToDateTime(fromDate.ToShortDateString() + ' ' + weeklyShifts.Split('~')[ts.Days].Split('-')[0]);// to store shift start date and time
-                                shiftEnd = Convert.ToDateTime(fromDate.ToShortDateString() + ' ' + weeklyShifts.Split('~')[ts.Days].Split('-')[1]);   // to store shift end time
+                                // These two lines use the times chosen just above, so a
+                                // 00:00-00:00 day is read as a 24-hour shift.
+                                shiftStart = Convert.ToDateTime(fromDate.ToShortDateString() + ' ' + shiftStTime);// to store shift start date and time
+                                shiftEnd = Convert.ToDateTime(fromDate.ToShortDateString() + ' ' + shiftEndTime);   // to store shift end time
 
                                 string shiftWorkingHrs = string.Empty;     // to store shift's working hour as string   
                                 shiftWorkingHrs = shiftEnd.Subtract(shiftStart).TotalHours.ToString().Replace("-", "");
