@@ -230,12 +230,12 @@ namespace eService.eScheduler
                 if (Format != mmDDFormat)
                 {
                     var currentCulture = Thread.CurrentThread.CurrentCulture;
-                    // The culture is switched to en-GB and never restored, so the thread keeps it
-                    // after this call.
+                    // The culture is switched to en-GB for the formatting below and then restored.
                     Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
                     // With en-GB the short date is dd/MM/yyyy. Example: 4 March 2020 gives
                     // "04/03/2020".
                     newFormattedDate = Convert.ToDateTime(dt).ToShortDateString().Replace('-','/');
+                    Thread.CurrentThread.CurrentCulture = currentCulture;
                 }
             }
             catch (Exception ex)
@@ -264,8 +264,7 @@ namespace eService.eScheduler
         /// <param name="inputDates">The input dates.</param>
         public static DateTime[] ParseToValidDate(string[] inputDates)
         {
-            // Entries after a failed parse stay default(DateTime). The array is still returned and
-            // the exception is swallowed.
+            // A failed parse is logged and the exception is rethrown to the caller.
             DateTime[] cDate = new DateTime[inputDates.Length];
             try
             {
@@ -289,6 +288,7 @@ namespace eService.eScheduler
                     string sError = LogUtility.GetSerializedData(ex);
                     LogUtility.AddLogDetails(Convert.ToString(currentUser), methodName, LoggingConstants.MSG_METHOD_EXCEPTION, source, methodInput, "", Convert.ToString(ex.Message), Convert.ToString(ex.StackTrace), sError);
                 }
+                throw;
             }
             return cDate;
         }
