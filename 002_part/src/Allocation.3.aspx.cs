@@ -266,6 +266,8 @@ public partial class eScheduler_Allocation1 : BasePage
                                 // When resizing is allowed, the backend reports whether the task
                                 // was started or stopped. The first match among the branches below
                                 // decides iRetVal and the message.
+                                iRetVal = 0;
+                                strError = string.Empty;
                                 dstCheckTaskStarted = objResourceAllaocScheduleManager.CheckTaskStartStopOrders(strCompanyName,
                                     strtemp[0], Int32.Parse(strtemp[1].Trim()), Int32.Parse(dr[j]["lineNo"].ToString().Trim()),
                                     strOldResource, strResourceID,
@@ -643,8 +645,7 @@ public partial class eScheduler_Allocation1 : BasePage
                     string[] strtemp = order.Split('-');
                     DataSet objSegmentDetails1 = null;
                     // iRetVal carries over from the last grid row. Without ShiftHours,
-                    // objSegmentDetails1 stays null and the status check below throws a
-                    // NullReferenceException.
+                    // objSegmentDetails1 is read after this block instead.
                     if (BasePage.AppSettings["ShiftHours"] != null)
                     {
                         // Passing 0 hours checks only whether work was recorded in the booked
@@ -687,6 +688,12 @@ public partial class eScheduler_Allocation1 : BasePage
                                ) + ". ";
                             }
                         }
+                    }
+
+                    if (objSegmentDetails1 == null)
+                    {
+                        objSegmentDetails1 = objResourceAllaocScheduleManager.CheckSegmentStatus(strCompanyName, strtemp[0],
+                        strtemp[1], "");
                     }
 
                     if (iRetVal == 0)
