@@ -61,6 +61,17 @@ namespace eScheduler.Tests
             Assert.Equal(Iso(Tomorrow.AddHours(10)), Event(site, data.Order).Groups[2].Value);
         }
 
+        [Fact]
+        public void A1_rules_a_technician_without_shift_beside_others_with_one_gets_no_shift_days()
+        {
+            TestData data = new TestData();
+            string other = data.AddTechnician(TestContext.Unique("T"), null);
+            TestContext.Execute("DELETE FROM ERP_EmployeeShift WHERE EmpNo = @p0", data.Technician);
+
+            SiteClient site = OpenPopup(data, Popup(data, "", "00:00-00:00").Replace("&EmpList=''" + data.Technician + "''", "&EmpList=''" + data.Technician + "'',''" + other + "''"));
+            Assert.Contains("00:00-00:00<br />No Shift", site.Html);
+        }
+
         [Theory]
         [InlineData(false, "0", 8, 10)]
         [InlineData(true, "0", 9, 11)]

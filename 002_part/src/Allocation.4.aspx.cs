@@ -180,7 +180,7 @@ public partial class eScheduler_Allocation1 : BasePage
             // the values as loaded, ignoring any pending edits to the table.
             DataView dv = new DataView(ds.Tables[0], "EMPL='" + strResourceID + "'", string.Empty, DataViewRowState.OriginalRows);
             //TT218-build3.4
-            if (dv.Table.Rows.Count > 0)
+            if (dv.Count > 0)
             {
                 // Any value other than "1" (the calendar passes "0") fills the current-week
                 // fields. "1" fills the fields for the period beyond seven days. shiftWeekDts is
@@ -276,13 +276,17 @@ public partial class eScheduler_Allocation1 : BasePage
             rabm = new ResourceAllocationBoardManager();
             ds = rabm.GetEmployeeShifts(strCompanyName, fromDt.ToShortDateString(), strServiceCenter, empList,"");
             DataView dv = new DataView(ds.Tables[0], "EMPL='" + strResourceID + "'", string.Empty, DataViewRowState.OriginalRows);
-            if (dv.Table.Rows.Count > 0)
+            if (dv.Count > 0)
             {
                 string shifts = dv.ToTable().Rows[0]["SHIFTS"].ToString();
                 // Only the first "~" entry is kept. The caller passes the day before the selected
-                // date, so this is that day's shift. If no row matches, prevDayShift keeps its
-                // earlier value.
+                // date, so this is that day's shift. If no row matches, the day has no shift,
+                // as in GetWeeklyShifts.
                 prevDayShift = shifts.Split('~')[0];
+            }
+            else
+            {
+                prevDayShift = "00:00-00:00";
             }
 
             if (logEnabled)
