@@ -367,12 +367,13 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                         shiftStart = Convert.ToDateTime(e.Start.ToShortDateString() + " " + weeklyShifts.Split('~')[ts.Days].Split('-')[0]);
                         shiftEnd = Convert.ToDateTime(e.Start.ToShortDateString() + " " + weeklyShifts.Split('~')[ts.Days].Split('-')[1]);
 
-                        // The minus sign is stripped so that a shift whose end time is earlier
-                        // than its start still gives a positive length. For example, "22:00-06:00"
-                        // gives -16 hours, which becomes 16, so endDate lands on 14:00 of the same
-                        // day, not 06:00 of the next day.
-                        string shifttotHrs = shiftEnd.Subtract(shiftStart).TotalHours.ToString().Replace("-", "");
+                        // A shift whose end time is earlier than its start runs into the next day,
+                        // so 24 hours are added to its length. For example, "22:00-06:00" gives
+                        // -16 hours, which becomes 8, so endDate lands on 06:00 of the next day.
+                        string shifttotHrs = shiftEnd.Subtract(shiftStart).TotalHours.ToString();
                         double totalHours = Convert.ToDouble(shifttotHrs);
+                        if (totalHours < 0)
+                            totalHours += 24;
 
                         DateTime startDate = Convert.ToDateTime(e.Start.ToShortDateString() + " " + weeklyShifts.Split('~')[ts.Days].Split('-')[0]);
                         DateTime endDate = startDate.AddHours(totalHours);

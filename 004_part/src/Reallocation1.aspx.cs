@@ -702,12 +702,14 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                 shiftStart = Convert.ToDateTime(e.Start.ToShortDateString() + " " + strShift.Split('-')[0]);
                 shiftEnd = Convert.ToDateTime(e.Start.ToShortDateString() + " " + strShift.Split('-')[1]);
 
-                // The shift length is made positive by stripping the sign, so an overnight shift
-                // like 22:00-06:00 gives 16 hours and ends at 14:00 the same day instead of the
-                // next day.
-                String difference = shiftEnd.Subtract(shiftStart).TotalHours.ToString().Replace("-", "");
+                // A shift whose end time is earlier than its start runs into the next day, so 24
+                // hours are added to its length: 22:00-06:00 gives 8 hours and ends at 06:00 of
+                // the next day.
+                String difference = shiftEnd.Subtract(shiftStart).TotalHours.ToString();
 
                 Double val = Convert.ToDouble(difference);
+                if (val < 0)
+                    val += 24;
 
                 DateTime dtFirst = Convert.ToDateTime(e.Start.ToShortDateString() + " " + strShift.Split('-')[0]);
                 DateTime dtEnd = dtFirst.AddHours(val);
