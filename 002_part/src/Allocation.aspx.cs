@@ -91,7 +91,7 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                     DataRow dr = table.Rows.Find(e.Value);
                     // Any positive shortage blocks the move. The full update pushes the message to
                     // the client, because a callback does not refresh the label on its own.
-                    if (dr != null && dr["Total_Parts_Short"] != null && Convert.ToDouble(dr["Total_Parts_Short"]) > 0)
+                    if (dr != null && dr["Total_Parts_Short"] != DBNull.Value && Convert.ToDouble(dr["Total_Parts_Short"]) > 0)
                     {
                         lblErrorMessage.Visible = true;
                         lblErrorMessage.Text = (HttpContext.GetGlobalResourceObject("_Default", "_SelectAndDropNotAllowed_") as string) + Convert.ToString(dr["order"]) + HttpContext.GetGlobalResourceObject("_Default", "_OrderisHavingBackOrderPart_");
@@ -229,7 +229,7 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                     if (htAppSetting["AllowBackorderPartAllocation"].ToString() != null && htAppSetting["AllowBackorderPartAllocation"].ToString() == "0")
                     {
                         DataRow dr = table.Rows.Find(e.Value);
-                        if (dr != null && dr["Total_Parts_Short"] != null && Convert.ToDouble(dr["Total_Parts_Short"]) > 0)
+                        if (dr != null && dr["Total_Parts_Short"] != DBNull.Value && Convert.ToDouble(dr["Total_Parts_Short"]) > 0)
                         {
                             //PS01 - error msg is changed to _ChangesinScheduledStartEnd_
                             lblError.Visible = true;

@@ -42,7 +42,7 @@ public partial class eScheduler_Allocation1 : BasePage
                     // a back-ordered order can still be removed from the calendar. Any positive
                     // Total_Parts_Short blocks the action, and the message names the order.
                     DataRow dr = (DataRow)table.Rows.Find(e.Value);
-                    if (dr != null && dr["Total_Parts_Short"] != null && Convert.ToDouble(dr["Total_Parts_Short"]) > 0)
+                    if (dr != null && dr["Total_Parts_Short"] != DBNull.Value && Convert.ToDouble(dr["Total_Parts_Short"]) > 0)
                     {
                         lblErrorMessage.Visible = true;
                         lblErrorMessage.Text = Convert.ToString(HttpContext.GetGlobalResourceObject("_Default", "_CutCopyActionWontbeallowed_") as string) + System.Convert.ToString(dr["order"]) + HttpContext.GetGlobalResourceObject("_Default", "_OrderisHavingBackOrderPart_");
@@ -271,18 +271,18 @@ public partial class eScheduler_Allocation1 : BasePage
                                 DataRow dr = (DataRow)table.Rows.Find(strData[1]);
                                 if (dr != null)
                                 {
-                                    // The start and end times are changed before the weekend
-                                    // check. If the end day is a weekend, the method returns
-                                    // without AcceptChanges or a DataBind, so the moved times stay
-                                    // in the table as pending changes and hdnCopy is not cleared.
-                                    dr["start"] = e.Start;
-                                    dr["end"] = e.Start.AddHours(ts.TotalHours);
-
+                                    // The weekend check runs before the start and end times are
+                                    // changed. If the end day is a weekend, the method returns
+                                    // without AcceptChanges or a DataBind, so the row keeps its
+                                    // times and hdnCopy is not cleared.
                                     if (htAppSetting["AllocationOnWeekend"].ToString() != "1")
                                     {
                                         if (checkIsWeekend(Convert.ToString(e.Start.AddHours(ts.TotalHours).DayOfWeek)))
                                             return;
                                     }
+
+                                    dr["start"] = e.Start;
+                                    dr["end"] = e.Start.AddHours(ts.TotalHours);
                                     // A row that came from the database is marked "changed". A
                                     // "today" row stays "today" so it is still treated as not yet
                                     // saved.
@@ -351,9 +351,9 @@ public partial class eScheduler_Allocation1 : BasePage
                     {
                         // cellTracker goes up by one for each rendered header and indexes the
                         // '~'-separated lists. The length test compares it with the number of
-                        // characters, not with the number of entries, so it does not keep Split
-                        // from going past the end of the list.
-                        if (weeklyShifts.Length >= cellTracker)
+                        // entries in both lists, so it keeps Split from going past the end of
+                        // the list.
+                        if (weeklyShifts.Split('~').Length > cellTracker && shiftNames.Split('~').Length > cellTracker)
                         {
                             e.InnerHTML += "<br /><div style='color: #00F; font-size: 10px;' class='statusbold'>" + weeklyShifts.Split('~')[cellTracker] + "<br />" + shiftNames.Split('~')[cellTracker] + "</div>";
                         }

@@ -419,7 +419,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                 if (htAppSetting["AllowBackorderPartAllocation"].ToString() != null && htAppSetting["AllowBackorderPartAllocation"].ToString() == "0")
                 {
                     DataRow dr = table.Rows.Find(e.Value);
-                    if (dr != null && dr["Total_Parts_Short"] != null && Convert.ToInt32(dr["Total_Parts_Short"]) > 0)
+                    if (dr != null && dr["Total_Parts_Short"] != DBNull.Value && Convert.ToInt32(dr["Total_Parts_Short"]) > 0)
                     {
                         lblErrorMessage.Visible = true;
                         lblErrorMessage.Text = "Select and drop should not be allowed as" + Convert.ToString(dr["order"]) + "orders having the back ordered parts line";
@@ -557,7 +557,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                 if (htAppSetting["AllowBackorderPartAllocation"].ToString() != null && htAppSetting["AllowBackorderPartAllocation"].ToString() == "0")
                 {
                     DataRow dr = table.Rows.Find(e.Value);
-                    if (dr != null && dr["Total_Parts_Short"] != null && Convert.ToInt32(dr["Total_Parts_Short"]) > 0)
+                    if (dr != null && dr["Total_Parts_Short"] != DBNull.Value && Convert.ToInt32(dr["Total_Parts_Short"]) > 0)
                     {
                         lblErrorMessage.Visible = true;
                         lblErrorMessage.Text = "Changes in scheduled start/End time won’t be allowed as " + Convert.ToString(dr["order"]) + " orders having the back ordered parts line";
@@ -982,7 +982,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                 if (htAppSetting["AllowBackorderPartAllocation"].ToString() != null && htAppSetting["AllowBackorderPartAllocation"].ToString() == "0" && e.Command != "Deallocate")
                 {
                     DataRow dr = table.Rows.Find(e.Value);
-                    if (dr != null && dr["Total_Parts_Short"] != null && Convert.ToInt32(dr["Total_Parts_Short"]) > 0)
+                    if (dr != null && dr["Total_Parts_Short"] != DBNull.Value && Convert.ToInt32(dr["Total_Parts_Short"]) > 0)
                     {
                         lblErrorMessage.Visible = true;
                         lblErrorMessage.Text = "Cut/Copy action won’t be allowed as " + Convert.ToString(dr["order"]) + "orders having the back ordered parts line";
