@@ -204,7 +204,7 @@
 
                 // Rows are changed in place, so the converted times are what the grids and the
                 // session cache both hold.
-                if (dsServicesWithSeg != null && dsServicesWithSeg.Tables.Count > 0 && dsServicesWithSeg != null && dsServicesWithSeg.Tables[0].Rows.Count > 0)
+                if (eventTargetControl != "fromFilterMap" && eventTargetControl != "sosHide" && dsServicesWithSeg != null && dsServicesWithSeg.Tables.Count > 0 && dsServicesWithSeg != null && dsServicesWithSeg.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dr in dsServicesWithSeg.Tables[0].Rows)
                     {
