@@ -115,7 +115,7 @@ public partial class _Default : BasePage
                 hyperLink.Attributes.Add("onmouseover", "BTT('" + sPendingSOTooltip + "');");
                 hyperLink.Attributes.Add("onmouseout", "UnTip();");
                 hyperLink.Style.Add("cursor", "hand");
-                hyperLink.Attributes.Add("onclick", "ShowPendingAssign('" + dtFinalAllocationsForWeek.Rows[e.Row.RowIndex]["resourceId"].ToString() + "','" + lblResourceId.Text + "','" + dtFinalAllocationsForWeek.Rows[e.Row.RowIndex]["FromDate"].ToString() + "');");
+                hyperLink.Attributes.Add("onclick", "ShowPendingAssign('" + dtFinalAllocationsForWeek.Rows[e.Row.RowIndex]["resourceId"].ToString() + "','" + HttpUtility.JavaScriptStringEncode(lblResourceId.Text) + "','" + dtFinalAllocationsForWeek.Rows[e.Row.RowIndex]["FromDate"].ToString() + "');");
                 lblProvinceState = (Label)e.Row.FindControl("lblServiceCenter");
 
                 string[] split = new string[1];
@@ -554,20 +554,20 @@ public partial class _Default : BasePage
                                         {
                                             if (Convert.ToDateTime(arrDisplay[1].ToString()).Date <= DateTime.Now.AddDays(4).Date && Convert.ToDateTime(arrDisplay[2].ToString()).Date <= DateTime.Now.AddDays(4).Date)
                                             {
-                                                placeholder.Text += "<span><img class=imgWeather src= ../Images/weather.svg onclick=javascript:GetWeatherInfo('"
-                                                    + ((string)arrDisplay[0].Substring(0, arrDisplay[0].LastIndexOf("-")).ToString().Trim().Replace("'", "\\'"))
-                                                    + "','" + Convert.ToString(strCompanyName).Trim().Replace("'", "\\'") + "','" +
-                                                    Convert.ToString(strServiceCenter).Trim().Replace("'", "\\'")
-                                                    + "','" + Convert.ToString(strPartAssetNumber).Trim().Replace("'", "\\'")
+                                                placeholder.Text += "<span><img class=imgWeather src= ../Images/weather.svg onclick=\"javascript:GetWeatherInfo('"
+                                                    + HttpUtility.HtmlAttributeEncode((string)arrDisplay[0].Substring(0, arrDisplay[0].LastIndexOf("-")).ToString().Trim().Replace("'", "\\'"))
+                                                    + "','" + HttpUtility.HtmlAttributeEncode(Convert.ToString(strCompanyName).Trim().Replace("'", "\\'")) + "','" +
+                                                    HttpUtility.HtmlAttributeEncode(Convert.ToString(strServiceCenter).Trim().Replace("'", "\\'"))
+                                                    + "','" + HttpUtility.HtmlAttributeEncode(Convert.ToString(strPartAssetNumber).Trim().Replace("'", "\\'"))
                                                     + "','" + Convert.ToDateTime(arrDisplay[1].ToString()).ToUniversalTime().ToString("MM/dd/yyyy")
-                                                    + "','" + Convert.ToDateTime(arrDisplay[1].ToString()).ToUniversalTime().ToString("HH:mm") + "')></span>";
+                                                    + "','" + Convert.ToDateTime(arrDisplay[1].ToString()).ToUniversalTime().ToString("HH:mm") + "')\"></span>";
                                             }
                                             if (AppSettings["SOTooltipField"].ToString().ToLower() == "workorder")
                                             {
                                                 if (strJobCode == "" || strJobCode == null)
                                                 {
                                                     placeholder.Attributes.Add("onmouseover", "BTT('"
-                                                        + HttpUtility.HtmlEncode((string)arrDisplay[0].Substring(0, arrDisplay[0].LastIndexOf("-"))).Replace("'", "\\'") + "</br></br>" + ((string)GetGlobalResourceObject("_Default", "_Status_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + ((string)GetGlobalResourceObject("_Default", strStatus)).Replace("'", "\\'") + "</span></br>"
+                                                        + HttpUtility.HtmlEncode((string)arrDisplay[0].Substring(0, arrDisplay[0].LastIndexOf("-"))).Replace("'", "\\'") + "</br></br>" + ((string)GetGlobalResourceObject("_Default", "_Status_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + Convert.ToString(GetGlobalResourceObject("_Default", strStatus)).Replace("'", "\\'") + "</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_Model_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strPartModel) + " (" + HttpUtility.HtmlEncode(strDescription) + ")</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_SerialNum_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strSerialNumber) + "</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_UnitNumber_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strPartAssetNumber) + "</span></br>"
@@ -579,7 +579,7 @@ public partial class _Default : BasePage
                                                 else
                                                 {
                                                     placeholder.Attributes.Add("onmouseover", "BTT('"
-                                                        + HttpUtility.HtmlEncode((string)arrDisplay[0].Substring(0, arrDisplay[0].LastIndexOf("-"))).Replace("'", "\\'") + "</br></br>" + ((string)GetGlobalResourceObject("_Default", "_Status_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + ((string)GetGlobalResourceObject("_Default", strStatus)).Replace("'", "\\'") + "</span></br>"
+                                                        + HttpUtility.HtmlEncode((string)arrDisplay[0].Substring(0, arrDisplay[0].LastIndexOf("-"))).Replace("'", "\\'") + "</br></br>" + ((string)GetGlobalResourceObject("_Default", "_Status_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + Convert.ToString(GetGlobalResourceObject("_Default", strStatus)).Replace("'", "\\'") + "</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_Model_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strPartModel) + " (" + HttpUtility.HtmlEncode(strDescription) + ")</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_SerialNum_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strSerialNumber) + "</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_UnitNumber_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strPartAssetNumber) + "</span></br>"
@@ -594,7 +594,7 @@ public partial class _Default : BasePage
                                                 if (strJobCode == "" || strJobCode == null)
                                                 {
                                                     placeholder.Attributes.Add("onmouseover", "BTT('"
-                                                        + ((string)GetGlobalResourceObject("_Default", "_Customer_")).Replace("'", "\\'") + HttpUtility.HtmlEncode(arrDisplay[3].ToString()) + "</br></br>" + ((string)GetGlobalResourceObject("_Default", "_Status_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + ((string)GetGlobalResourceObject("_Default", strStatus)).Replace("'", "\\'") + "</span></br>"
+                                                        + ((string)GetGlobalResourceObject("_Default", "_Customer_")).Replace("'", "\\'") + HttpUtility.HtmlEncode(arrDisplay[3].ToString()) + "</br></br>" + ((string)GetGlobalResourceObject("_Default", "_Status_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + Convert.ToString(GetGlobalResourceObject("_Default", strStatus)).Replace("'", "\\'") + "</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_Model_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strPartModel) + " (" + HttpUtility.HtmlEncode(strDescription) + ")</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_SerialNum_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strSerialNumber) + "</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_UnitNumber_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strPartAssetNumber) + "</span></br>"
@@ -606,7 +606,7 @@ public partial class _Default : BasePage
                                                 else
                                                 {
                                                     placeholder.Attributes.Add("onmouseover", "BTT('"
-                                                        + ((string)GetGlobalResourceObject("_Default", "_Customer_")).Replace("'", "\\'") + HttpUtility.HtmlEncode(arrDisplay[3].ToString()) + "</br></br>" + ((string)GetGlobalResourceObject("_Default", "_Status_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + ((string)GetGlobalResourceObject("_Default", strStatus)).Replace("'", "\\'") + "</span></br>"
+                                                        + ((string)GetGlobalResourceObject("_Default", "_Customer_")).Replace("'", "\\'") + HttpUtility.HtmlEncode(arrDisplay[3].ToString()) + "</br></br>" + ((string)GetGlobalResourceObject("_Default", "_Status_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + Convert.ToString(GetGlobalResourceObject("_Default", strStatus)).Replace("'", "\\'") + "</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_Model_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strPartModel) + " (" + HttpUtility.HtmlEncode(strDescription) + ")</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_SerialNum_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strSerialNumber) + "</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_UnitNumber_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strPartAssetNumber) + "</span></br>"
