@@ -290,12 +290,12 @@ public partial class _Default : BasePage
                     // whole call.
                     profDate = DateTime.Parse(dr["PromiseDate"].ToString());
                        
+                    expire = "0";
                     // Uses the same rule as IsPromiseDateExpired: after 1970-01-01 and before the
                     // current UTC time.
                     if (profDate > new DateTime(1970, 1, 1) && profDate < DateTime.UtcNow)
                     {
-                        // expire is not reset for each row, so once one segment is expired, every
-                        // later segment in the sorted list also reports "1".
+                        // expire is reset for each row, so only this segment reports "1".
                         expire = "1";
                     }
 
