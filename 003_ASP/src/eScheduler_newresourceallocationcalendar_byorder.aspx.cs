@@ -53,7 +53,7 @@ public partial class _Default : BasePage
             g_MapViewEnable = HttpContext.GetGlobalResourceObject("_Default", "_MapViewEnable_") as string;
             g_MapViewDisable = HttpContext.GetGlobalResourceObject("_Default", "_MapViewDisable_") as string;
             // Spaces become "&nbsp" so the tooltip text is not broken into several lines.
-            g_DemoRelocateTech = ((string)HttpContext.GetGlobalResourceObject("_Default", "_DemoRelocateTech_")).Replace(" ", "&nbsp");
+            g_DemoRelocateTech = ((string)HttpContext.GetGlobalResourceObject("_Default", "_DemoRelocateTech_")).Replace("'", "\\'").Replace(" ", "&nbsp");
             g_ApplyFilter = ((string)HttpContext.GetGlobalResourceObject("_Default", "_ApplyFilter_")).Replace(" ", "&nbsp");
             g_GotoWeek = HttpContext.GetGlobalResourceObject("_Default", "_GotoWeek_") as string;
             g_SearchSO = HttpContext.GetGlobalResourceObject("_Default", "_SearchSO_") as string;
@@ -69,14 +69,14 @@ public partial class _Default : BasePage
             g_AdvanceSearch = HttpContext.GetGlobalResourceObject("_Default", "_AdvanceSearch_") as string;
             g_Goto = HttpContext.GetGlobalResourceObject("_Default", "_Goto_") as string;
             g_GotoCalendar = HttpContext.GetGlobalResourceObject("_Default", "_GotoCalendar_") as string;
-            g_ViewReport = ((string)HttpContext.GetGlobalResourceObject("_Default", "_ViewReport_")).Replace(" ", "&nbsp");
+            g_ViewReport = ((string)HttpContext.GetGlobalResourceObject("_Default", "_ViewReport_")).Replace("'", "\\'").Replace(" ", "&nbsp");
             g_ViewMech = ((string)HttpContext.GetGlobalResourceObject("_Default", "lblTechnicianMapView")).Replace(" ", "&nbsp");
             g_ViewSO = ((string)HttpContext.GetGlobalResourceObject("_Default", "lblWorksiteMapView")).Replace(" ", "&nbsp");
             // Escaping comes before the space replacement, so the inserted markup itself is never
             // escaped.
             g_ViewExceptions = ((string)HttpContext.GetGlobalResourceObject("_Default", "_ViewExceptions_")).Replace("'", "\\'").Replace(" ", "&nbsp");
             g_ViewAgingReport = ((string)HttpContext.GetGlobalResourceObject("_Default", "_ViewAgingReport_")).Replace("'", "\\'").Replace(" ", "&nbsp");
-            g_SearchServiceOrder = ((string)HttpContext.GetGlobalResourceObject("_Default", "_SearchServiceOrder_")).Replace(" ", "&nbsp");
+            g_SearchServiceOrder = ((string)HttpContext.GetGlobalResourceObject("_Default", "_SearchServiceOrder_")).Replace("'", "\\'").Replace(" ", "&nbsp");
             g_AssignmentReport = HttpContext.GetGlobalResourceObject("_Default", "_AssignmentReport_") as string;
             g_Overallocation = HttpContext.GetGlobalResourceObject("_Default", "_Overallocation_") as string;
             g_ServiceOrderStatus = HttpContext.GetGlobalResourceObject("_Default", "_ServiceOrderStatus_") as string;
@@ -89,8 +89,8 @@ public partial class _Default : BasePage
             // These two links make up the pop-up menu that CloseTT shows for the assignment report
             // link. The markup uses no quotes around attribute values, because it sits inside a
             // single-quoted JavaScript string.
-            sb.Append("<a class=txtsmall href=javascript:OpenMechAssignRpt();>" + g_AssignmentReport + "</a><br/>");
-            sb.Append("<a class=txtsmall href=javascript:OpenFromToOpt();>" + g_Overallocation + "</a><br/>");
+            sb.Append("<a class=txtsmall href=javascript:OpenMechAssignRpt();>" + (g_AssignmentReport ?? string.Empty).Replace("'", "\\'") + "</a><br/>");
+            sb.Append("<a class=txtsmall href=javascript:OpenFromToOpt();>" + (g_Overallocation ?? string.Empty).Replace("'", "\\'") + "</a><br/>");
             lnkMechAssignRpt.Attributes.Remove("onmouseover");
             lnkMechAssignRpt.Font.Bold = true;
             // Returning false stops the postback, so a click only opens the pop-up menu built on
@@ -104,11 +104,11 @@ public partial class _Default : BasePage
             txtSearchServiceOrder.Attributes.Add("onmouseout", "javascript:UnTip();");
             txtSearchServiceOrder.Attributes.Add("onclick", "javascript:UnTip();");
 
-            imgShowMap.Attributes.Add("onmouseover", "javascript:BTT('" + g_MapViewEnable + "');");
+            imgShowMap.Attributes.Add("onmouseover", "javascript:BTT('" + g_MapViewEnable.Replace("'", "\\'") + "');");
             imgShowMap.Attributes.Add("onmouseout", "javascript:UnTip();");
             imgShowMap.Attributes.Add("onclick", "javascript:UnTip();");
 
-            imgHideMap.Attributes.Add("onmouseover", "javascript:BTT('" + g_MapViewDisable + "');");
+            imgHideMap.Attributes.Add("onmouseover", "javascript:BTT('" + g_MapViewDisable.Replace("'", "\\'") + "');");
             imgHideMap.Attributes.Add("onmouseout", "javascript:UnTip();");
             imgHideMap.Attributes.Add("onclick", "javascript:UnTip();");
 
@@ -151,7 +151,7 @@ public partial class _Default : BasePage
             // while mousedown still opens the menu.
             lnkMechAssignRpt.Attributes.Add("onmouseover", "javascript:BTT('" + g_ViewReport + "');");
             btnSearchServiceOrder.Attributes.Remove("onmouseover");
-            btnSearchServiceOrder.Attributes.Add("onmouseover", "javascript:BTT('" + g_SearchSO + "');");
+            btnSearchServiceOrder.Attributes.Add("onmouseover", "javascript:BTT('" + g_SearchSO.Replace("'", "\\'") + "');");
 
             // This is the exit trace, even though it calls TraceMethodEntry.
             TraceUtils.TraceMethodEntry("ApplyTooltip()");
@@ -261,14 +261,14 @@ public partial class _Default : BasePage
                             hdnFirstSelectedSOSLongLat.Value = "";
                         }
                         // The site coordinates are appended as a new field, and the array is split
-                        // again. Index 5 reads them only when the stored string had exactly five
-                        // fields before this step.
-                        Session["RESOURCE_FILTER_PARAMS"] = Session["RESOURCE_FILTER_PARAMS"] + "|" + hdnFirstSelectedSOSLongLat.Value;
+                        // again. Only the first five stored fields are kept before this step, so
+                        // index 5 always holds the current coordinates.
+                        Session["RESOURCE_FILTER_PARAMS"] = string.Join("|", resource_filter_param, 0, 5) + "|" + hdnFirstSelectedSOSLongLat.Value;
                         resource_filter_param = Session["RESOURCE_FILTER_PARAMS"].ToString().Split(new char[] { '|' });
                     }
                     else
                     {
-                        Session["RESOURCE_FILTER_PARAMS"] = Session["RESOURCE_FILTER_PARAMS"] + "|" + string.Empty;
+                        Session["RESOURCE_FILTER_PARAMS"] = string.Join("|", resource_filter_param, 0, 5) + "|" + string.Empty;
                         resource_filter_param = Session["RESOURCE_FILTER_PARAMS"].ToString().Split(new char[] { '|' });
                     }
                     if (resource_filter_param[5] != null && resource_filter_param[5] != "")
