@@ -472,11 +472,11 @@ public partial class _Default : BasePage, System.Web.SessionState.IRequiresSessi
       Page.ClientScript.RegisterClientScriptBlock(GetType(), "TFScript", "<script>TwelveHr = '" + IsTwelveHourFormat.ToString() + "';</script>");
       if (BasePage.AppSettings["SkillValidation"].ToString() == "0")
       {
-        Page.ClientScript.RegisterClientScriptBlock(GetType(), "TFScript", "<script>SkillValidationFlag = true;</script>");
+        Page.ClientScript.RegisterClientScriptBlock(GetType(), "SVScript", "<script>SkillValidationFlag = true;</script>");
       }
       else
       {
-        Page.ClientScript.RegisterClientScriptBlock(GetType(), "TFScript", "<script>SkillValidationFlag = false;</script>");
+        Page.ClientScript.RegisterClientScriptBlock(GetType(), "SVScript", "<script>SkillValidationFlag = false;</script>");
       }
 
       if (!Page.IsPostBack || refreshAfterAllocation || hdnPrevPage.Value != "")
