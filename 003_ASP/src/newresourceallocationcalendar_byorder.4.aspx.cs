@@ -83,7 +83,7 @@ public partial class _Default : BasePage, IRequiresSessionState
                     e.Row.Cells[3].HorizontalAlign = HorizontalAlign.Left;
                 }
 
-                if (dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["Total_Parts_Short"] != null)
+                if (dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["Total_Parts_Short"] != null && dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["Total_Parts_Short"] != DBNull.Value)
                 {
                     dblPartsShort = Convert.ToDouble(dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["Total_Parts_Short"]);
                 }
@@ -167,8 +167,8 @@ public partial class _Default : BasePage, IRequiresSessionState
                     Image imgSetWarranty = (e.Row.FindControl("imgWarranty") as Image);
                     imgZipSeg.Visible = true;
                     aWarranty.InnerHtml = "<span class=img_icon><img src= ../Images/warranty.svg style=\"width: 16px;\"></span><p>" + HttpContext.GetGlobalResourceObject("_Default", "_WarrantyExpDays_") + "</p>";
-                    aWarranty.Attributes.Add("onclick", "javascript: ShowWarrantyOrServicePlanningTab('" + dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["ServiceOrder_Number"].ToString() + "', '" + dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["ServiceOrder_Segment_Number"].ToString() + "', '"
-                                             + dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["Start_Time"].ToString() + "', '" + dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["end_time"].ToString() + "','warranty', '" + dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["Unit_Number"].ToString() + "')");
+                    aWarranty.Attributes.Add("onclick", "javascript: ShowWarrantyOrServicePlanningTab('" + HttpUtility.JavaScriptStringEncode(dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["ServiceOrder_Number"].ToString()) + "', '" + HttpUtility.JavaScriptStringEncode(dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["ServiceOrder_Segment_Number"].ToString()) + "', '"
+                                             + HttpUtility.JavaScriptStringEncode(dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["Start_Time"].ToString()) + "', '" + HttpUtility.JavaScriptStringEncode(dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["end_time"].ToString()) + "','warranty', '" + HttpUtility.JavaScriptStringEncode(dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["Unit_Number"].ToString()) + "')");
                     ulTag.Controls.Add(aWarranty);
                     iCount++;
                     loadCustomizedNotifications(e, "Warranty", aWarranty.Attributes["onclick"], "Segment", "", string.Format(HttpContext.GetGlobalResourceObject("_Default", "_WarrantyExpDays_") as string));
@@ -205,8 +205,8 @@ public partial class _Default : BasePage, IRequiresSessionState
                             aPlanningMain.InnerHtml = "<span class=img_icon><img src= ../Images/ServicePlanningGreen.svg  style=\"width: 16px;\"></span><p>" + message + " </p>";
                             Status2 = "G";
                         }
-                        aPlanningMain.Attributes["onclick"] = "javascript:ShowWarrantyOrServicePlanningTab('" + dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["ServiceOrder_Number"].ToString() + "','" + dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["ServiceOrder_Segment_Number"].ToString() + "','"
-                           + dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["Start_Time"].ToString() + "','" + dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["end_time"].ToString() + "','service', '" + dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["Unit_Number"].ToString() + "')";
+                        aPlanningMain.Attributes["onclick"] = "javascript:ShowWarrantyOrServicePlanningTab('" + HttpUtility.JavaScriptStringEncode(dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["ServiceOrder_Number"].ToString()) + "','" + HttpUtility.JavaScriptStringEncode(dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["ServiceOrder_Segment_Number"].ToString()) + "','"
+                           + HttpUtility.JavaScriptStringEncode(dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["Start_Time"].ToString()) + "','" + HttpUtility.JavaScriptStringEncode(dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["end_time"].ToString()) + "','service', '" + HttpUtility.JavaScriptStringEncode(dsDetail.Tables[0].Rows[e.Row.DataItemIndex]["Unit_Number"].ToString()) + "')";
                         loadCustomizedNotifications(e, "Service Planning", aPlanningMain.Attributes["onclick"], "Segment", Status2, message);
                         ulTag.Controls.Add(aPlanningMain);
                         iCount++;
