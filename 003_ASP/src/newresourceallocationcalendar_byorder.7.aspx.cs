@@ -555,9 +555,9 @@ public partial class _Default : BasePage
             DateTime dtStartDate = Convert.ToDateTime(Session["ALLOCATION_START_DATE"]);
             DrawAllocationMatrixForWeek(dtStartDate);
             ScriptManager.RegisterClientScriptBlock(this, GetType(), "MaintainCheckboxStateWorkPanel",
-                 "MaintainCheckboxStateWorkPanel('" + sTemp.TrimEnd(',') + "');", true);
+                 "MaintainCheckboxStateWorkPanel('" + HttpUtility.JavaScriptStringEncode(sTemp.TrimEnd(',')) + "');", true);
             ScriptManager.RegisterClientScriptBlock(this, GetType(), "MaintainCheckboxState",
-                "MaintainCheckboxStateTechView('" + sVal.TrimEnd(',') + "');", true);
+                "MaintainCheckboxStateTechView('" + HttpUtility.JavaScriptStringEncode(sVal.TrimEnd(',')) + "');", true);
 
             if (isLoggingEnableForUSer)
             {
@@ -640,9 +640,9 @@ public partial class _Default : BasePage
 
             DisplayWeekData(dtStartDate);
             ScriptManager.RegisterClientScriptBlock(this, GetType(), "MaintainCheckboxStateWorkPanel",
-                 "MaintainCheckboxStateWorkPanel('" + sVal.TrimEnd(',') + "');", true);
+                 "MaintainCheckboxStateWorkPanel('" + HttpUtility.JavaScriptStringEncode(sVal.TrimEnd(',')) + "');", true);
             ScriptManager.RegisterClientScriptBlock(this, GetType(), "MaintainCheckboxState",
-                "MaintainCheckboxStateTechView('" + sTemp.TrimEnd(',') + "');", true);
+                "MaintainCheckboxStateTechView('" + HttpUtility.JavaScriptStringEncode(sTemp.TrimEnd(',')) + "');", true);
 
             if (isLoggingEnableForUSer)
             {
