@@ -195,10 +195,10 @@ public partial class _Default : BasePage
                                 drTemp["Holiday_ToDate"] = Convert.ToString(dsOrganisationHoliday.Tables[0].Rows[count]["Holiday_ToDate"]);
                                 drTemp["ServiceCenter"] = Convert.ToString(serviceCenterArray[serviceCenterCount]);
                                 dtTemp.Rows.Add(drTemp);
-                                // This reads Service_Center_Code from allocation row 0 without the
+                                // This reads Service_Center_Code from allocation row 0 with the
                                 // column check used at the top of the method. If that column is
-                                // absent, this line throws whenever organisation holidays exist.
-                                DataRow[] rowHoliday = dtTemp.Select("ServiceCenter ='" + drAllocations[0]["Service_Center_Code"].ToString().Trim() + "'");
+                                // absent, an empty code is matched instead.
+                                DataRow[] rowHoliday = dtTemp.Select("ServiceCenter ='" + (drAllocations[0].Table.Columns.Contains("Service_Center_Code") ? drAllocations[0]["Service_Center_Code"].ToString().Trim() : string.Empty) + "'");
                                 // bIsHoliday is overwritten on each centre entry. The IsHoliday
                                 // column is set true on any match and is never cleared inside this
                                 // loop, so one matching centre is enough to mark the day.
