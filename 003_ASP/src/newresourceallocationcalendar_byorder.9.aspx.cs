@@ -102,9 +102,9 @@ public partial class _Default : BasePage, System.Web.SessionState.IRequiresSessi
                 advanceFilter.InnerText = GetGlobalResourceObject("_Default", "_AdvanceSearch_") as string;
                 // Each script uses its own key. Registering again under the same type and key
                 // within one request is ignored rather than duplicated.
-                ScriptManager.RegisterStartupScript(this, GetType(), "msgAlloc", "msgAlloc ='" + GetGlobalResourceObject("_Default", "_msgAlloc_") + "';", true);
-                ScriptManager.RegisterStartupScript(this, GetType(), "msgRealloc", "msgRealloc ='" + GetGlobalResourceObject("_Default", "_msgRealloc_") + "';", true);
-                ScriptManager.RegisterStartupScript(this, GetType(), "msgDealloc", "msgDealloc ='" + GetGlobalResourceObject("_Default", "_msgDealloc_") + "';", true);
+                ScriptManager.RegisterStartupScript(this, GetType(), "msgAlloc", "msgAlloc ='" + Convert.ToString(GetGlobalResourceObject("_Default", "_msgAlloc_")).Replace("\\", "\\\\").Replace("'", "\\'") + "';", true);
+                ScriptManager.RegisterStartupScript(this, GetType(), "msgRealloc", "msgRealloc ='" + Convert.ToString(GetGlobalResourceObject("_Default", "_msgRealloc_")).Replace("\\", "\\\\").Replace("'", "\\'") + "';", true);
+                ScriptManager.RegisterStartupScript(this, GetType(), "msgDealloc", "msgDealloc ='" + Convert.ToString(GetGlobalResourceObject("_Default", "_msgDealloc_")).Replace("\\", "\\\\").Replace("'", "\\'") + "';", true);
                 divFilterMap.InnerText = GetGlobalResourceObject("_Default", "_FilterMap_").ToString();
                 btnCustGrid.Attributes.Add("onmouseover", "BTT('" + GetGlobalResourceObject("_Default", "_CustomizeGrid_").ToString().Replace("'", "\\'").Replace(" ", "&nbsp") + "');");
                 btnCustGrid.Attributes.Add("onmouseout", "UnTip();");
