@@ -20,7 +20,6 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
     {
         try
         {
-            //PS09 - code added for session timeout error
             if (Session["SESSION_IS_ALIVE"] == null || Session["SESSION_IS_ALIVE"].ToString().Equals("TRUE") == false)
             {
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "Timeout", "window.parent.location.reload(true);window.close();", true);
@@ -62,28 +61,26 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
     {
         try
         {
-            //PS01 - code added for session timeout error
             if (Session["SESSION_IS_ALIVE"] == null || Session["SESSION_IS_ALIVE"].ToString().Equals("TRUE") == false)
             {
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "Timeout", "window.parent.location.reload(true);window.close();", true);
             }
             else
             {
-                currentUser = Convert.ToString(Session["CURRENT_USER"]); //PS04
+                currentUser = Convert.ToString(Session["CURRENT_USER"]);
 
                 // Weekend checks run first. Moving or resizing an allocation so that either its
                 // start or its end falls on a weekend day is silently ignored, with no message and
                 // no rebind.
-                if (htAppSetting["AllocationOnWeekend"].ToString() != "1")//PS05 BugId: 59711
+                if (htAppSetting["AllocationOnWeekend"].ToString() != "1")
                 {
-                    string dayOfWeekStart = Convert.ToString(Convert.ToDateTime(e.NewStart).DayOfWeek);//PS09
-                    string dayOfWeekEnd = Convert.ToString(Convert.ToDateTime(e.NewEnd).DayOfWeek);//PS09
-                    //PS09
+                    string dayOfWeekStart = Convert.ToString(Convert.ToDateTime(e.NewStart).DayOfWeek);
+                    string dayOfWeekEnd = Convert.ToString(Convert.ToDateTime(e.NewEnd).DayOfWeek);
                     if (checkIsWeekend(dayOfWeekEnd) || checkIsWeekend(dayOfWeekStart))
                     {
                         return;
                     }
-                }//PS05 BugId: 59711
+                }
                 // ToString() never returns null here, so only the "0" comparison decides the
                 // back-order rule. A missing setting key throws before this comparison is reached.
                 if (htAppSetting["AllowBackorderPartAllocation"].ToString() != null && htAppSetting["AllowBackorderPartAllocation"].ToString() == "0")
@@ -206,7 +203,6 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
     {
         try
         {
-            //BugID : 40550 - Code added for session timeout error.
             if (Session["SESSION_IS_ALIVE"] == null || Session["SESSION_IS_ALIVE"].ToString().Equals("TRUE") == false)
             {
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "Timeout", "window.parent.location.reload(true);window.close();", true);
@@ -215,23 +211,20 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
             {
                 currentUser = Convert.ToString(Session["CURRENT_USER"]);
                  
-                    //PS01 - code added for Allow Weekend Parameter
-                    if (htAppSetting["AllocationOnWeekend"].ToString() != "1")//PS05 BugId: 59711
+                    if (htAppSetting["AllocationOnWeekend"].ToString() != "1")
                     {
-                        string dayOfWeekStart = Convert.ToString(Convert.ToDateTime(e.NewStart).DayOfWeek);//PS09
-                        string dayOfWeekEnd = Convert.ToString(Convert.ToDateTime(e.NewEnd).DayOfWeek);//PS09
-                        //PS09
+                        string dayOfWeekStart = Convert.ToString(Convert.ToDateTime(e.NewStart).DayOfWeek);
+                        string dayOfWeekEnd = Convert.ToString(Convert.ToDateTime(e.NewEnd).DayOfWeek);
                         if (checkIsWeekend(dayOfWeekEnd) || checkIsWeekend(dayOfWeekStart))
                         {
                             return;
                         }
-                    }//PS05 BugId: 59711
+                    }
                     if (htAppSetting["AllowBackorderPartAllocation"].ToString() != null && htAppSetting["AllowBackorderPartAllocation"].ToString() == "0")
                     {
                         DataRow dr = table.Rows.Find(e.Value);
                         if (dr != null && dr["Total_Parts_Short"] != DBNull.Value && Convert.ToDouble(dr["Total_Parts_Short"]) > 0)
                         {
-                            //PS01 - error msg is changed to _ChangesinScheduledStartEnd_
                             lblError.Visible = true;
                             lblError.Text = (HttpContext.GetGlobalResourceObject("_Default", "_ChangesinScheduledStartEnd_") as string) + Convert.ToString(dr["order"]) + HttpContext.GetGlobalResourceObject("_Default", "_OrderisHavingBackOrderPart_");
                             DayPilotScheduler1.Update(lblError.Text, DayPilot.Web.Ui.Enums.CallBackUpdateType.Full);
@@ -281,7 +274,6 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
     {
         try
         {
-            //BugID : 40550 - Code added for session timeout error.
             if (Session["SESSION_IS_ALIVE"] == null || Session["SESSION_IS_ALIVE"].ToString().Equals("TRUE") == false)
             {
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "Timeout", "window.parent.location.reload(true);window.close();", true);
@@ -290,10 +282,9 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
             {
                 currentUser = Convert.ToString(Session["CURRENT_USER"]);
                 
-                //PS01 - code added for Allow Weekend Parameter
-                if (htAppSetting["AllocationOnWeekend"].ToString() != "1")//PS05 BugId: 59711
+                if (htAppSetting["AllocationOnWeekend"].ToString() != "1")
                 {
-                    DateTime start = e.Start; //PS09
+                    DateTime start = e.Start;
                     // Only the event's start day is tested. An event that starts on a weekday and
                     // runs into a weekend stays editable.
                     if (checkIsWeekend(Convert.ToString(start.DayOfWeek)))
@@ -303,7 +294,7 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                         e.EventMoveEnabled = false;
                         e.EventClickEnabled = false;
                     }
-                }//PS05 BugId: 59711
+                }
 
                 // The tooltip is taken from the event's tag, and only when the tag holds values.
                 if (e.Tag.Count != 0)
@@ -334,11 +325,10 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
         // AdjDayShift has three states. An empty string means no adjustment, "true" means the
         // previous day's overnight shift carries into this day, and "false" means this day shift
         // differs from the previous day's shift.
-        string AdjDayShift = "";//PS02
+        string AdjDayShift = "";
         
         try
         {
-            //BugID : 40550 - Code added for session timeout error.
             if (Session["SESSION_IS_ALIVE"] == null || Session["SESSION_IS_ALIVE"].ToString().Equals("TRUE") == false)
             {
                 // This handler reloads opener rather than window.parent, unlike the other handlers
@@ -352,7 +342,7 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                 //Calculate no. of Days between from date and current cell date
                 ts = e.Start - fromDate;
                 // Session was already confirmed alive above, so this check always passes here.
-                if (Session["SESSION_IS_ALIVE"] != null) //PS05
+                if (Session["SESSION_IS_ALIVE"] != null)
                 {
                     // The bound compares the day offset with the string's character count, not
                     // with the number of '~' entries. The Split indexing below therefore depends
@@ -383,12 +373,10 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
 
                         blnNextDay = false;
 
-                        //PS01
                         if (startDate.ToShortDateString() != endDate.ToShortDateString())
                             blnNextDay = true;
 
-                        //11-Jun-2019 PS04 
-                        if (blnNextDay == true)//PS01
+                        if (blnNextDay == true)
                         {
                             // On any day after fromDate, the previous day's shift comes from the
                             // entry before this one, which is why ts.Days - 1 is safe here. On
@@ -434,10 +422,9 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                         }
                     }
 
-                    if (!blnNextDay)//PS01
+                    if (!blnNextDay)
                     {
                         e.BackgroundColor = "#E0E0E0";
-                        //PS02
                         if (AdjDayShift == "false")
                         {
 
@@ -464,18 +451,15 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                                 e.BackgroundColor = "#669933";
                             }
                         }
-                        //PS02
                     }
-                    else //PS01
+                    else
                     {
                         e.BackgroundColor = "#E0E0E0";
-                        //PS01
                         if (e.Start.CompareTo(Convert.ToDateTime(e.Start.ToShortDateString() + " " + shiftStart.AddMinutes(-1).ToShortTimeString())) <= 0 && e.Start.CompareTo(Convert.ToDateTime(e.Start.ToShortDateString() + " " + shiftEnd.ToShortTimeString())) >= 0)
                         {
                         }
                         else
                         {
-                            //PS02
                             if (AdjDayShift == "true")
                             {
                                 if (Convert.ToString(AppSettings["ShiftHours"]) == "1" && strShiftHours.Length > 3)
@@ -489,14 +473,12 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                                 e.BackgroundColor = "#669933";
                             }
                         }
-                        //PS01
                     }
-                    //PS01 End
 
                     if (e.Start.CompareTo(Convert.ToDateTime(e.Start.ToShortDateString() + " " + lunchStart.AddMinutes(-1).ToShortTimeString())) > 0 && e.Start.CompareTo(Convert.ToDateTime(e.Start.ToShortDateString() + " " + lunchEnd.ToShortTimeString())) < 0)
                     {
                         //Lunch Bk.
-                        e.BackgroundColor = "lightgray"; //PS02
+                        e.BackgroundColor = "lightgray";
                         // This reads ShftHrs from the query string directly, not strShiftHours. It
                         // throws when the parameter is absent, and the catch below then logs and
                         // rethrows the exception.
@@ -505,8 +487,7 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                             e.BackgroundColor = "#669933";
                         }
                     }
-                    //PS02
-                    if (!blnNextDay)//BugId: 59022
+                    if (!blnNextDay)
                     {
                         // When AdjDayShift is "false", the early-morning cells coloured as the
                         // previous day's overflow are not reset to grey here.
@@ -516,16 +497,13 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                                 e.BackgroundColor = "#E0E0E0";
                         }
                     }
-                    else//BugId: 59022
+                    else
                     {
-                        //PS01
                         if (e.Start.CompareTo(Convert.ToDateTime(e.Start.ToShortDateString() + " " + shiftStart.AddMinutes(-1).ToShortTimeString())) < 0 && e.Start.CompareTo(Convert.ToDateTime(e.Start.ToShortDateString() + " " + shiftEnd.AddMinutes(-1).ToShortTimeString())) > 0)
                             e.BackgroundColor = "#E0E0E0";
-                        //PS01
                     }
-                    //PS01
                 }
-                    #region PS04
+                    #region Leave, holidays and days off
                     //Leaves
                     bool result = false;
                     if (dsEmpLeaves != null)
@@ -543,7 +521,7 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                                 // This assignment always runs after the ShiftHours check above, so
                                 // personal leave days always end up pink whatever that check
                                 // decides.
-                                e.BackgroundColor = "#ffd0d7"; //PS02
+                                e.BackgroundColor = "#ffd0d7";
                             }
                         }
                     }
@@ -555,7 +533,7 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                     {
                         // The guard checks dsOrganisationLeave, but the loop reads
                         // dsOrganisationHoliday. Both datasets are assumed to be loaded together.
-                        if (dsOrganisationLeave.Tables.Count >= 1)//PS01 Bug ID:66130
+                        if (dsOrganisationLeave.Tables.Count >= 1)
                         {
                             if (dsOrganisationHoliday.Tables[0].Rows.Count > 0)
                             {
@@ -585,20 +563,20 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                                         // Assignments are loaded lazily here only if objDS is
                                         // still empty. This avoids a reload on every cell render,
                                         // which runs once per calendar cell.
-                                        if (objDS == null || objDS.Tables.Count == 0) //BugId : 65073-Performance.
-                                            GetAssignmentsForMechanic(fromDate.Month); //Bug ID: 65073
+                                        if (objDS == null || objDS.Tables.Count == 0)
+                                            GetAssignmentsForMechanic(fromDate.Month);
 
                                         foreach (DataRow drMechanic in objDS.Tables[0].Rows)
                                         {
                                             // Single quotes are doubled so that a centre code
                                             // containing a quote does not break the
                                             // DataTable.Select filter expression.
-                                            DataRow[] drHolidays = dtHoliday.Select("ServiceCenter ='" + Convert.ToString(drMechanic["Service_Center_Code"]).Trim().Replace("'", "''") + "'");//PS04
+                                            DataRow[] drHolidays = dtHoliday.Select("ServiceCenter ='" + Convert.ToString(drMechanic["Service_Center_Code"]).Trim().Replace("'", "''") + "'");
 
                                             result = CheckIfHoliday(e.Start.Date, drHolidays);
                                             if (result)
                                             {
-                                                e.BackgroundColor = "#ffd0d7"; //PS02
+                                                e.BackgroundColor = "#ffd0d7";
                                             }
                                         }
                                     }
@@ -608,11 +586,11 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
                     }
                     // Days off are checked last, so they override shift, leave and holiday
                     // colours. The test is a substring match of the day name within shiftWeekOf.
-                    if (shiftWeekOf != string.Empty && shiftWeekOf.IndexOf(Convert.ToString(e.Start.DayOfWeek)) > -1) //PS05
+                    if (shiftWeekOf != string.Empty && shiftWeekOf.IndexOf(Convert.ToString(e.Start.DayOfWeek)) > -1)
                     {
                         e.BackgroundColor = "#c7c7c7";
                     }
-                    #endregion PS04
+                    #endregion
             }
         }
         catch (Exception exception)

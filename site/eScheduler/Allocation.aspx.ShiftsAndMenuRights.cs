@@ -43,7 +43,6 @@ public partial class eScheduler_Allocation1 : BasePage
     private string strShiftHours = "";
     private string strOldCulture = "";
     private string weeklyShifts = string.Empty;
-    // Added for TT218-build 3.4
     private string shiftNames = string.Empty;
     private string shiftsBeyondSevenDays = string.Empty;
     private string shiftBeyondSevenDaysNames = string.Empty;
@@ -179,7 +178,6 @@ public partial class eScheduler_Allocation1 : BasePage
             // Keep only this resource's row from the shift table. OriginalRows makes the view read
             // the values as loaded, ignoring any pending edits to the table.
             DataView dv = new DataView(ds.Tables[0], "EMPL='" + strResourceID + "'", string.Empty, DataViewRowState.OriginalRows);
-            //TT218-build3.4
             if (dv.Count > 0)
             {
                 // Any value other than "1" (the calendar passes "0") fills the current-week

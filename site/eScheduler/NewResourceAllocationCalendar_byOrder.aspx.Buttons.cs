@@ -265,11 +265,11 @@ public partial class _Default : BasePage
             FillSOSSegments();
             lblSearchResult.Text = "";
             Session["RESOURCE_FILTER_PARAMS"] = null;
-            Session["LocationInMiles"] = null;// Added as part of issue 20163
+            Session["LocationInMiles"] = null;
             Session["FromExceptionReport"] = false;
             txtSearchServiceOrder.Text = "";
             Session["SuitTechSkills"] = null;
-            DateTime Date = DateTime.Now; //Added as part of issues 18439
+            DateTime Date = DateTime.Now;
             DateTime dtStartDate = Convert.ToDateTime(Date.Date);
             ChangeDate(Date.ToString(Format));
              
@@ -467,7 +467,7 @@ public partial class _Default : BasePage
                 else
                 {
                     ucPagingSO.ResetPaging();
-                    ucPaging.ResetPaging();//Added for Bug Fix 16594
+                    ucPaging.ResetPaging();
                     lblSearchResult.Text = "";
                     DrawAllocationMatrixForWeek(dtStartDate);
                 }
@@ -536,7 +536,6 @@ public partial class _Default : BasePage
             string[] sChkID = Request.Form["workOrderPanelSC"].Split(',');
 
             for (int i = 0; i < sChkID.Length; i++)
-            //Fixed Bug#13847
             {
                 sTemp1 = sTemp1 + "'" + sChkID[i].ToString().Replace("'", "''") + "'" + ",";
                 sTemp = sTemp + sChkID[i].ToString() + ",";
@@ -544,7 +543,6 @@ public partial class _Default : BasePage
             string[] sChkID1 = Request.Form["techViewSC"].Split(',');
 
             for (int i = 0; i < sChkID1.Length; i++)
-            //Fixed Bug#13847
             {
                 sVal = sVal + sChkID1[i].ToString() + ",";
             }
@@ -617,13 +615,11 @@ public partial class _Default : BasePage
 
             string[] sChkID1 = Request.Form["workOrderPanelSC"].Split(',');
             for (int i = 0; i < sChkID1.Length; i++)
-            //Fixed Bug#13847
             {
                 sVal = sVal + sChkID1[i].ToString() + ",";
             }
             string[] sChkID = Request.Form["techViewSC"].Split(',');
             for (int i = 0; i < sChkID.Length; i++)
-            //Fixed Bug#13847
             {
                 sTemp1 = sTemp1 + "'" + sChkID[i].ToString().Replace("'", "''") + "'" + ",";
                 sTemp = sTemp + sChkID[i].ToString() + ",";
