@@ -367,7 +367,7 @@ public partial class eScheduler_Allocation1 : BasePage
                                                 dr[j]["start"] = dr[j]["oldStart"];
                                                 dr[j]["end"] = dr[j]["oldEnd"];
                                                 bRestrictSave = true;
-                                                strMessage = strMessage + string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, (HttpContext.GetGlobalResourceObject("_Default", "_Approve_") as string)) + " " + dr[j]["order"].ToString() + " (" + Start.ToShortDateString().ToString()
+                                                strMessage = strMessage + string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, (HttpContext.GetGlobalResourceObject("_Default", "_Approve_") as string)) + " " + dr[j]["order"].ToString() + " (" + Start.ToShortDateString()
                                                    + "). ";
                                             }
                                             else if (Convert.ToString(dstCheckTaskStarted.Tables[1].Rows[0]["status"]) == "3")
@@ -376,7 +376,7 @@ public partial class eScheduler_Allocation1 : BasePage
                                                 dr[j]["start"] = dr[j]["oldStart"];
                                                 dr[j]["end"] = dr[j]["oldEnd"];
                                                 bRestrictSave = true;
-                                                strMessage = strMessage + string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, (HttpContext.GetGlobalResourceObject("_Default", "_Administered_") as string)) + " " + dr[j]["order"].ToString() + " (" + Start.ToShortDateString().ToString()
+                                                strMessage = strMessage + string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, (HttpContext.GetGlobalResourceObject("_Default", "_Administered_") as string)) + " " + dr[j]["order"].ToString() + " (" + Start.ToShortDateString()
                                                    + "). ";
                                             }
                                             else if (Convert.ToString(dstCheckTaskStarted.Tables[1].Rows[0]["status"]) == "4")
@@ -385,7 +385,7 @@ public partial class eScheduler_Allocation1 : BasePage
                                                 dr[j]["start"] = dr[j]["oldStart"];
                                                 dr[j]["end"] = dr[j]["oldEnd"];
                                                 bRestrictSave = true;
-                                                strMessage = strMessage + string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, (HttpContext.GetGlobalResourceObject("_Default", "_Review_") as string)) + " " + dr[j]["order"].ToString() + " (" + Start.ToShortDateString().ToString()
+                                                strMessage = strMessage + string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, (HttpContext.GetGlobalResourceObject("_Default", "_Review_") as string)) + " " + dr[j]["order"].ToString() + " (" + Start.ToShortDateString()
                                                    + "). ";
                                             }
                                             else if (Convert.ToString(dstCheckTaskStarted.Tables[1].Rows[0]["status"]) == "5")
@@ -394,7 +394,7 @@ public partial class eScheduler_Allocation1 : BasePage
                                                 dr[j]["start"] = dr[j]["oldStart"];
                                                 dr[j]["end"] = dr[j]["oldEnd"];
                                                 bRestrictSave = true;
-                                                strMessage = strMessage + string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, (HttpContext.GetGlobalResourceObject("_Default", "_Process_") as string)) + " " + dr[j]["order"].ToString() + " (" + Start.ToShortDateString().ToString()
+                                                strMessage = strMessage + string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, (HttpContext.GetGlobalResourceObject("_Default", "_Process_") as string)) + " " + dr[j]["order"].ToString() + " (" + Start.ToShortDateString()
                                                    + "). ";
                                             }
                                         }
@@ -448,17 +448,17 @@ public partial class eScheduler_Allocation1 : BasePage
 
                                 if (dr[j][12].ToString() == "40")
                                 {
-                                    strMessage = strMessage + string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, (HttpContext.GetGlobalResourceObject("_Default", "_Started_") as string)) + " " + dr[j]["order"].ToString() + " (" + Start.ToShortDateString().ToString()
+                                    strMessage = strMessage + string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, (HttpContext.GetGlobalResourceObject("_Default", "_Started_") as string)) + " " + dr[j]["order"].ToString() + " (" + Start.ToShortDateString()
                                    + "). ";
                                 }
                                 else if (dr[j][12].ToString() == "50")
                                 {
-                                    strMessage = strMessage + string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, (HttpContext.GetGlobalResourceObject("_Default", "_Stopped_") as string)) + " " + dr[j]["order"].ToString() + " (" + Start.ToShortDateString().ToString()
+                                    strMessage = strMessage + string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, (HttpContext.GetGlobalResourceObject("_Default", "_Stopped_") as string)) + " " + dr[j]["order"].ToString() + " (" + Start.ToShortDateString()
                                    + "). ";
                                 }
                                 else
                                 {
-                                    strMessage = strMessage + string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, (HttpContext.GetGlobalResourceObject("_Default", "_Started_") as string)) + " " + dr[j]["order"].ToString() + " (" + Start.ToShortDateString().ToString()
+                                    strMessage = strMessage + string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, (HttpContext.GetGlobalResourceObject("_Default", "_Started_") as string)) + " " + dr[j]["order"].ToString() + " (" + Start.ToShortDateString()
                                    + "). ";
                                 }
                             }

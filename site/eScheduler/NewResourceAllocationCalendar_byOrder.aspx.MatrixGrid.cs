@@ -555,7 +555,7 @@ public partial class _Default : BasePage
                                             if (Convert.ToDateTime(arrDisplay[1].ToString()).Date <= DateTime.Now.AddDays(4).Date && Convert.ToDateTime(arrDisplay[2].ToString()).Date <= DateTime.Now.AddDays(4).Date)
                                             {
                                                 placeholder.Text += "<span><img class=imgWeather src= ../Images/weather.svg onclick=\"javascript:GetWeatherInfo('"
-                                                    + HttpUtility.HtmlAttributeEncode((string)arrDisplay[0].Substring(0, arrDisplay[0].LastIndexOf("-")).ToString().Trim().Replace("'", "\\'"))
+                                                    + HttpUtility.HtmlAttributeEncode(arrDisplay[0].Substring(0, arrDisplay[0].LastIndexOf("-")).Trim().Replace("'", "\\'"))
                                                     + "','" + HttpUtility.HtmlAttributeEncode(Convert.ToString(strCompanyName).Trim().Replace("'", "\\'")) + "','" +
                                                     HttpUtility.HtmlAttributeEncode(Convert.ToString(strServiceCenter).Trim().Replace("'", "\\'"))
                                                     + "','" + HttpUtility.HtmlAttributeEncode(Convert.ToString(strPartAssetNumber).Trim().Replace("'", "\\'"))
@@ -567,7 +567,7 @@ public partial class _Default : BasePage
                                                 if (strJobCode == "" || strJobCode == null)
                                                 {
                                                     placeholder.Attributes.Add("onmouseover", "BTT('"
-                                                        + HttpUtility.HtmlEncode((string)arrDisplay[0].Substring(0, arrDisplay[0].LastIndexOf("-"))).Replace("'", "\\'") + "</br></br>" + ((string)GetGlobalResourceObject("_Default", "_Status_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + Convert.ToString(GetGlobalResourceObject("_Default", strStatus)).Replace("'", "\\'") + "</span></br>"
+                                                        + HttpUtility.HtmlEncode(arrDisplay[0].Substring(0, arrDisplay[0].LastIndexOf("-"))).Replace("'", "\\'") + "</br></br>" + ((string)GetGlobalResourceObject("_Default", "_Status_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + Convert.ToString(GetGlobalResourceObject("_Default", strStatus)).Replace("'", "\\'") + "</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_Model_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strPartModel) + " (" + HttpUtility.HtmlEncode(strDescription) + ")</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_SerialNum_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strSerialNumber) + "</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_UnitNumber_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strPartAssetNumber) + "</span></br>"
@@ -579,7 +579,7 @@ public partial class _Default : BasePage
                                                 else
                                                 {
                                                     placeholder.Attributes.Add("onmouseover", "BTT('"
-                                                        + HttpUtility.HtmlEncode((string)arrDisplay[0].Substring(0, arrDisplay[0].LastIndexOf("-"))).Replace("'", "\\'") + "</br></br>" + ((string)GetGlobalResourceObject("_Default", "_Status_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + Convert.ToString(GetGlobalResourceObject("_Default", strStatus)).Replace("'", "\\'") + "</span></br>"
+                                                        + HttpUtility.HtmlEncode(arrDisplay[0].Substring(0, arrDisplay[0].LastIndexOf("-"))).Replace("'", "\\'") + "</br></br>" + ((string)GetGlobalResourceObject("_Default", "_Status_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + Convert.ToString(GetGlobalResourceObject("_Default", strStatus)).Replace("'", "\\'") + "</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_Model_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strPartModel) + " (" + HttpUtility.HtmlEncode(strDescription) + ")</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_SerialNum_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strSerialNumber) + "</span></br>"
                                                         + ((string)GetGlobalResourceObject("_Default", "_UnitNumber_")).Replace("'", "\\'") + " :<span class=\"statusbold\">" + HttpUtility.HtmlEncode(strPartAssetNumber) + "</span></br>"

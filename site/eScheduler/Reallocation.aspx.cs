@@ -1017,7 +1017,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                             if (dr1["SOStatus"].ToString().Contains("40"))
                             {
                                 lblErrorMessage.Visible = true;
-                                lblErrorMessage.Text = string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Started_") as string) + " " + Convert.ToString(dr1["order"]) + " (" + e.Start.ToShortDateString().ToString() + "). " + RecordModifiedorDeleted;
+                                lblErrorMessage.Text = string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Started_") as string) + " " + Convert.ToString(dr1["order"]) + " (" + e.Start.ToShortDateString() + "). " + RecordModifiedorDeleted;
                                 return;
                             }
                             else if (dr1["SOStatus"].ToString().Contains("50"))
@@ -1587,7 +1587,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                                             rows[i]["start"] = rows[i]["oldStart"];
                                             rows[i]["end"] = rows[i]["oldEnd"];
                                             blnErrorExceedShifts = true;
-                                            StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Approve_") as string) + " " + rows[i]["order"].ToString() + " (" + startDate.ToShortDateString().ToString() + "). ";
+                                            StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Approve_") as string) + " " + rows[i]["order"].ToString() + " (" + startDate.ToShortDateString() + "). ";
                                         }
                                         else if (Convert.ToString(dtCheckedResult.Tables[1].Rows[0]["status"]) == "3")
                                         {
@@ -1595,7 +1595,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                                             rows[i]["start"] = rows[i]["oldStart"];
                                             rows[i]["end"] = rows[i]["oldEnd"];
                                             blnErrorExceedShifts = true;
-                                            StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Administered_") as string) + " " + rows[i]["order"].ToString() + " (" + startDate.ToShortDateString().ToString() + "). ";
+                                            StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Administered_") as string) + " " + rows[i]["order"].ToString() + " (" + startDate.ToShortDateString() + "). ";
                                         }
                                         else if (Convert.ToString(dtCheckedResult.Tables[1].Rows[0]["status"]) == "4")
                                         {
@@ -1603,7 +1603,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                                             rows[i]["start"] = rows[i]["oldStart"];
                                             rows[i]["end"] = rows[i]["oldEnd"];
                                             blnErrorExceedShifts = true;
-                                            StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Review_") as string) + " " + rows[i]["order"].ToString() + " (" + startDate.ToShortDateString().ToString() + "). ";
+                                            StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Review_") as string) + " " + rows[i]["order"].ToString() + " (" + startDate.ToShortDateString() + "). ";
                                         }
                                         else if (Convert.ToString(dtCheckedResult.Tables[1].Rows[0]["status"]) == "5")
                                         {
@@ -1611,7 +1611,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                                             rows[i]["start"] = rows[i]["oldStart"];
                                             rows[i]["end"] = rows[i]["oldEnd"];
                                             blnErrorExceedShifts = true;
-                                            StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Process_") as string) + " " + rows[i]["order"].ToString() + " (" + startDate.ToShortDateString().ToString() + "). ";
+                                            StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskApprovAdminReviewProcess_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Process_") as string) + " " + rows[i]["order"].ToString() + " (" + startDate.ToShortDateString() + "). ";
                                         }
                                     }
 
@@ -1639,19 +1639,19 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                         {
                             rows[i]["start"] = rows[i].HasVersion(System.Data.DataRowVersion.Original) ? rows[i]["start", DataRowVersion.Original] : rows[i]["start"];
                             rows[i]["end"] = rows[i].HasVersion(System.Data.DataRowVersion.Original) ? rows[i]["end", DataRowVersion.Original] : rows[i]["end"];
-                            StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Started_") as string) + " " + rows[i]["order"].ToString() + " (" + startDate.ToShortDateString().ToString() + "). ";
+                            StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Started_") as string) + " " + rows[i]["order"].ToString() + " (" + startDate.ToShortDateString() + "). ";
                         }
                         else if (isShiftHoursVar != 0 && dtSegStatus.Tables[0].Rows[0]["SegmentStatus"].ToString() == "50" && htAppSetting["AllowResizeOrder"].ToString().ToLower() == "false")
                         {
                             rows[i]["start"] = rows[i].HasVersion(System.Data.DataRowVersion.Original) ? rows[i]["start", DataRowVersion.Original] : rows[i]["start"];
                             rows[i]["end"] = rows[i].HasVersion(System.Data.DataRowVersion.Original) ? rows[i]["end", DataRowVersion.Original] : rows[i]["end"];
-                            StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Stopped_") as string) + " " + rows[i]["order"].ToString() + " (" + startDate.ToShortDateString().ToString() + "). ";
+                            StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Stopped_") as string) + " " + rows[i]["order"].ToString() + " (" + startDate.ToShortDateString() + "). ";
                         }
                         else if (isShiftHoursVar != 0 && dtSegStatus.Tables[0].Rows[0]["SegmentStatus"].ToString() != "20" && htAppSetting["AllowResizeOrder"].ToString().ToLower() == "false")
                         {
                             rows[i]["start"] = rows[i].HasVersion(System.Data.DataRowVersion.Original) ? rows[i]["start", DataRowVersion.Original] : rows[i]["start"];
                             rows[i]["end"] = rows[i].HasVersion(System.Data.DataRowVersion.Original) ? rows[i]["end", DataRowVersion.Original] : rows[i]["end"];
-                            StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Started_") as string) + " " + rows[i]["order"].ToString() + " (" + startDate.ToShortDateString().ToString() + "). ";
+                            StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Started_") as string) + " " + rows[i]["order"].ToString() + " (" + startDate.ToShortDateString() + "). ";
                         }
 
                         if (dtSegStatus.Tables[0].Rows[0]["BlockedForCreditHdr"].ToString() == "Yes")
@@ -1795,23 +1795,23 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                     {
                         dr["start"] = dr["start"];
                         dr["end"] = dr["end"];
-                        StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Started_") as string) + " " + dr["order"].ToString() + " (" + Convert.ToDateTime(dr["start"].ToString()).ToShortDateString().ToString() + "). ";
+                        StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Started_") as string) + " " + dr["order"].ToString() + " (" + Convert.ToDateTime(dr["start"].ToString()).ToShortDateString() + "). ";
                     }
                     else if (isShiftHoursVar != 0 && dtSegStatus.Tables[0].Rows[0]["SegmentStatus"].ToString() == "50" && htAppSetting["AllowResizeOrder"].ToString().ToLower() == "false")
                     {
                         dr["start"] = dr["start"];
                         dr["end"] = dr["end"];
-                        StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Stopped_") as string) + " " + dr["order"].ToString() + " (" + Convert.ToDateTime(dr["start"].ToString()).ToShortDateString().ToString() + "). ";
+                        StringCrosscheck += string.Format(HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStartedfororder_") as string, HttpContext.GetGlobalResourceObject("_Default", "_Stopped_") as string) + " " + dr["order"].ToString() + " (" + Convert.ToDateTime(dr["start"].ToString()).ToShortDateString() + "). ";
                     }
                     else if (isShiftHoursVar != 0 && dtSegStatus.Tables[0].Rows[0]["SegmentStatus"].ToString() != "20" && htAppSetting["AllowResizeOrder"].ToString().ToLower() == "false")
                     {
                         dr["start"] = dr["start"];
                         dr["end"] = dr["end"];
-                        StringCrosscheck += HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStarted_") as string + " " + dr["order"].ToString() + " (" + Convert.ToDateTime(dr["start"].ToString()).ToShortDateString().ToString() + "). ";
+                        StringCrosscheck += HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStarted_") as string + " " + dr["order"].ToString() + " (" + Convert.ToDateTime(dr["start"].ToString()).ToShortDateString() + "). ";
                     }
                     else if (isShiftHoursVar != 0 && dtSegStatus.Tables[0].Rows[0]["SegmentStatus"].ToString() != "20")
                     {
-                        StringCrosscheck += HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStarted_") as string + " " + dr["order"].ToString() + HttpContext.GetGlobalResourceObject("_Default", "_ForDate_") + " " + Convert.ToDateTime(dr["start"]).ToShortDateString().ToString() + ". ";
+                        StringCrosscheck += HttpContext.GetGlobalResourceObject("_Default", "_TaskalreadyStarted_") as string + " " + dr["order"].ToString() + HttpContext.GetGlobalResourceObject("_Default", "_ForDate_") + " " + Convert.ToDateTime(dr["start"]).ToShortDateString() + ". ";
                     }
                 }
                 #endregion if shift hours enabled

@@ -1225,7 +1225,7 @@ namespace eService.eScheduler
                         TotalShiftHours = SOT_shiftWorkingHrs;
                     }
                     callFirstTym = false;
-                    DateTime tmpSTime = Convert.ToDateTime(tempDate);
+                    DateTime tmpSTime = tempDate;
                     DateTime tmpETime = tmpSTime.AddHours(SOT_shiftWorkingHrs);
                     // The end of the window is rebuilt on tmpETime's date with the shift-end clock
                     // time. For a 22:00-06:00 shift this lands on the next morning at 06:00.
@@ -1250,7 +1250,7 @@ namespace eService.eScheduler
                     if (dsTemp.Tables[0].Rows.Count > 0)
                     {
                         //free slot before the first assignment of the day
-                        double diffstartendmins = (double)Convert.ToDateTime(dsTemp.Tables[0].Rows[0]["start"]).Subtract(tempDate).TotalHours;
+                        double diffstartendmins = Convert.ToDateTime(dsTemp.Tables[0].Rows[0]["start"]).Subtract(tempDate).TotalHours;
 
                         diffstartendmins = Math.Round(diffstartendmins, 2);
 
@@ -1265,9 +1265,9 @@ namespace eService.eScheduler
                             if (objSplitAllocationsDetails.StartTime.ToString("HH:mm:ss") == "23:59:59")
                                 objSplitAllocationsDetails.StartTime = objSplitAllocationsDetails.StartTime.AddSeconds(1);
 
-                            if (tempDate.AddHours(Convert.ToDouble(SOT_rem_est_hours)) <= tmpEIETime)
+                            if (tempDate.AddHours(SOT_rem_est_hours) <= tmpEIETime)
                             {
-                                objSplitAllocationsDetails.EndTime = tempDate.AddHours(Convert.ToDouble(SOT_rem_est_hours));
+                                objSplitAllocationsDetails.EndTime = tempDate.AddHours(SOT_rem_est_hours);
                                 rem_est_hours = rem_est_hours - SOT_rem_est_hours;
                             }
                             else
@@ -1295,7 +1295,7 @@ namespace eService.eScheduler
 
                             if (dsTemp.Tables[0].Rows.Count == 1)
                             {
-                                diffstartendmins = (double)tmpEIETime.Subtract(Convert.ToDateTime(dsTemp.Tables[0].Rows[0]["end"])).TotalHours;
+                                diffstartendmins = tmpEIETime.Subtract(Convert.ToDateTime(dsTemp.Tables[0].Rows[0]["end"])).TotalHours;
 
                                 diffstartendmins = Math.Round(diffstartendmins, 2);
 
@@ -1311,9 +1311,9 @@ namespace eService.eScheduler
                                     if (objSplitAllocationsDetails.StartTime.ToString("HH:mm:ss") == "23:59:59")
                                         objSplitAllocationsDetails.StartTime = objSplitAllocationsDetails.StartTime.AddSeconds(1);
 
-                                    if (Convert.ToDateTime(dsTemp.Tables[0].Rows[0]["end"]).AddHours(Convert.ToDouble(SOT_rem_est_hours)) <= tmpEIETime)
+                                    if (Convert.ToDateTime(dsTemp.Tables[0].Rows[0]["end"]).AddHours(SOT_rem_est_hours) <= tmpEIETime)
                                     {
-                                        objSplitAllocationsDetails.EndTime = Convert.ToDateTime(dsTemp.Tables[0].Rows[0]["end"]).AddHours(Convert.ToDouble(SOT_rem_est_hours));
+                                        objSplitAllocationsDetails.EndTime = Convert.ToDateTime(dsTemp.Tables[0].Rows[0]["end"]).AddHours(SOT_rem_est_hours);
                                         rem_est_hours = rem_est_hours - SOT_rem_est_hours;
 
                                     }
@@ -1344,7 +1344,7 @@ namespace eService.eScheduler
                                     if (nextDate.ToString("HH:mm:ss") == "23:59:59")
                                         nextDate = nextDate.AddSeconds(1);
 
-                                    diffstartendmins = (double)Convert.ToDateTime(dsTemp.Tables[0].Rows[i]["start"]).Subtract(nextDate).TotalHours;
+                                    diffstartendmins = Convert.ToDateTime(dsTemp.Tables[0].Rows[i]["start"]).Subtract(nextDate).TotalHours;
 
                                     diffstartendmins = Math.Round(diffstartendmins, 2);
 
@@ -1359,9 +1359,9 @@ namespace eService.eScheduler
                                         objSplitAllocationsDetails.ServiceOrderSegment = Convert.ToInt16(SOS);
                                         objSplitAllocationsDetails.StartTime = nextDate;
 
-                                        if (nextDate.AddHours(Convert.ToDouble(SOT_rem_est_hours)) <= tmpEIETime)
+                                        if (nextDate.AddHours(SOT_rem_est_hours) <= tmpEIETime)
                                         {
-                                            objSplitAllocationsDetails.EndTime = nextDate.AddHours(Convert.ToDouble(SOT_rem_est_hours));
+                                            objSplitAllocationsDetails.EndTime = nextDate.AddHours(SOT_rem_est_hours);
                                             rem_est_hours = rem_est_hours - SOT_rem_est_hours;
                                         }
                                         else
@@ -1384,7 +1384,7 @@ namespace eService.eScheduler
                                     if (nextDate.ToString("HH:mm:ss") == "23:59:59")
                                         nextDate = nextDate.AddSeconds(1);
 
-                                    diffstartendmins = (double)tmpEIETime.Subtract(nextDate).TotalHours;
+                                    diffstartendmins = tmpEIETime.Subtract(nextDate).TotalHours;
 
                                     diffstartendmins = Math.Round(diffstartendmins, 2);
                                     double SOT_rem_est_hours = (diffstartendmins > rem_est_hours) ? rem_est_hours : diffstartendmins;
@@ -1392,9 +1392,9 @@ namespace eService.eScheduler
                                     objSplitAllocationsDetails.ServiceOrderSegment = Convert.ToInt16(SOS);
                                     objSplitAllocationsDetails.StartTime = nextDate;
 
-                                    if (nextDate.AddHours(Convert.ToDouble(SOT_rem_est_hours)) <= tmpEIETime)
+                                    if (nextDate.AddHours(SOT_rem_est_hours) <= tmpEIETime)
                                     {
-                                        objSplitAllocationsDetails.EndTime = nextDate.AddHours(Convert.ToDouble(SOT_rem_est_hours));
+                                        objSplitAllocationsDetails.EndTime = nextDate.AddHours(SOT_rem_est_hours);
                                         rem_est_hours = rem_est_hours - SOT_rem_est_hours;
                                     }
                                     else

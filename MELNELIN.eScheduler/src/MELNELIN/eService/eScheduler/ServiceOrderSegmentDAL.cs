@@ -992,7 +992,7 @@ namespace MELNELIN.eService.eScheduler
                 {
                     foreach (InformationMessage information in response.InformationArea)
                     {
-                        if (Convert.ToInt32(information.messageType) == (int)eServiceConstants.BDE_INFORMATION_KEY)
+                        if (Convert.ToInt32(information.messageType) == eServiceConstants.BDE_INFORMATION_KEY)
                         {
                             strException += information.messageText + System.Environment.NewLine;
                         }
@@ -1133,7 +1133,7 @@ namespace MELNELIN.eService.eScheduler
                 {
                     foreach (InformationMessage information in response.InformationArea)
                     {
-                        if (Convert.ToInt32(information.messageType) == (int)eServiceConstants.BDE_INFORMATION_KEY)
+                        if (Convert.ToInt32(information.messageType) == eServiceConstants.BDE_INFORMATION_KEY)
                         {
                             strException += information.messageText + System.Environment.NewLine;
                         }
@@ -1243,23 +1243,23 @@ namespace MELNELIN.eService.eScheduler
                             // property.
                             switch (SegmentDetails)
                             {
-                                case (int)eServiceConstants.SERVICETEXT_CAUSE:
+                                case eServiceConstants.SERVICETEXT_CAUSE:
                                     SegmentData.CauseText += retValues[0].textDataStr[j].text;
                                     break;
 
-                                case (int)eServiceConstants.SERVICETEXT_COMPLAINT:
+                                case eServiceConstants.SERVICETEXT_COMPLAINT:
                                     SegmentData.ComplaintText += retValues[0].textDataStr[j].text;
                                     break;
 
-                                case (int)eServiceConstants.SERVICETEXT_CORRECTION:
+                                case eServiceConstants.SERVICETEXT_CORRECTION:
                                     SegmentData.CorrectionText += retValues[0].textDataStr[j].text;
                                     break;
 
-                                case (int)eServiceConstants.SERVICETEXT_COVERAGE:
+                                case eServiceConstants.SERVICETEXT_COVERAGE:
                                     SegmentData.CoverageText += retValues[0].textDataStr[j].text;
                                     break;
 
-                                case (int)eServiceConstants.SERVICETEXT_GENERAL_REMARK:
+                                case eServiceConstants.SERVICETEXT_GENERAL_REMARK:
                                     SegmentData.GeneralText += retValues[0].textDataStr[j].text;
                                     break;
                             }
@@ -1272,7 +1272,7 @@ namespace MELNELIN.eService.eScheduler
                 {
                     foreach (InformationMessage information in response.InformationArea)
                     {
-                        if (Convert.ToInt32(information.messageType) == (int)eServiceConstants.BDE_INFORMATION_KEY)
+                        if (Convert.ToInt32(information.messageType) == eServiceConstants.BDE_INFORMATION_KEY)
                         {
                             strException += information.messageText + System.Environment.NewLine;
                         }
