@@ -54,7 +54,7 @@ namespace eService.eScheduler
         double TotalShiftHours = 0;          // to store shift's total time
         DateTime? dtOldStartDate = null, dtrOldEndDate = null;   // to store previous segment's start and end Date and Time
         string strOldResource;           // to store previous resource
-        double diffstartendmins = 0;
+        double diffstartendhours = 0;
         double rem_est_hours;
         SplitAllocationsDetails objSplitAllocationsDetails = new SplitAllocationsDetails();
         ResourceAllocSchedularManager objResAllocManager = new ResourceAllocSchedularManager();
@@ -1250,14 +1250,14 @@ namespace eService.eScheduler
                     if (dsTemp.Tables[0].Rows.Count > 0)
                     {
                         //free slot before the first assignment of the day
-                        double diffstartendmins = Convert.ToDateTime(dsTemp.Tables[0].Rows[0]["start"]).Subtract(tempDate).TotalHours;
+                        double diffstartendhours = Convert.ToDateTime(dsTemp.Tables[0].Rows[0]["start"]).Subtract(tempDate).TotalHours;
 
-                        diffstartendmins = Math.Round(diffstartendmins, 2);
+                        diffstartendhours = Math.Round(diffstartendhours, 2);
 
-                        if (diffstartendmins > 0)
+                        if (diffstartendhours > 0)
                         {
 
-                            double SOT_rem_est_hours = (diffstartendmins > rem_est_hours) ? rem_est_hours : diffstartendmins;
+                            double SOT_rem_est_hours = (diffstartendhours > rem_est_hours) ? rem_est_hours : diffstartendhours;
                             objSplitAllocationsDetails.ServiceOrder = SO;
                             objSplitAllocationsDetails.ServiceOrderSegment = Convert.ToInt16(SOS);
                             objSplitAllocationsDetails.StartTime = tempDate;
@@ -1295,14 +1295,14 @@ namespace eService.eScheduler
 
                             if (dsTemp.Tables[0].Rows.Count == 1)
                             {
-                                diffstartendmins = tmpEIETime.Subtract(Convert.ToDateTime(dsTemp.Tables[0].Rows[0]["end"])).TotalHours;
+                                diffstartendhours = tmpEIETime.Subtract(Convert.ToDateTime(dsTemp.Tables[0].Rows[0]["end"])).TotalHours;
 
-                                diffstartendmins = Math.Round(diffstartendmins, 2);
+                                diffstartendhours = Math.Round(diffstartendhours, 2);
 
-                                if (diffstartendmins > 0)
+                                if (diffstartendhours > 0)
                                 {
 
-                                    double SOT_rem_est_hours = (diffstartendmins > rem_est_hours) ? rem_est_hours : diffstartendmins;
+                                    double SOT_rem_est_hours = (diffstartendhours > rem_est_hours) ? rem_est_hours : diffstartendhours;
 
                                     objSplitAllocationsDetails.ServiceOrder = SO;
                                     objSplitAllocationsDetails.ServiceOrderSegment = Convert.ToInt16(SOS);
@@ -1344,17 +1344,17 @@ namespace eService.eScheduler
                                     if (nextDate.ToString("HH:mm:ss") == "23:59:59")
                                         nextDate = nextDate.AddSeconds(1);
 
-                                    diffstartendmins = Convert.ToDateTime(dsTemp.Tables[0].Rows[i]["start"]).Subtract(nextDate).TotalHours;
+                                    diffstartendhours = Convert.ToDateTime(dsTemp.Tables[0].Rows[i]["start"]).Subtract(nextDate).TotalHours;
 
-                                    diffstartendmins = Math.Round(diffstartendmins, 2);
+                                    diffstartendhours = Math.Round(diffstartendhours, 2);
 
                                     // A gap between two assignments is used only when the previous
                                     // assignment ends strictly inside the day's shift window
                                     // (tmpSTime, tmpEIETime). Gaps before the shift start or after
                                     // the shift end are skipped.
-                                    if (diffstartendmins > 0 && rem_est_hours > 0 && nextDate > tmpSTime && nextDate < tmpEIETime)
+                                    if (diffstartendhours > 0 && rem_est_hours > 0 && nextDate > tmpSTime && nextDate < tmpEIETime)
                                     {
-                                        double SOT_rem_est_hours = (diffstartendmins > rem_est_hours) ? rem_est_hours : diffstartendmins;
+                                        double SOT_rem_est_hours = (diffstartendhours > rem_est_hours) ? rem_est_hours : diffstartendhours;
                                         objSplitAllocationsDetails.ServiceOrder = SO;
                                         objSplitAllocationsDetails.ServiceOrderSegment = Convert.ToInt16(SOS);
                                         objSplitAllocationsDetails.StartTime = nextDate;
@@ -1384,10 +1384,10 @@ namespace eService.eScheduler
                                     if (nextDate.ToString("HH:mm:ss") == "23:59:59")
                                         nextDate = nextDate.AddSeconds(1);
 
-                                    diffstartendmins = tmpEIETime.Subtract(nextDate).TotalHours;
+                                    diffstartendhours = tmpEIETime.Subtract(nextDate).TotalHours;
 
-                                    diffstartendmins = Math.Round(diffstartendmins, 2);
-                                    double SOT_rem_est_hours = (diffstartendmins > rem_est_hours) ? rem_est_hours : diffstartendmins;
+                                    diffstartendhours = Math.Round(diffstartendhours, 2);
+                                    double SOT_rem_est_hours = (diffstartendhours > rem_est_hours) ? rem_est_hours : diffstartendhours;
                                     objSplitAllocationsDetails.SO = SO;
                                     objSplitAllocationsDetails.ServiceOrderSegment = Convert.ToInt16(SOS);
                                     objSplitAllocationsDetails.StartTime = nextDate;
@@ -1488,7 +1488,7 @@ namespace eService.eScheduler
                             string bckOrder = objlistSplitAllocationsDetails[i].BackOrder;
 
                             DataRow toAdd = dttemp.NewRow();
-                            diffstartendmins = 0;
+                            diffstartendhours = 0;
                             toAdd["id"] = Guid.NewGuid().ToString();
                             // The back-order text is added only when back-order allocation is
                             // turned off and the piece holds a positive numeric BackOrder value.
