@@ -338,9 +338,8 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
             else
             {
                 currentUser = Convert.ToString(Session["CURRENT_USER"]);
-                TimeSpan ts = new TimeSpan();
                 //Calculate no. of Days between from date and current cell date
-                ts = e.Start - fromDate;
+                TimeSpan ts = e.Start - fromDate;
                 // Session was already confirmed alive above, so this check always passes here.
                 if (Session["SESSION_IS_ALIVE"] != null)
                 {

@@ -263,10 +263,9 @@ public partial class _Default : BasePage
             {
 
 
-                DataTable dt = new DataTable();
                 // The clone copies the schema but no rows, so the segment column can still change
                 // type before rows are imported.
-                dt = ((DataSet)HttpContext.Current.Session["dsServicesWithSeg"]).Tables[0].Clone();
+                DataTable dt = ((DataSet)HttpContext.Current.Session["dsServicesWithSeg"]).Tables[0].Clone();
                 // Making the segment number Int32 makes the later sort numeric, so segment 10
                 // comes after 9 instead of before 2.
                 dt.Columns["ServiceOrder_Segment_Number"].DataType = System.Type.GetType("System.Int32");
@@ -903,12 +902,11 @@ public partial class _Default : BasePage
             if (HttpContext.Current.Session["CURRENT_COMPANY_ID"] != null)
                 company = HttpContext.Current.Session["CURRENT_COMPANY_ID"].ToString();
 
-            ServiceOrderSegment serviceOrderSegment = new ServiceOrderSegment();
             ServiceOrderSegmentManager serviceOrderSegmentManager = new ServiceOrderSegmentManager();
             Address serviceCenterAddress = new Address();
             // SOS must be an integer string, because Convert.ToInt32 throws on bad text and
             // returns 0 for null.
-            serviceOrderSegment = serviceOrderSegmentManager.GetServiceOrderSegmentDetails(company, SO, Convert.ToInt32(SOS), "");
+            ServiceOrderSegment serviceOrderSegment = serviceOrderSegmentManager.GetServiceOrderSegmentDetails(company, SO, Convert.ToInt32(SOS), "");
             // Session["ACTIVE_BRANCH_NAME"] is read without a null check and throws when it is
             // missing. The company ID, by contrast, falls back to an empty string.
             serviceCenterAddress = serviceOrderSegmentManager.GetServiceCenterAddress(company, HttpContext.Current.Session["ACTIVE_BRANCH_NAME"].ToString());

@@ -105,18 +105,15 @@ public partial class _Default : BasePage
                 {
                     CurrentImage.ImageUrl = "~/EmployeeImages/person.svg";
                 }
-                Label lblResourceId = new Label();
-                Label lblProvinceState = new Label();
-                Label lblMechId = new Label();
                 string sPendingSOTooltip = GetGlobalResourceObject("_Default", "strPendingWorkOrderToolTip") as string;
-                lblResourceId = (Label)e.Row.FindControl("lblResourceName");
-                lblMechId = (Label)e.Row.FindControl("lblResourceIdDesc");
+                Label lblResourceId = (Label)e.Row.FindControl("lblResourceName");
+                Label lblMechId = (Label)e.Row.FindControl("lblResourceIdDesc");
                 HyperLink hyperLink = e.Row.FindControl("hlinkPendSO") as HyperLink;
                 hyperLink.Attributes.Add("onmouseover", "BTT('" + sPendingSOTooltip + "');");
                 hyperLink.Attributes.Add("onmouseout", "UnTip();");
                 hyperLink.Style.Add("cursor", "hand");
                 hyperLink.Attributes.Add("onclick", "ShowPendingAssign('" + dtFinalAllocationsForWeek.Rows[e.Row.RowIndex]["resourceId"].ToString() + "','" + HttpUtility.JavaScriptStringEncode(lblResourceId.Text) + "','" + dtFinalAllocationsForWeek.Rows[e.Row.RowIndex]["FromDate"].ToString() + "');");
-                lblProvinceState = (Label)e.Row.FindControl("lblServiceCenter");
+                Label lblProvinceState = (Label)e.Row.FindControl("lblServiceCenter");
 
                 string[] split = new string[1];
                 string temp1 = (dtFinalAllocationsForWeek.Rows[e.Row.DataItemIndex]["ResourceId"]).ToString();
@@ -137,8 +134,7 @@ public partial class _Default : BasePage
                     }
                     else
                     {
-                        DataView dv = new DataView();
-                        dv = new DataView(DsSCWithDesc.Tables[0]);
+                        DataView dv = new DataView(DsSCWithDesc.Tables[0]);
                         dv.RowFilter = "ServiceCenter='" + split[1].Trim().Replace("'", "''") + "'";
                         if (dv.ToTable().Rows.Count > 0)
                         {

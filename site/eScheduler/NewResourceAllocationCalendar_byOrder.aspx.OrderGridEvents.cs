@@ -222,8 +222,7 @@ public partial class _Default : BasePage, System.Web.SessionState.IRequiresSessi
         try
         {
             dsDetail = new DataSet();
-            DataTable dtSO = new DataTable();
-            dtSO = dsServicesWithSeg.Tables[0].Clone();
+            DataTable dtSO = dsServicesWithSeg.Tables[0].Clone();
             // The clone retypes the segment number to Int32 so that sorting is numeric, putting 10
             // after 9 rather than after 1. ImportRow converts the values into this type.
             dtSO.Columns["ServiceOrder_Segment_Number"].DataType = System.Type.GetType("System.Int32");
@@ -588,8 +587,7 @@ public partial class _Default : BasePage, System.Web.SessionState.IRequiresSessi
                 }
                 else
                 {
-                    GridView gv = new GridView();
-                    gv = sender as GridView;
+                    GridView gv = sender as GridView;
                     if (gv.ID == "gvSOS1")
                     {
                         if ((string)this.ViewState["SortExpression"] == null)

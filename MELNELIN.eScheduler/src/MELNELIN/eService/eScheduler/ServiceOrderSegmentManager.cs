@@ -786,8 +786,7 @@ namespace MELNELIN.eService.eScheduler
                     parametersString = "Parameters - Username: " + username + System.Environment.NewLine + "Company:" + strCompanyName + System.Environment.NewLine + "SC:" + strServiceCenter;
                     LogUtility.AddLogDetails(Convert.ToString(username), methodName, global::eInfra.Logging.LoggingConstants.MSG_METHOD_START, source, parametersString, string.Empty, string.Empty, string.Empty, string.Empty);
                 }
-                DataSet objDataSet = new DataSet();
-                objDataSet = objServiceOrderSegmentDAL.GetServiceCenterAddress(strCompanyName, strServiceCenter);
+                DataSet objDataSet = objServiceOrderSegmentDAL.GetServiceCenterAddress(strCompanyName, strServiceCenter);
                 // Assumes a non-null DataSet with at least one table. With no rows an empty
                 // Address is returned.
                 if (objDataSet.Tables[0].Rows.Count > 0)
