@@ -643,9 +643,9 @@ public partial class eScheduler_Allocation1 : BasePage
                 {
                     string order = row["order"].ToString();
                     string[] strtemp = order.Split('-');
-                    DataSet objSegmentDetails1 = null;
-                    // iRetVal carries over from the last grid row. Without ShiftHours,
-                    // objSegmentDetails1 is read after this block instead.
+                    DataSet objSegmentDetails1 = objResourceAllaocScheduleManager.CheckSegmentStatus(strCompanyName, strtemp[0],
+                    strtemp[1], "");
+                    // iRetVal carries over from the last grid row.
                     if (BasePage.AppSettings["ShiftHours"] != null)
                     {
                         // Passing 0 hours checks only whether work was recorded in the booked
@@ -655,9 +655,6 @@ public partial class eScheduler_Allocation1 : BasePage
                                    strResourceID, strResourceID,
                                     UserTimeZone.ToUniversalTime(Convert.ToDateTime(row["start"])),
                                     UserTimeZone.ToUniversalTime(Convert.ToDateTime(row["end"])), 0);
-
-                        objSegmentDetails1 = objResourceAllaocScheduleManager.CheckSegmentStatus(strCompanyName, strtemp[0],
-                        strtemp[1], "");
 
                         // Unlike the other completed checks, this one does not add the key to
                         // lstCompleteSSMessage, so each removed line of the same order can repeat
@@ -688,12 +685,6 @@ public partial class eScheduler_Allocation1 : BasePage
                                ) + ". ";
                             }
                         }
-                    }
-
-                    if (objSegmentDetails1 == null)
-                    {
-                        objSegmentDetails1 = objResourceAllaocScheduleManager.CheckSegmentStatus(strCompanyName, strtemp[0],
-                        strtemp[1], "");
                     }
 
                     if (iRetVal == 0)
