@@ -172,12 +172,13 @@
                 // Postbacks raised by "fromFilterMap" or "sosHide" reuse the data set cached in
                 // Session["dsFillSOSSeg"] and do not query the database again.
                 var eventTargetControl = Request.Params.Get("__EVENTTARGET");
+                bool reuseCache = eventTargetControl == "fromFilterMap" || eventTargetControl == "sosHide";
 
                 // A non-empty "serviceCenter" in session takes priority. Otherwise the query uses
                 // "SelectedServiceCenterList".
                 if (Session["serviceCenter"] != null && Convert.ToString(Session["serviceCenter"]) != "")
                {
-                   if (eventTargetControl != "fromFilterMap" && eventTargetControl != "sosHide")
+                   if (!reuseCache)
                    {
                        dsServicesWithSeg = raBoardMgr.GetAllServiceOrdersWithPaging(strCompanyName, "ALL", (string)Session["serviceCenter"], ucPagingSO.CurrentPage, ucPagingSO.PageSize, Session["ROW_FILTER"] == null ? string.Empty : Session["ROW_FILTER"].ToString(), Session["SORT_EXP"] == null ? string.Empty : Session["SORT_EXP"].ToString(), Convert.ToString(htAppSetting["IsAutoWorkProgress"]), Convert.ToString(htAppSetting["WarrantyExpiringDays"]), Convert.ToString(htAppSetting["AllowExpWarr"]).ToLower(), Convert.ToString(htAppSetting["ShowOpenOrders"]).ToLower(), Convert.ToString(htAppSetting["IsJapanAddressFormat"]).ToLower(), Convert.ToString(htAppSetting["ShowBlockOrders"]).ToLower(), Convert.ToString(htAppSetting["ShowActHrsExceedEstHrs"]).ToLower());
                        // Each fresh query refreshes the cache, so later filter-map or hide
@@ -191,7 +192,7 @@
                }
                else
                {                 
-                   if (eventTargetControl != "fromFilterMap" && eventTargetControl != "sosHide")
+                   if (!reuseCache)
                    {
                        dsServicesWithSeg = raBoardMgr.GetAllServiceOrdersWithPaging(strCompanyName, "ALL", (string)Session["SelectedServiceCenterList"], ucPagingSO.CurrentPage, ucPagingSO.PageSize, Session["ROW_FILTER"] == null ? string.Empty : Session["ROW_FILTER"].ToString(), Session["SORT_EXP"] == null ? string.Empty : Session["SORT_EXP"].ToString(), Convert.ToString(htAppSetting["IsAutoWorkProgress"]), Convert.ToString(htAppSetting["WarrantyExpiringDays"]), Convert.ToString(htAppSetting["AllowExpWarr"]).ToLower(), Convert.ToString(htAppSetting["ShowOpenOrders"]).ToLower(), Convert.ToString(htAppSetting["IsJapanAddressFormat"]).ToLower(), Convert.ToString(htAppSetting["ShowBlockOrders"]).ToLower(), Convert.ToString(htAppSetting["ShowActHrsExceedEstHrs"]).ToLower());
                        Session["dsFillSOSSeg"] = dsServicesWithSeg;
@@ -204,7 +205,7 @@
 
                 // Rows are changed in place, so the converted times are what the grids and the
                 // session cache both hold.
-                if (eventTargetControl != "fromFilterMap" && eventTargetControl != "sosHide" && dsServicesWithSeg != null && dsServicesWithSeg.Tables.Count > 0 && dsServicesWithSeg != null && dsServicesWithSeg.Tables[0].Rows.Count > 0)
+                if (!reuseCache && dsServicesWithSeg != null && dsServicesWithSeg.Tables.Count > 0 && dsServicesWithSeg != null && dsServicesWithSeg.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dr in dsServicesWithSeg.Tables[0].Rows)
                     {
