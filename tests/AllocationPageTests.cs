@@ -160,6 +160,18 @@ namespace eScheduler.Tests
         }
 
         [Fact]
+        public void A3_rules_an_assignment_of_a_status_without_a_name_shows_an_empty_status()
+        {
+            TestData data = new TestData();
+            data.Assign(data.Order, data.Technician);
+            TestContext.Execute("UPDATE ERP_ServiceAssignment SET AcceptRejectStatus = '90' WHERE ServiceOrder = @p0", data.Order);
+
+            SiteClient site = OpenPopup(data, Popup(data));
+
+            Assert.Matches("title=\"[^\"]*Customer " + data.Order + "\n\nStatus :\n", site.Html);
+        }
+
+        [Fact]
         public void A4_A7_a_moved_and_resized_allocation_is_saved_with_its_new_times_and_a_started_one_is_refused()
         {
             TestData data = new TestData();
@@ -181,6 +193,21 @@ namespace eScheduler.Tests
             site.PostBack(url, "DayPilotScheduler1", "Move|" + Event(site, data.Order).Groups[1].Value + "|" + Iso(Tomorrow.AddHours(9)) + "|" + Iso(Tomorrow.AddHours(11)) + "|");
             Assert.Contains("Task already Started for order " + data.Order + "-10", site.Html);
             Assert.Equal(Iso(Tomorrow.AddHours(13)), Event(site, data.Order).Groups[2].Value);
+        }
+
+        [Fact]
+        public void A4_rules_a_user_with_the_delete_right_alone_cannot_move_an_allocation()
+        {
+            TestData data = new TestData();
+            TestContext.Execute("UPDATE eInfra_AccessRights SET CanEdit = FALSE WHERE UserName = @p0 AND Menu = 'scheduleallocations'", data.User);
+            data.Assign(data.Order, data.Technician);
+            string url = Popup(data);
+            SiteClient site = OpenPopup(data, url);
+            string start = Event(site, data.Order).Groups[2].Value;
+
+            site.PostBack(url, "DayPilotScheduler1", "Move|" + Event(site, data.Order).Groups[1].Value + "|" + Iso(Tomorrow.AddHours(13)) + "|" + Iso(Tomorrow.AddHours(15)) + "|");
+
+            Assert.Equal(start, Event(site, data.Order).Groups[2].Value);
         }
 
         [Fact]

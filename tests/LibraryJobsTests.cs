@@ -352,6 +352,29 @@ namespace eScheduler.Tests
         }
 
         [Fact]
+        public void L15_rules_a_span_over_a_month_end_gets_a_line_a_day_and_extra_days_of_a_reallocation_or_resize_keep_the_erp_flag_and_log_their_own_line()
+        {
+            TestData data = SignedIn();
+            HttpContext.Current.Session["ACTIVE_BRANCH_NAME"] = data.ServiceCenter;
+            string moved = data.AddOrder(TestContext.Unique("O")), resized = data.AddOrder(TestContext.Unique("O"));
+            data.Assign(moved, data.Technician);
+            data.Assign(resized, data.Technician);
+            DateTime start = new DateTime(DateTime.UtcNow.Year + 1, 1, 30, 20, 0, 0);
+            ResourceAllocSchedularManager manager = new ResourceAllocSchedularManager();
+
+            manager.AllocateServiceSegment("100", data.ServiceCenter, data.Order, 10, data.Technician, start, start.AddHours(34), 34, "", "", "false");
+            manager.ReallocateServiceSegment("100", moved, 10, 10, data.Technician, data.Technician, start, start.AddHours(10), 10, "true");
+            manager.ReallocateResizeServiceSegment("100", resized, 10, 10, data.Technician, data.Technician, start, start.AddHours(10), 10, start, start, start, start, "true");
+
+            Assert.Equal(3, Lines(data.Order).Rows.Count);
+            foreach (string order in new[] { moved, resized })
+            {
+                Assert.Equal("true", TestContext.Scalar("SELECT UpdateTechnicianInERP FROM ERP_ServiceAssignment WHERE ServiceOrder = @p0 AND LineNumber = 20", order));
+                Assert.Equal("10,20", TestContext.Scalar("SELECT GROUP_CONCAT(LineNumber ORDER BY LineNumber) FROM eInfra_AssignmentLog WHERE ServiceOrder = @p0", order));
+            }
+        }
+
+        [Fact]
         public void L17_delayed_and_exceeded_tasks_are_notified_once_and_found_by_search()
         {
             TestData data = SignedIn();

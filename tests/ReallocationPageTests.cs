@@ -133,6 +133,22 @@ namespace eScheduler.Tests
         }
 
         [Fact]
+        public void R3_rules_a_user_with_the_delete_right_alone_cannot_move_an_assignment_and_a_status_without_a_name_shows_empty()
+        {
+            TestData data = new TestData();
+            TestContext.Execute("UPDATE eInfra_AccessRights SET CanEdit = FALSE WHERE UserName = @p0 AND Menu = 'scheduleallocations'", data.User);
+            data.Assign(data.Order, data.Technician);
+            TestContext.Execute("UPDATE ERP_ServiceAssignment SET AcceptRejectStatus = '90' WHERE ServiceOrder = @p0", data.Order);
+            SiteClient site = Open(data);
+            Assert.Matches("title=\"[^\"]*Customer " + data.Order + "\n\nStatus :\n", site.Html);
+
+            site.PostBack(Board(data), "DayPilotScheduler1", Move(EventId(site, data.Order), 13, 15, data.Technician));
+            site.Click(Board(data), "btnSave");
+
+            Assert.Equal(Tomorrow.AddHours(10), Convert.ToDateTime(TestContext.Scalar("SELECT PlannedStart FROM ERP_ServiceAssignment WHERE ServiceOrder = @p0", data.Order)));
+        }
+
+        [Fact]
         public void R1_rules_a_technician_on_leave_is_shaded_when_the_board_asks_the_leave_of_all()
         {
             TestData data = new TestData();

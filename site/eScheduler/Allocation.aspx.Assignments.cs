@@ -451,8 +451,8 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
         }
         else
         {
-            // An unmatched status leaves an empty key, and that empty key is
-            // what gets passed to the resource lookup in the tooltip below.
+            // An unmatched status leaves an empty key; its lookup in the tooltip
+            // below finds nothing, and the status shows empty.
             acceptRejectStatusGlobalisation = "";
         }
 
@@ -465,7 +465,7 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
         if (((string)(AppSettings["SOTooltipField"])).ToLower() == "workorder")
             newRow["tooltip"] =
                 dr["So_Number"] + "-" + dr["So_Segment_Number"] + "\n\n" +
-                HttpContext.GetGlobalResourceObject("_Default", "_Status_").ToString().Replace("'", "\\'") + " :" + HttpContext.GetGlobalResourceObject("_Default", (acceptRejectStatusGlobalisation)).ToString().Replace("'", "\\'") +
+                HttpContext.GetGlobalResourceObject("_Default", "_Status_").ToString().Replace("'", "\\'") + " :" + Convert.ToString(HttpContext.GetGlobalResourceObject("_Default", (acceptRejectStatusGlobalisation))).Replace("'", "\\'") +
                 "\n" + HttpContext.GetGlobalResourceObject("_Default", "_ModelNumber_").ToString().Replace("'", "\\'") + " :" + dr["ModelNumber"] + " (" + dr["ModelNoDesc"] + ")" +
                 "\n" + HttpContext.GetGlobalResourceObject("_Default", "_SerialNum_").ToString().Replace("'", "\\'") + " :" + dr["SerialNo"] +
                 "\n" + HttpContext.GetGlobalResourceObject("_Default", "_UnitNumber_").ToString().Replace("'", "") + " :" + dr["UnitNumber"] +
@@ -476,7 +476,7 @@ public partial class eScheduler_Allocation1 : BasePage, IRequiresSessionState
         else
             newRow["tooltip"] =
                 HttpContext.GetGlobalResourceObject("_Default", "_Customer_").ToString().Replace("'", "\\'") + ":" + dr["CustomerName"] +
-                "\n\n" + HttpContext.GetGlobalResourceObject("_Default", "_Status_").ToString().Replace("'", "\\'") + " :" + HttpContext.GetGlobalResourceObject("_Default", (acceptRejectStatusGlobalisation)).ToString().Replace("'", "\\'") +
+                "\n\n" + HttpContext.GetGlobalResourceObject("_Default", "_Status_").ToString().Replace("'", "\\'") + " :" + Convert.ToString(HttpContext.GetGlobalResourceObject("_Default", (acceptRejectStatusGlobalisation))).Replace("'", "\\'") +
                 "\n" + HttpContext.GetGlobalResourceObject("_Default", "_ModelNumber_").ToString().Replace("'", "\\'") + " :" + dr["ModelNumber"] + " (" + dr["ModelNoDesc"] + ")" +
                 "\n" + HttpContext.GetGlobalResourceObject("_Default", "_SerialNum_").ToString().Replace("'", "\\'") + " :" + dr["SerialNo"] +
                 "\n" + HttpContext.GetGlobalResourceObject("_Default", "_UnitNumber_").ToString().Replace("'", "") + " :" + dr["UnitNumber"] +

@@ -68,6 +68,7 @@ public partial class eScheduler_Allocation1
             {
                 LogUtility.AddLogDetails(currentUser, methodName, LoggingConstants.MSG_METHOD_START, source, parameters, "", "", "", "");
             }
+            objlistSplitAllocationsDetails.Clear();
             RecursivAllocateAllOrderbystartendtime(startDateOfAllocation.Date, rem_est_hours);
             DataTable dt = (DataTable)Session["AllAssignment"];
             string order = serviceOrder + "-" + serviceOrderSegment;

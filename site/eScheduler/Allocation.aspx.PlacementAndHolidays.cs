@@ -45,9 +45,6 @@ public partial class eScheduler_Allocation1 : BasePage
             }
 			
             SplitAllocationsDetails objSplitEachAllocation = new SplitAllocationsDetails();
-            // The split list is replaced on every call, including the recursive call for the next
-            // working day, so only slots built in the deepest call remain in the field.
-            objlistSplitAllocationsDetails = new List<SplitAllocationsDetails>();
             double firstgap_Hours;
             double firstgap_Mins;
             double lastgap_Hours;
@@ -85,9 +82,8 @@ public partial class eScheduler_Allocation1 : BasePage
 
                 // Both bounds are strict, so a row ending exactly at midnight of forDate or of the
                 // next day is not picked up for this date. The # delimiters mark date literals in
-                // the DataTable.Select expression, and the dates are parsed in the current
-                // culture's format.
-                forFilterAlreadyAllocated = "end_datetime > #" + forDate + "# AND end_datetime < #" + forDate.AddDays(1) + "#";
+                // the DataTable.Select expression, which reads them in the invariant format.
+                forFilterAlreadyAllocated = "end_datetime > #" + forDate.ToString(CultureInfo.InvariantCulture) + "# AND end_datetime < #" + forDate.AddDays(1).ToString(CultureInfo.InvariantCulture) + "#";
                 // Rows come back in the order of the underlying table. The gap logic below reads
                 // dr[0] as the earliest allocation and dr[dr.Length - 1] as the latest, so the
                 // session table has to stay sorted by start time.
@@ -432,14 +428,14 @@ public partial class eScheduler_Allocation1 : BasePage
                 if (dsOrganisationHolidays != null && dsOrganisationHolidays.Tables[0].Rows.Count > 0)
                 {
                     //Get the Organisation Holiday for the current HowMany range..
-                    drOrganisationHolidays = dsOrganisationHolidays.Tables[0].Select("HolidayDate = #" + forDate + "# AND '" + strServiceCenter.Trim().Replace("'", "''") + "' = ServiceCenter");
+                    drOrganisationHolidays = dsOrganisationHolidays.Tables[0].Select("HolidayDate = #" + forDate.ToString(CultureInfo.InvariantCulture) + "# AND '" + strServiceCenter.Trim().Replace("'", "''") + "' = ServiceCenter");
                 }
 
                 //Employee Holidays
                 if (dsEmployeeHoliday != null && dsEmployeeHoliday.Tables[0].Rows.Count > 0)
                 {
                     //Get the Employee Holiday for the current HowMany range..
-                    drEmployeeHoliday = dsEmployeeHoliday.Tables[0].Select("#" + forDate + "# >= Holiday_FromDate AND #" + forDate + "# <= Holiday_ToDate AND '" + strResourceID.Trim().Replace("'", "''") + "' = Employee_ID");
+                    drEmployeeHoliday = dsEmployeeHoliday.Tables[0].Select("#" + forDate.ToString(CultureInfo.InvariantCulture) + "# >= Holiday_FromDate AND #" + forDate.ToString(CultureInfo.InvariantCulture) + "# <= Holiday_ToDate AND '" + strResourceID.Trim().Replace("'", "''") + "' = Employee_ID");
                 }
 
                 // drHolidayByServiceCenter is not set in this method, so it keeps whatever an
@@ -471,8 +467,10 @@ public partial class eScheduler_Allocation1 : BasePage
                         else
                         {
                             // Only the whole hours of the remaining span are passed on, so any
-                            // leftover minutes are not carried into the recursive call.
+                            // leftover minutes are not carried into the recursive call. The call
+                            // adds its slots to the list and places those hours, so none are left.
                             dtAllocationStartDate = RecursivAllocateAllOrderbystartendtime(forDate, span.Hours);
+                            span = TimeSpan.Zero;
                         }
                         
                     }

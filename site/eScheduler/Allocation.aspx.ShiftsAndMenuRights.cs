@@ -464,9 +464,9 @@ public partial class eScheduler_Allocation1 : BasePage
                             // the postback handler receives.
                             menuItem.Command = menuOptions[i];
                             Menu1.MenuItems.Add(menuItem);
-                            // This flag is set in view state once any item is added, so it
-                            // survives postbacks.
-                            this.ViewState["EditAllocation"] = true;
+                            // This flag is set in view state, so it survives postbacks. It
+                            // follows the edit right: Deallocate alone leaves it false.
+                            this.ViewState["EditAllocation"] = accessRightsForAllocation.Edit;
                         }
                         // Reset the flag for each option, so one granted right does not carry over
                         // to the next index.

@@ -268,7 +268,8 @@ public partial class _Default : BasePage
 
                         /***For Displaying Shift hours******/
                         string sShifts = (dtFinalAllocationsForWeek.Rows[e.Row.RowIndex]["WeeklyShifts"]).ToString();
-                        string[] arrShifts = (dtFinalAllocationsForWeek.Rows[e.Row.RowIndex]["WeeklyShifts"]).ToString().Split('~');
+                        // A resource without weekly shifts gets seven 00:00-00:00 days, as the shift hours handed to the popup below.
+                        string[] arrShifts = (sShifts.Trim() == string.Empty ? string.Join("~", Enumerable.Repeat("00:00-00:00", 7)) : sShifts).Split('~');
                         string strShift = string.Empty;
                         strShift = arrShifts[Convert.ToInt32(j)];
                         TimeSpan ShiftStartTime = TimeSpan.Parse(strShift.Split('-')[0].ToString());
@@ -285,7 +286,7 @@ public partial class _Default : BasePage
                         }
 
                         //Employee Availability
-                        string[] wkShifts = (dtFinalAllocationsForWeek.Rows[e.Row.RowIndex]["WeeklyShifts"]).ToString().Split('~');
+                        string[] wkShifts = arrShifts;
                         bool bOvernight = false;
                         string sPrevEmpShiftHours = "";
                         Double dAvailMin = 0;

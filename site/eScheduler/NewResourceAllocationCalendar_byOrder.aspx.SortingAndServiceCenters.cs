@@ -502,11 +502,15 @@ public partial class _Default : BasePage
                                     // web methods below.
                                     userAllSCList = userAllSCList + "'" + SCArr[i].ToString().Trim() + "',";
                                 }
+                                // The centers are listed once, after the last access row, when
+                                // userAllSCList holds the centers of every row.
+                                if (dtAccessLst.Rows.IndexOf(row) < dtAccessLst.Rows.Count - 1)
+                                    continue;
 
                                 DataSet DsSC = null;
                                 // A dataset already filled, for example by SetSCDescDS, is reused
                                 // and no query is made. Otherwise the query result is cached in
-                                // DsSCWithDesc for later rows and calls.
+                                // DsSCWithDesc for later calls.
                                 if (DsSCWithDesc == null)
                                 {
                                     DsSC = objAppSetting.GetAllServiceCentersbyCompany(strCompanyName, userAllSCList.TrimEnd(','));

@@ -216,10 +216,9 @@ public partial class _Default : BasePage
                     if (dsLeaves != null && dsLeaves.Tables.Count >= 1 && dsLeaves.Tables[0].Rows.Count > 0)
                     {
 
-                        // Inside this block bIsHoliday still carries the result of the last
-                        // holiday check above, whether from employee leave or the final
-                        // organisation centre entry.
-                        dsLeaves.Tables[0].Select();
+                        // The leaves of table 0 are checked first, then those of the
+                        // resource in table 1.
+                        bIsHoliday = CheckIfHoliday(dtOrderDate, dsLeaves.Tables[0].Select());
 
                         if (bIsHoliday)
                         {
@@ -228,7 +227,7 @@ public partial class _Default : BasePage
                         }
                         else if (dsLeaves.Tables.Count >= 2 && dsLeaves.Tables[1].Rows.Count > 0)
                         {
-                            dsLeaves.Tables[1].Select("Resource_Id= " + drAllocations[0]["Resource_ID"].ToString());
+                            bIsHoliday = CheckIfHoliday(dtOrderDate, dsLeaves.Tables[1].Select("Resource_Id= '" + drAllocations[0]["Resource_ID"].ToString() + "'"));
 
                             if (bIsHoliday)
                             {

@@ -2407,7 +2407,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                         if (BasePage.AppSettings["SOTooltipField"].ToString().ToLower() == "workorder")
                         {
                             row["toolTip"] = dr["So_Number"] + "-" + dr["So_Segment_Number"] + "\n\n"
-                                + HttpContext.GetGlobalResourceObject("_Default", "_Status_").ToString().Replace("'", "\\'") + " :" + HttpContext.GetGlobalResourceObject("_Default", strAcceptRejectStatus).ToString().Replace("'", "\\'") + "\n"
+                                + HttpContext.GetGlobalResourceObject("_Default", "_Status_").ToString().Replace("'", "\\'") + " :" + Convert.ToString(HttpContext.GetGlobalResourceObject("_Default", strAcceptRejectStatus)).Replace("'", "\\'") + "\n"
                                 + HttpContext.GetGlobalResourceObject("_Default", "_ModelNumber_").ToString().Replace("'", "\\'") + " :" + dr["ModelNumber"] + " (" + dr["ModelNoDesc"] + ")" + "\n\n" + HttpContext.GetGlobalResourceObject("_Default", "_SerialNum_").ToString().Replace("'", "\\'") + " :" + dr["SerialNo"] + "\n"
                                  + HttpContext.GetGlobalResourceObject("_Default", "_UnitNumber_").ToString().Replace("'", "") + " :" + dr["UnitNumber"] + "\n" + HttpContext.GetGlobalResourceObject("_Default", "_CustMach_").ToString().Replace("'", "\\'") + " :" + dr["CustMach"] + "\n" + HttpContext.GetGlobalResourceObject("_Default", "_JobCode_").ToString().Replace("'", "\\'") + " :" + dr["JobCode"] + "\n"
                             + HttpContext.GetGlobalResourceObject("_Default", "_CustomerContact_").ToString().Replace("'", "\\'") + " :" + dr["FirstName"] + dr["LastName"] + "\n" + HttpContext.GetGlobalResourceObject("_Default", "_Telephone1_").ToString().Replace("'", "\\'") + " :" + dr["Telephone"]; ;
@@ -2415,7 +2415,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                         else
                         {
                             row["toolTip"] = HttpContext.GetGlobalResourceObject("_Default", "_Customer_").ToString().Replace("'", "\\'") + ":" + dr["CustomerName"] + "\n\n"
-                                + HttpContext.GetGlobalResourceObject("_Default", "_Status_").ToString().Replace("'", "\\'") + " :" + HttpContext.GetGlobalResourceObject("_Default", strAcceptRejectStatus).ToString().Replace("'", "\\'") + "\n"
+                                + HttpContext.GetGlobalResourceObject("_Default", "_Status_").ToString().Replace("'", "\\'") + " :" + Convert.ToString(HttpContext.GetGlobalResourceObject("_Default", strAcceptRejectStatus)).Replace("'", "\\'") + "\n"
                                 + HttpContext.GetGlobalResourceObject("_Default", "_ModelNumber_").ToString().Replace("'", "\\'") + " :" + dr["ModelNumber"] + " (" + dr["ModelNoDesc"] + ")" + "\n" + HttpContext.GetGlobalResourceObject("_Default", "_SerialNum_").ToString().Replace("'", "\\'") + " :" + dr["SerialNo"] + "\n"
                                 + HttpContext.GetGlobalResourceObject("_Default", "_UnitNumber_").ToString().Replace("'", "") + " :" + dr["UnitNumber"] + "\n" + HttpContext.GetGlobalResourceObject("_Default", "_CustMach_").ToString().Replace("'", "\\'") + " :" + dr["CustMach"] + "\n" + HttpContext.GetGlobalResourceObject("_Default", "_JobCode_").ToString().Replace("'", "\\'") + " :" + dr["JobCode"] + "\n"
                             + HttpContext.GetGlobalResourceObject("_Default", "_CustomerContact_").ToString().Replace("'", "\\'") + " :" + dr["FirstName"] + dr["LastName"] + "\n" + HttpContext.GetGlobalResourceObject("_Default", "_Telephone1_").ToString().Replace("'", "\\'") + " :" + dr["Telephone"];
@@ -2979,10 +2979,9 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
                             item.Action = DayPilot.Web.Ui.MenuItemAction.Default;
                             item.Command = menuActions[i];
                             Menu1.MenuItems.Add(item);
-                            // EditAllocation is set when any menu item is added, including
-                            // Deallocate only, and the move and resize handlers check this flag
-                            // before changing rows.
-                            ViewState["EditAllocation"] = true;
+                            // The move and resize handlers check this flag before changing rows,
+                            // so it follows the edit right: Deallocate alone leaves it false.
+                            ViewState["EditAllocation"] = accessRight.Edit;
                         }
 
                         isMenuExist = false;

@@ -202,9 +202,9 @@ namespace eService.eScheduler
                     string sError = LogUtility.GetSerializedData(ex);
                     LogUtility.AddLogDetails(Convert.ToString(currentUser), methodName, LoggingConstants.MSG_METHOD_EXCEPTION, source, methodInput, "", Convert.ToString(ex.Message), Convert.ToString(ex.StackTrace), sError);
                 }
+                // A failed parse is logged and rethrown, as for a list of dates.
+                throw;
             }
-            // On a failed parse this returns default(DateTime) (01/01/0001) and the exception is
-            // not rethrown.
             return cDate;
         }
 

@@ -5697,8 +5697,8 @@ namespace MELNELIN.eService.eScheduler
         }
 
         /// <summary>
-        /// Only the SQL Server branch names the labor rate procedure. The DB2 and Oracle branches
-        /// name the service order segment detail procedures and share that getter's field.
+        /// Names the labor rate procedure for each provider; it shares the service order segment
+        /// details getter's field.
         /// </summary>
         public static string SP_GET_LABOR_RATE_TIME_UNIT
         {
@@ -5710,11 +5710,11 @@ namespace MELNELIN.eService.eScheduler
                 }
                 else if (dbProvider.Equals("IBM.Data.DB2"))
                 {
-                    sp_getServiceOrderSegmentDetails = (DBOwner + "eScheduler_GetServiceOrderSegmentDetails").ToUpper();
+                    sp_getServiceOrderSegmentDetails = (DBOwner + "eScheduler_GetLaborRateTimeUnit").ToUpper();
                 }
                 else if (dbProvider.Equals("System.Data.OracleClient"))
                 {
-                    sp_getServiceOrderSegmentDetails = DBOwner + ".PKG_ESCHEDULER.GetServiceOrderSegmentDetails";
+                    sp_getServiceOrderSegmentDetails = DBOwner + ".PKG_ESCHEDULER.GetLaborRateTimeUnit";
                 }
 
                 return sp_getServiceOrderSegmentDetails;

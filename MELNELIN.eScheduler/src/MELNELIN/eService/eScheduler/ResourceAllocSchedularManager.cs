@@ -449,11 +449,11 @@ namespace MELNELIN.eService.eScheduler
                                                             UserTimeZone.ToUniversalTime(lstRowData[i].PlannedStartDateTime),
                                                             UserTimeZone.ToUniversalTime(lstRowData[i].PlannedEndDateTime),
                                                             Math.Round(lstRowData[i].AssignmentDuration, 2),
-                                                            updateTechnicianInERP, string.Empty, "");
+                                                            string.Empty, updateTechnicianInERP, "");
 
                         RASDAL.InsertAssignmentLog(lstRowData[i].Company, sActiveBranch,
                                                lstRowData[i].ServiceOrderhdr, lstRowData[i].ServiceOrderSeg,
-                                               iLastLine, lstRowData[i].NewServiceEngineer,
+                                               iLastLine + 10, lstRowData[i].NewServiceEngineer,
                                                UserTimeZone.ToUniversalTime(lstRowData[i].PlannedStartDateTime),
                                                UserTimeZone.ToUniversalTime(lstRowData[i].PlannedEndDateTime),
                                                Math.Round(lstRowData[i].AssignmentDuration, 2),
@@ -574,11 +574,11 @@ namespace MELNELIN.eService.eScheduler
                                                             UserTimeZone.ToUniversalTime(lstRowData[i].PlannedStartDateTime),
                                                             UserTimeZone.ToUniversalTime(lstRowData[i].PlannedEndDateTime),
                                                             Math.Round(lstRowData[i].AssignmentDuration, 2),
-                                                            updateTechnicianInERP, string.Empty, "");
+                                                            string.Empty, updateTechnicianInERP, "");
                         
                         RASDAL.InsertAssignmentLog(lstRowData[i].Company, sActiveBranch,
                                                    lstRowData[i].ServiceOrderhdr, lstRowData[i].ServiceOrderSeg,
-                                                   iLastLine, lstRowData[i].NewServiceEngineer,
+                                                   iLastLine + 10, lstRowData[i].NewServiceEngineer,
                                                    UserTimeZone.ToUniversalTime(lstRowData[i].PlannedStartDateTime),
                                                    UserTimeZone.ToUniversalTime(lstRowData[i].PlannedEndDateTime),
                                                    Math.Round(lstRowData[i].AssignmentDuration, 2),
@@ -911,22 +911,10 @@ namespace MELNELIN.eService.eScheduler
                 // straight through to GetMaxAssignmentLine.
                 String sServiceCentre = serviceCentre == null && serviceCentre == string.Empty ? HttpContext.Current.Session["ACTIVE_BRANCH_NAME"].ToString() : serviceCentre;
 
-                // The day count compares PlannedFinishTime.Day with PlannedStartTime.Day, which
-                // are days of the month. When the finish falls on a smaller day number than the
-                // start, as when a span crosses into a new month, the count falls back to whole
-                // elapsed days, rounded. For example, from the 30th at 08:00 to the 2nd at 08:00
-                // gives 3.0 days, so iDays is 3.
-                if (PlannedFinishTime.Day < PlannedStartTime.Day)
-                {
-                    iDays = Convert.ToInt32((PlannedFinishTime - PlannedStartTime).TotalDays);
-                }
-                else
-                {
-                    // Within one month the count is the difference of the day numbers. From the
-                    // 3rd at 16:00 to the 5th at 09:00 gives 5 - 3 = 2, so three rows are built:
-                    // the 3rd, the 4th and the 5th.
-                    iDays = PlannedFinishTime.Day - PlannedStartTime.Day;
-                }
+                // The day count is the number of calendar days from the start date to the finish
+                // date, across month ends too. From the 3rd at 16:00 to the 5th at 09:00 gives 2,
+                // so three rows are built: the 3rd, the 4th and the 5th.
+                iDays = (PlannedFinishTime.Date - PlannedStartTime.Date).Days;
 
                 // The absolute value means a finish that lies before the start still gives a
                 // non-negative length, so the array size at 903 is never negative.
