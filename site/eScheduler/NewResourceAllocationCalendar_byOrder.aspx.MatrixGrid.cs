@@ -268,7 +268,8 @@ public partial class _Default : BasePage
 
                         /***For Displaying Shift hours******/
                         string sShifts = (dtFinalAllocationsForWeek.Rows[e.Row.RowIndex]["WeeklyShifts"]).ToString();
-                        // A resource without weekly shifts gets seven 00:00-00:00 days, as the shift hours handed to the popup below.
+                        // A resource without weekly shifts gets seven 00:00-00:00 days, as the
+                        // shift hours handed to the popup below do.
                         string[] arrShifts = (sShifts.Trim() == string.Empty ? string.Join("~", Enumerable.Repeat("00:00-00:00", 7)) : sShifts).Split('~');
                         string strShift = string.Empty;
                         strShift = arrShifts[Convert.ToInt32(j)];
