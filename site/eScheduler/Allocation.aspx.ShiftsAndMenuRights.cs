@@ -174,7 +174,7 @@ public partial class eScheduler_Allocation1 : BasePage
             }
 
             rabm = new ResourceAllocationBoardManager();
-            ds = rabm.GetEmployeeShifts(strCompanyName, date.ToShortDateString(), strServiceCenter, empList,"");
+            ds = rabm.GetEmployeeShifts(strCompanyName, date.ToString("d", new System.Globalization.CultureInfo("en-US")), strServiceCenter, empList,"");
             // Keep only this resource's row from the shift table. OriginalRows makes the view read
             // the values as loaded, ignoring any pending edits to the table.
             DataView dv = new DataView(ds.Tables[0], "EMPL='" + strResourceID + "'", string.Empty, DataViewRowState.OriginalRows);
@@ -272,7 +272,7 @@ public partial class eScheduler_Allocation1 : BasePage
             }
 
             rabm = new ResourceAllocationBoardManager();
-            ds = rabm.GetEmployeeShifts(strCompanyName, fromDt.ToShortDateString(), strServiceCenter, empList,"");
+            ds = rabm.GetEmployeeShifts(strCompanyName, fromDt.ToString("d", new System.Globalization.CultureInfo("en-US")), strServiceCenter, empList,"");
             DataView dv = new DataView(ds.Tables[0], "EMPL='" + strResourceID + "'", string.Empty, DataViewRowState.OriginalRows);
             if (dv.Count > 0)
             {

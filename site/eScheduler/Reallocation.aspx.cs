@@ -3110,7 +3110,7 @@ public partial class eScheduler_Reallocation1 : BasePage, System.Web.SessionStat
             }
             //get the shift timings of the assigned resources
             detection = new ResourceAllocationBoardManager();
-            shifts = detection.GetEmployeeShifts(strCompanyName, fromDt.ToShortDateString(), strServiceCenter, empList, "");
+            shifts = detection.GetEmployeeShifts(strCompanyName, fromDt.ToString("d", new System.Globalization.CultureInfo("en-US")), strServiceCenter, empList, "");
             dtPreviousDayShifts = shifts.Tables[0];
             if (blnEnableLog)
             {
